@@ -1,0 +1,10 @@
+using Entitas;
+
+/// <summary>
+/// Current behaviour state of an AI.
+/// </summary>
+[Game]
+public class AIActionComponent : IComponent
+{
+    public AIActionType value;
+}

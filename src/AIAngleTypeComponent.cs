@@ -1,0 +1,10 @@
+using Entitas;
+
+/// <summary>
+/// Clockwise or anticlockwise turning while wandering.
+/// </summary>
+[Game]
+public class AIAngleTypeComponent : IComponent
+{
+    public AIRandomAngleType value;
+}

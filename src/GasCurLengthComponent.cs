@@ -1,0 +1,7 @@
+using Entitas;
+
+[Game]
+public class GasCurLengthComponent : IComponent
+{
+    public float gasCurLength;
+}

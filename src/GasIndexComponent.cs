@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class GasIndexComponent : IComponent {
+    public int Index;
+}

@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class GasMoveTimeComponent : IComponent {
+    public int moveTimeComponent;
+}

@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class GasRestartComponent : IComponent {
+    public bool restart;
+}

@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class GasScaleComponent : IComponent {
+    public float scaleComponent;
+}

@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class GasStaticTimeComponent : IComponent {
+    public int staticTimeComponent;
+}

@@ -1,0 +1,7 @@
+using Entitas;
+
+[Game]
+public class GasTotalLengthComponent : IComponent
+{
+    public float gasTotalLength;
+}

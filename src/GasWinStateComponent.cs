@@ -1,0 +1,6 @@
+using Entitas;
+
+[Game]
+public class GasWinStateComponent : IComponent {
+    public bool winState;
+}

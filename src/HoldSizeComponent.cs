@@ -1,0 +1,7 @@
+using Entitas;
+
+[Game]
+public class HoldSizeComponent : IComponent
+{
+    public int size;
+}

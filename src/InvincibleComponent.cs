@@ -1,0 +1,7 @@
+using Entitas;
+[Game]
+public class InvincibleComponent : IComponent { }
+public class InvicibleCDComponent : IComponent
+{
+    public int value;
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+using Entitas;
+
+[Game]
+public class PlayerUpdateCaptureComponent : IComponent
+{
+    public bool value;
+}

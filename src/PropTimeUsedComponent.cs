@@ -1,0 +1,7 @@
+using UnityEngine;
+using Entitas;
+[Game]
+public class PropTimeUsedComponent : IComponent
+{
+
+}

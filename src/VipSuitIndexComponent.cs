@@ -1,0 +1,6 @@
+using Entitas;
+
+public class VipSuitIndexComponent : IComponent
+{
+    public int value;
+}
