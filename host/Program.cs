@@ -1,0 +1,8 @@
+// The start: does the engine's part for the game's one scene (see README).
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        return 0;
+    }
+}
