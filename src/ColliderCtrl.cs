@@ -288,7 +288,7 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
         yield return null;
         if (entity.iD.id == MyinfoData.ID)
         {
-            GameEvent.evtGameCtrl(GameStatusType.gotoReviveUI);
+            GameEvent.evtGameCtrl.Invoke(GameStatusType.gotoReviveUI);
         }
         if (entity.isAI)
         {

@@ -349,7 +349,7 @@ public class ColliderCtrl1 : MonoBehaviour
 		yield return null;
 		yield return null;
 		if (entity.iD.id == MyinfoData.ID) {
-            GameEvent.evtGameCtrl(GameStatusType.gotoReviveUI);
+            GameEvent.evtGameCtrl.Invoke(GameStatusType.gotoReviveUI);
         }
 		if (entity.isAI) {
 			entity.isAIRebuild = true;

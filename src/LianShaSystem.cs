@@ -17,11 +17,11 @@ public class LianShaSystem : ReactiveSystem<GameEntity>
         {
             if (e.killCount.value == 0)
             {
-                GameEvent.evtLianSha(false);
+                GameEvent.evtLianSha.Invoke(false);
             }
             else
             {
-                GameEvent.evtLianSha(true);
+                GameEvent.evtLianSha.Invoke(true);
             }
         }
 

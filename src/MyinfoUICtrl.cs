@@ -174,7 +174,7 @@ public class MyinfoUICtrl : MonoBehaviour {
             {
                 localCurrentPercent = 0.45f;
             }
-            DOTween.To(x => curProgress.fillAmount = x, () => curProgress.fillAmount, localCurrentPercent, 0.2f);
+            DOTween.To(() => curProgress.fillAmount, x => curProgress.fillAmount = x, localCurrentPercent, 0.2f);
 
             switch (GlobalPersistanceData.Instance.CurrentGameModel.Value)
             {

@@ -41,7 +41,7 @@ public class PropCtrl : MonoBehaviour {
 			pos.z = 1.5f;
 			this.transform.position = pos;
 			//限制墙内刷新,捡到个游戏结束了,还在刷的话会报错
-			if (!MapTools.instance.inWall (pos + entity.direction.dirc, 1)) {
+			if (!MapTools.instance.inWall (pos + entity.direction.dirc, 1f)) {
 				entity.ReplaceNextDirection (GetRandomDirt (entity.direction.dirc));
 			}
 		}

@@ -47,7 +47,7 @@ public class UpdateCameraBoundary : ReactiveSystem<GameEntity>
 					hasMyPlayer = false;
 					foreach (var p in playerGroup.GetEntities())
 					{
-						if (p.iD.id == Model.MyinfoData.ID && p.hasPlayerLocation)
+						if (p.iD.id == MyinfoData.ID && p.hasPlayerLocation)
 						{
 							hasMyPlayer = true;
 							setCameraBoundary(c, MapTools.instance.getMapes(p.playerLocation.value));
@@ -72,7 +72,7 @@ public class UpdateCameraBoundary : ReactiveSystem<GameEntity>
 
 	protected override bool Filter(GameEntity entity)
 	{
-		return (entity.isPlayer && entity.hasPlayerLocation && entity.iD.id == Model.MyinfoData.ID) || entity.hasCameraSize;
+		return (entity.isPlayer && entity.hasPlayerLocation && entity.iD.id == MyinfoData.ID) || entity.hasCameraSize;
 	}
 
 	protected override ICollector<GameEntity> GetTrigger(IContext<GameEntity> context)

@@ -1,0 +1,15 @@
+// Stand-in for the engine's UnityEngine.UI.CanvasScaler and ScrollRect: plain holders; nothing is
+// scaled or scrolled.
+namespace UnityEngine.UI
+{
+    public class CanvasScaler : MonoBehaviour
+    {
+        public Vector2 referenceResolution { get; set; } = new Vector2(800f, 600f);
+
+        public float matchWidthOrHeight { get; set; }
+    }
+
+    public class ScrollRect : MonoBehaviour
+    {
+    }
+}
