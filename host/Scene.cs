@@ -12,6 +12,9 @@ using UnityEngine.UI;
 public class Scene
 {
     // The objects of the scene, made active in this order: "path: Component, Component".
+    // A panel carries its own CanvasGroup when its code shows it by that group; such a group
+    // starts hidden, as the scene has it (the code only shows them). The menu's missions have no
+    // such code: they are part of the menu.
     // Start-up scripts come first (ES2Init registers the save types that every other Awake reads
     // through GlobalPersistanceData; the ad objects are found by HwAdsCtrl with FindObjectOfType).
     // Panels sit under the Canvas; the two skin lists under the shop (ShopUICtrl finds
@@ -36,7 +39,7 @@ public class Scene
         "GameCtrl: GameCtrl",
         "GamePlayTimeCtrl: GamePlayTimeCtrl",
         "NextDirctCtrl: NextDirctCtrl",
-        "Canvas: Canvas, CanvasScaler",
+        "Canvas: CanvasScaler",
         "Canvas/NameUICtrl: NameUICtrl",
         "Canvas/DirctUICtrl: DirctUICtrl, CanvasGroup",
         "Canvas/JoystickMoveCtrl: JoystickMoveCtrl, CanvasGroup",
@@ -48,7 +51,7 @@ public class Scene
         "Canvas/SmallMapUI: SmallMapUI, CanvasGroup",
         "Canvas/MissionUICtrl_Game: MissionUICtrl_Game, CanvasGroup",
         "Canvas/MainMenuUICtrl: MainMenuUICtrl, CanvasGroup",
-        "Canvas/MissionUICtrl_Menu: MissionUICtrl_Menu, CanvasGroup",
+        "Canvas/MainMenuUICtrl/MissionUICtrl_Menu: MissionUICtrl_Menu",
         "Canvas/AccLoginCtrl: AccLoginCtrl",
         "Canvas/SnapCharMgr: SnapCharMgr, CanvasGroup",
         "Canvas/ShopUICtrl: ShopUICtrl, CanvasGroup",
@@ -95,6 +98,13 @@ public class Scene
         { "MainMenuUICtrl.succObj", "Text: Text" },
         { "VipSignUI.getBtn", "Text: Text" },
         { "GameOverUICtrl.callToActionButton", "Text: Text" },
+        { "SettingUICtrl.restore_store", ": Button" },
+    };
+
+    // Labels whose first text the code reads back (MyinfoUICtrl parses the number before "%").
+    static readonly Dictionary<string, string> Labels = new Dictionary<string, string>
+    {
+        { "MyinfoUICtrl.mySizePerText", "0%" },
     };
 
     // Sprite lists the code searches by name or parses the name of: one sprite per row of a
@@ -149,6 +159,7 @@ public class Scene
 
     public readonly List<GameObject> Roots = new List<GameObject>();
     readonly List<Component> sceneComponents = new List<Component>();
+    GameObject menu;
 
     // Builds the scene; Awake and OnEnable run when it is complete, in creation order, and Start
     // on the first frame.
@@ -175,6 +186,14 @@ public class Scene
         GameObject camera = Find("MainCamera");
         camera.tag = "MainCamera";
         Find("Canvas").GetComponent<CanvasScaler>().referenceResolution = new Vector2(1080f, 1920f);
+        foreach (Component c in sceneComponents.OfType<CanvasGroup>())
+        {
+            CanvasGroup group = (CanvasGroup)c;
+            group.alpha = 0f;
+            group.interactable = false;
+            group.blocksRaycasts = false;
+        }
+        menu = Find("Canvas/MainMenuUICtrl");
         foreach (Component c in sceneComponents.ToArray())
             Fill(c, c.gameObject, c.GetType().Name, 0);
     }
@@ -372,7 +391,16 @@ public class Scene
         if (type == typeof(GameObject) || typeof(Component).IsAssignableFrom(type))
         {
             GameObject go = new GameObject(name);
-            go.transform.SetParent(owner.transform, false);
+            // The button that opens a hidden panel is on the main menu ("ShopUICtrl.OpenBtn").
+            if (type == typeof(Button) && depth == 0 && name.StartsWith("open", StringComparison.OrdinalIgnoreCase) && owner.GetComponent<CanvasGroup>() != null)
+            {
+                go.name = key;
+                go.transform.SetParent(menu.transform, false);
+            }
+            else
+            {
+                go.transform.SetParent(owner.transform, false);
+            }
             string parts;
             if (Parts.TryGetValue(key, out parts))
                 AddParts(go, parts, depth);
@@ -380,7 +408,11 @@ public class Scene
                 return go;
             if (typeof(Transform).IsAssignableFrom(type))
                 return go.transform;
-            return AddComponent(go, Concrete(type), depth);
+            Component c = AddComponent(go, Concrete(type), depth);
+            string label;
+            if (c is Text && Labels.TryGetValue(key, out label))
+                ((Text)c).text = label;
+            return c;
         }
         return Blank(type, name);
     }
