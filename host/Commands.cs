@@ -58,10 +58,21 @@ public class Commands
                     if (Release())
                         Frames(1);
                     break;
+                case "drag":
+                    if (Need(words, 3) && Drag(words[1], float.Parse(words[2], CultureInfo.InvariantCulture)))
+                        Frames(1);
+                    break;
                 case "swipe":
                     if (Need(words, 2))
                     {
                         Swipe(Angle(words[1]));
+                        Frames(1);
+                    }
+                    break;
+                case "touch":
+                    if (Need(words, 2))
+                    {
+                        Input.Press(Away(Angle(words[1])));
                         Frames(1);
                     }
                     break;
@@ -71,6 +82,9 @@ public class Commands
                     break;
                 case "show":
                     Show();
+                    break;
+                case "images":
+                    Images();
                     break;
                 case "quit":
                     Engine.Quit();
@@ -197,11 +211,34 @@ public class Commands
         return true;
     }
 
-    // The joystick JoystickMoveCtrl steers by ("Move"), while it is switched on.
+    // A finger dragged sideways on a scroll view: BeginDrag, its content moved by the distance,
+    // EndDrag.
+    bool Drag(string path, float distance)
+    {
+        GameObject go = Target(path);
+        if (go == null)
+            return false;
+        ScrollRect scroll = go.GetComponent<ScrollRect>();
+        if (scroll == null || scroll.content == null || !Reachable(go))
+        {
+            output.WriteLine("error: no scroll view to drag at " + path);
+            return false;
+        }
+        EventTrigger trigger = go.GetComponent<EventTrigger>();
+        if (trigger != null)
+            Fire(trigger, "BeginDrag");
+        scroll.content.anchoredPosition += new Vector2(distance, 0f);
+        if (trigger != null)
+            Fire(trigger, "EndDrag");
+        return true;
+    }
+
+    // The joystick JoystickMoveCtrl steers by ("Move"), while it is switched on and its panel
+    // takes touches.
     ETCJoystick Joystick()
     {
         ETCJoystick joystick = ETCInput.GetControlJoystick("Move");
-        if (!joystick.activated)
+        if (!joystick.activated || !Reachable(scene.Find("Canvas/JoystickMoveCtrl")))
         {
             output.WriteLine("error: the joystick is off");
             return null;
@@ -232,9 +269,28 @@ public class Commands
     static void Swipe(float radians)
     {
         Gesture gesture = new Gesture();
-        float reach = Screen.width / 4f;
-        gesture.position = new Vector2(Screen.width / 2f + (float)Math.Cos(radians) * reach, Screen.height / 2f + (float)Math.Sin(radians) * reach);
+        gesture.position = Away(radians);
         EasyTouch.RaiseSwipe(gesture);
+    }
+
+    // The screen point a quarter of the screen's width from its centre in that direction (a
+    // swipe's end, a touch).
+    static Vector2 Away(float radians)
+    {
+        float reach = Screen.width / 4f;
+        return new Vector2(Screen.width / 2f + (float)Math.Cos(radians) * reach, Screen.height / 2f + (float)Math.Sin(radians) * reach);
+    }
+
+    // Each visible Image that has a sprite, with the sprite's name (the art's name; the scene names
+    // skin sprites by their config id), in scene order.
+    public void Images()
+    {
+        foreach (GameObject go in scene.All())
+        {
+            Image image = go.GetComponent<Image>();
+            if (Visible(go) && image != null && image.enabled && image.sprite != null)
+                output.WriteLine("image " + Scene.PathOf(go) + ": " + image.sprite.name);
+        }
     }
 
     // Each visible Text with its content, and each visible Button, in scene order.

@@ -58,6 +58,15 @@ public class Scene
         "Canvas/ShopUICtrl/AreaSkinUICtrl: AreaSkinUICtrl",
         "Canvas/ShopUICtrl/PathSkinUICtrl: PathSkinUICtrl",
         "Canvas/CoinShopUICtrl: CoinShopUICtrl, CanvasGroup",
+        "Canvas/CoinShopUICtrl/video: CoinItemUICtrl",
+        "Canvas/CoinShopUICtrl/coin0: CoinItemUICtrl",
+        "Canvas/CoinShopUICtrl/coin1: CoinItemUICtrl",
+        "Canvas/CoinShopUICtrl/coin2: CoinItemUICtrl",
+        "Canvas/CoinShopUICtrl/coin3: CoinItemUICtrl",
+        "Canvas/CoinShopUICtrl/coin4: CoinItemUICtrl",
+        "Canvas/CoinShopUICtrl/gift1: CoinItemUICtrl",
+        "Canvas/CoinShopUICtrl/gift2: CoinItemUICtrl",
+        "Canvas/CoinShopUICtrl/gift3: CoinItemUICtrl",
         "Canvas/GiftUICtrl: GiftUICtrl, CanvasGroup",
         "Canvas/GiftPackageUICtrl: GiftPackageUICtrl, CanvasGroup",
         "Canvas/EggAwardCtrl: EggAwardCtrl, CanvasGroup",
@@ -99,6 +108,43 @@ public class Scene
         { "VipSignUI.getBtn", "Text: Text" },
         { "GameOverUICtrl.callToActionButton", "Text: Text" },
         { "SettingUICtrl.restore_store", ": Button" },
+        { "ShopUICtrl.pathEffect", ": MeshRenderer" },
+    };
+
+    // Numbers the scene sets on a script ("path.field"): the coin shop's items, one per
+    // ShopConfigure "shopN" row (-1 the rewarded video, 0-4 coin packs, 5-7 gift bundles).
+    static readonly Dictionary<string, int> Numbers = new Dictionary<string, int>
+    {
+        { "Canvas/CoinShopUICtrl/video.awardNum", -1 },
+        { "Canvas/CoinShopUICtrl/coin0.awardNum", 0 },
+        { "Canvas/CoinShopUICtrl/coin1.awardNum", 1 },
+        { "Canvas/CoinShopUICtrl/coin2.awardNum", 2 },
+        { "Canvas/CoinShopUICtrl/coin3.awardNum", 3 },
+        { "Canvas/CoinShopUICtrl/coin4.awardNum", 4 },
+        { "Canvas/CoinShopUICtrl/gift1.awardNum", 5 },
+        { "Canvas/CoinShopUICtrl/gift2.awardNum", 6 },
+        { "Canvas/CoinShopUICtrl/gift3.awardNum", 7 },
+    };
+
+    // Parts that sit on a page of their panel ("Class.field" -> the page's CanvasGroup field), shown
+    // and hidden with it; such a page starts hidden, as the scene has it (the code only shows it).
+    static readonly Dictionary<string, string> Pages = new Dictionary<string, string>
+    {
+        { "GuaidUICtrl.NextBtn1", "cg1" },
+        { "GuaidUICtrl.CloseBtn1", "cg1" },
+        { "GuaidUICtrl.NextBtn2", "cg2" },
+        { "GuaidUICtrl.CloseBtn2", "cg2" },
+        { "MainMenuUICtrl.offlineVideo", "offlineCg" },
+        { "MainMenuUICtrl.offlineClose", "offlineCg" },
+        { "MainMenuUICtrl.offlineSkin", "offlineCg" },
+        { "MissionUICtrl_Menu.skipBtn", "skipCg" },
+    };
+
+    // Parts inside another object that shows or hides them ("path" -> "holder path"): the VIP
+    // offer's button inside the menu's subscribe object, which the config's switch shows.
+    static readonly Dictionary<string, string> Holders = new Dictionary<string, string>
+    {
+        { "Canvas/MainMenuUICtrl/VipBuyUICtrl.openBtn", "Canvas/MainMenuUICtrl/subscribeGo" },
     };
 
     // Labels whose first text the code reads back (MyinfoUICtrl parses the number before "%").
@@ -150,7 +196,7 @@ public class Scene
     const int DefaultListLength = 7;
 
     // CanvasGroup fields with these names are the panel's own group (the one it is shown and
-    // hidden by); other CanvasGroup fields are parts of the panel.
+    // hidden by), or a part's own (a chart row's); other CanvasGroup fields are parts of the panel.
     static readonly string[] OwnGroupNames = { "cg", "canvasGroup", "CG", "canvas" };
 
     const int MaxDepth = 4;
@@ -194,8 +240,46 @@ public class Scene
             group.blocksRaycasts = false;
         }
         menu = Find("Canvas/MainMenuUICtrl");
+        foreach (KeyValuePair<string, int> n in Numbers)
+        {
+            int dot = n.Key.LastIndexOf('.');
+            foreach (Component c in Find(n.Key.Substring(0, dot)).GetComponents<Component>())
+                c.GetType().GetField(n.Key.Substring(dot + 1))?.SetValue(c, n.Value);
+        }
         foreach (Component c in sceneComponents.ToArray())
             Fill(c, c.gameObject, c.GetType().Name, 0);
+        foreach (KeyValuePair<string, string> p in Pages)
+        {
+            string[] key = p.Key.Split('.');
+            Component owner = sceneComponents.Find(c => c.GetType().Name == key[0]);
+            CanvasGroup page = (CanvasGroup)owner.GetType().GetField(p.Value).GetValue(owner);
+            page.alpha = 0f;
+            page.interactable = false;
+            page.blocksRaycasts = false;
+            ((Component)owner.GetType().GetField(key[1]).GetValue(owner)).transform.SetParent(page.transform, false);
+        }
+        // The suit carousel: its scroll view moves the cells (choosePanel), its EventTrigger hands the
+        // drag's begin and end to SnapCharMgr, and the progress label sits on the progress panel.
+        SnapCharMgr snap = Find("Canvas/SnapCharMgr").GetComponent<SnapCharMgr>();
+        snap.scrollRect.content = snap.choosePanel;
+        UnityEngine.EventSystems.EventTrigger drag = snap.scrollRect.gameObject.AddComponent<UnityEngine.EventSystems.EventTrigger>();
+        drag.triggers.Add(new UnityEngine.EventSystems.EventTrigger.Entry { eventID = UnityEngine.EventSystems.EventTriggerType.BeginDrag });
+        drag.triggers[0].callback.AddListener(e => snap.StartDrag());
+        drag.triggers.Add(new UnityEngine.EventSystems.EventTrigger.Entry { eventID = UnityEngine.EventSystems.EventTriggerType.EndDrag });
+        drag.triggers[1].callback.AddListener(e => snap.EndDrap());
+        snap.progressText.transform.SetParent(snap.progressPanel.transform, false);
+        // The shop's skin lists sit on their tabs' pages, which start hidden (the toggles show them).
+        ShopUICtrl shop = Find("Canvas/ShopUICtrl").GetComponent<ShopUICtrl>();
+        foreach (CanvasGroup page in new[] { shop.AreaCG, shop.PathCG })
+        {
+            page.alpha = 0f;
+            page.interactable = false;
+            page.blocksRaycasts = false;
+        }
+        Find("Canvas/ShopUICtrl/AreaSkinUICtrl").transform.SetParent(shop.AreaCG.transform, false);
+        Find("Canvas/ShopUICtrl/PathSkinUICtrl").transform.SetParent(shop.PathCG.transform, false);
+        foreach (KeyValuePair<string, string> h in Holders)
+            Find(h.Key).transform.SetParent(Find(h.Value).transform, false);
     }
 
     GameObject MakePath(string path)
@@ -311,8 +395,8 @@ public class Scene
             if (c != null)
                 return c;
         }
-        if (type == typeof(CanvasGroup) && OwnGroupNames.Contains(name) && owner.GetComponent<CanvasGroup>() != null)
-            return owner.GetComponent<CanvasGroup>();
+        if (type == typeof(CanvasGroup) && OwnGroupNames.Contains(name) && (owner.GetComponent<CanvasGroup>() != null || depth > 0))
+            return owner.GetComponent<CanvasGroup>() ?? owner.AddComponent<CanvasGroup>();
         return Placeholder(owner, name, type, key, depth);
     }
 

@@ -326,7 +326,7 @@ public class ChartCtrl : MonoBehaviour
             {
                 try
                 {
-                    chartList[i].NameText.text = myPlayChart.name.Substring(0, 5);
+                    playerChart.NameText.text = myPlayChart.name.Substring(0, 5);
                 }
                 catch (Exception)
                 {

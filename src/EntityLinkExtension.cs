@@ -13,11 +13,16 @@ public static class EntityLinkExtension {
 		return link != null ? link.entity : null;
 	}
 
+	/// <summary>
+	/// Also gives the entity its GameObject component, through which DestroyGameObjectSystem and
+	/// PoolSystem release the object with the entity.
+	/// </summary>
 	public static void LinkEntity(this GameObject gameObject, GameEntity entity) {
 		EntityLink link = gameObject.GetComponent<EntityLink>();
 		if (link == null) {
 			link = gameObject.AddComponent<EntityLink>();
 		}
 		link.entity = entity;
+		entity.AddGameObject(gameObject);
 	}
 }

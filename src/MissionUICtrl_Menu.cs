@@ -543,6 +543,7 @@ public class MissionUICtrl_Menu : MonoBehaviour
                 break;
             case GameStatusType.gotoGameOverUI:
                 break;
+            case GameStatusType.firstGotoMainUI:
             case GameStatusType.gotoMainUI:
                 Init();
                 break;

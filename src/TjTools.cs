@@ -41,7 +41,7 @@ public class TjTools
         float sum = 0;
         long diff = endTime.Ticks - startTime.Ticks;
         TimeSpan dt = new TimeSpan(diff);
-        sum = dt.Seconds + dt.Minutes * 60 + dt.Hours * 3600 + dt.Days * 3600 * 24;
+        sum = dt.Seconds + dt.Minutes * 60 + dt.Hours * 3600 + dt.Days * 3600f * 24;
         return sum;
     }
 

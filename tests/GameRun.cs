@@ -7,6 +7,7 @@ using System.Diagnostics;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using Newtonsoft.Json.Linq;
 
 public sealed class GameRun : IDisposable
 {
@@ -14,15 +15,18 @@ public sealed class GameRun : IDisposable
     public readonly Dictionary<string, string> Settings = new Dictionary<string, string>();
     ConfigServer server;
 
-    public GameRun(bool withServer = true)
+    // configPath: the config JSON the server gives (default config.json beside the tests).
+    public GameRun(bool withServer = true, string configPath = null)
     {
         int port = FreePort();
         if (withServer)
         {
-            server = new ConfigServer(port, Path.Combine(AppContext.BaseDirectory, "config.json"));
+            server = new ConfigServer(port, configPath ?? Path.Combine(AppContext.BaseDirectory, "config.json"));
             server.Start();
         }
         Settings["GAME_SERVER_URL"] = "http://127.0.0.1:" + port + "/config?os=android";
+        // One seed for every run, so that a run goes the same way each time.
+        Settings["GAME_SEED"] = "1";
     }
 
     public string Play(params string[] commands)
@@ -57,7 +61,38 @@ public sealed class GameRun : IDisposable
         }
     }
 
-    static int FreePort()
+    // The config server's file with some `conf` keys changed, as a new file.
+    public static string Config(params (string key, int value)[] changes)
+    {
+        JObject config = JObject.Parse(File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "config.json")));
+        foreach (var change in changes)
+            config["conf"][change.key] = change.value;
+        string path = Path.Combine(Path.GetTempPath(), "hexland-config-" + Guid.NewGuid().ToString("N") + ".json");
+        File.WriteAllText(path, config.ToString());
+        return path;
+    }
+
+    // A value of the ES2 default save (key -> the value's bytes in base64), and writing one.
+    public byte[] Saved(string key)
+    {
+        return Convert.FromBase64String((string)JObject.Parse(File.ReadAllText(SaveFile))[key]);
+    }
+
+    public void Save(string key, byte[] value)
+    {
+        JObject save = JObject.Parse(File.ReadAllText(SaveFile));
+        save[key] = Convert.ToBase64String(value);
+        File.WriteAllText(SaveFile, save.ToString());
+    }
+
+    string SaveFile { get { return Path.Combine(SaveFolder, "es2", "default.txt"); } }
+
+    public static int Count(string text, string part)
+    {
+        return text.Split(part).Length - 1;
+    }
+
+    public static int FreePort()
     {
         TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
         listener.Start();

@@ -67,6 +67,7 @@ public sealed partial class GameEntity : Entitas.Entity {
     public void ReplaceDirection(Vector3 newDirc) => ReplaceComponent(GameComponentsLookup.Direction, new DirectionComponent { dirc = newDirc });
     public GameObjectComponent gameObject => (GameObjectComponent)GetComponent(GameComponentsLookup.GameObject);
     public bool hasGameObject => HasComponent(GameComponentsLookup.GameObject);
+    public void AddGameObject(GameObject newValue) => AddComponent(GameComponentsLookup.GameObject, new GameObjectComponent { value = newValue });
     public bool isGas { get { return HasComponent(GameComponentsLookup.Gas); } set { if (value != isGas) { if (value) AddComponent(GameComponentsLookup.Gas, new GasComponent()); else RemoveComponent(GameComponentsLookup.Gas); } } }
     public GasCurLengthComponent gasCurLength => (GasCurLengthComponent)GetComponent(GameComponentsLookup.GasCurLength);
     public void AddGasCurLength(float newGasCurLength) => AddComponent(GameComponentsLookup.GasCurLength, new GasCurLengthComponent { gasCurLength = newGasCurLength });

@@ -1,5 +1,6 @@
 // Stand-in for DarkTonic's MasterAudio and PlaylistController: nothing is heard; the calls are
-// accepted and the volumes, mute flag and started playlist are kept as given.
+// accepted and the volumes, mute flag and started playlist are kept as given; muting and unmuting
+// print one line.
 using UnityEngine;
 
 namespace DarkTonic.MasterAudio
@@ -24,11 +25,13 @@ namespace DarkTonic.MasterAudio
         public static void MuteEverything()
         {
             MixerMuted = true;
+            Debug.Log("[audio stand-in] everything muted");
         }
 
         public static void UnmuteEverything()
         {
             MixerMuted = false;
+            Debug.Log("[audio stand-in] everything unmuted");
         }
     }
 

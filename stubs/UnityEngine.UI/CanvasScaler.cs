@@ -1,5 +1,5 @@
 // Stand-in for the engine's UnityEngine.UI.CanvasScaler and ScrollRect: plain holders; nothing is
-// scaled or scrolled.
+// scaled; a ScrollRect's content is moved only by the host's drag.
 namespace UnityEngine.UI
 {
     public class CanvasScaler : MonoBehaviour
@@ -11,5 +11,6 @@ namespace UnityEngine.UI
 
     public class ScrollRect : MonoBehaviour
     {
+        public RectTransform content { get; set; }
     }
 }

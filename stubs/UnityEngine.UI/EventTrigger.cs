@@ -11,6 +11,10 @@ namespace UnityEngine.EventSystems
 
     public enum EventTriggerType
     {
+        PointerDown,
+        PointerClick,
+        BeginDrag,
+        EndDrag,
     }
 
     public class EventTrigger : MonoBehaviour

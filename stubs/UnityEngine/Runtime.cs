@@ -1,7 +1,7 @@
 // Stand-in for the engine's runtime services: UnityEngine.Time (follows Engine.Step's fixed clock),
-// Random (seedable), Application (language and network from the GAME_LANGUAGE and GAME_NETWORK
-// settings; OpenURL prints the address), Screen (settable size, portrait 1080x1920 by default),
-// Input (no device: nothing is pressed) and Debug (to standard output).
+// Random (seedable; from the GAME_SEED setting at the start), Application (language and network
+// from the GAME_LANGUAGE and GAME_NETWORK settings; OpenURL prints the address), Screen (settable size, portrait 1080x1920 by default),
+// Input (no device: only the host's Press touches the screen) and Debug (to standard output).
 using System;
 using System.Collections.Generic;
 
@@ -19,7 +19,8 @@ namespace UnityEngine
 
     public static class Random
     {
-        static System.Random rng = new System.Random();
+        // Seeded from the GAME_SEED setting when it is given, so that a run can be repeated.
+        static System.Random rng = Environment.GetEnvironmentVariable("GAME_SEED") is string seed ? new System.Random(int.Parse(seed)) : new System.Random();
 
         public static void InitState(int seed) { rng = new System.Random(seed); }
 
@@ -158,9 +159,17 @@ namespace UnityEngine
 
     public static class Input
     {
-        public static Vector3 mousePosition { get { return Vector3.zero; } }
+        static int pressFrame = -1;
+        public static Vector3 mousePosition { get; private set; }
         public static bool GetKeyDown(KeyCode key) { return false; }
-        public static bool GetMouseButtonDown(int button) { return false; }
+        public static bool GetMouseButtonDown(int button) { return button == 0 && Time.frameCount == pressFrame; }
+
+        // The host's touch: the screen is pressed at this point during the next frame.
+        public static void Press(Vector2 position)
+        {
+            mousePosition = new Vector3(position.x, position.y, 0f);
+            pressFrame = Time.frameCount + 1;
+        }
     }
 
     public static class Debug

@@ -1,6 +1,8 @@
 // Stand-in for the engine's UnityEngine.WWW and WWWForm: real HTTP through HttpClient in the
 // background (GET, or POST of the form's fields url-encoded), done after at most 10 s. A WWW is a
-// yield instruction: a coroutine that yields it resumes once it is done.
+// yield instruction: a coroutine that yields it resumes once it is done. The frames run faster than
+// the clock, so the first time a request to this machine is asked whether it is done it waits up to
+// 1 s for the answer (a local server's answer then comes at the same frame on every run).
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -27,6 +29,8 @@ namespace UnityEngine
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
+        readonly Task fetch;
+        bool asked;
         volatile bool done;
         string body = "";
         string failure;
@@ -36,7 +40,7 @@ namespace UnityEngine
         public WWW(string url, WWWForm form)
         {
             this.url = url;
-            Task.Run(() => Fetch(url, form));
+            fetch = Task.Run(() => Fetch(url, form));
         }
 
         async Task Fetch(string address, WWWForm form)
@@ -59,7 +63,16 @@ namespace UnityEngine
         }
 
         public string url { get; }
-        public bool isDone { get { return done; } }
+        public bool isDone
+        {
+            get
+            {
+                if (!asked && new Uri(url).IsLoopback)
+                    fetch.Wait(1000);
+                asked = true;
+                return done;
+            }
+        }
         public string text { get { return done ? body : ""; } }
         public string error { get { return done ? failure : null; } }
 
