@@ -36,6 +36,26 @@ public class DeathTests
         }
     }
 
+    // J14: five minutes after the launch, on another day than the last prompt, a death below the
+    // revive threshold asks for a rating; five stars record it, open the store page and go on to
+    // game over.
+    [Fact]
+    public void AfterFiveMinutesOnAnotherDayDeathAsksForARatingAndFiveStarsOpenTheStore()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.Play("wait 1");
+            string prefs = Path.Combine(run.SaveFolder, "PlayerPrefs.json");
+            File.WriteAllText(prefs, File.ReadAllText(prefs).Replace(DateTime.Today.ToString(), DateTime.Today.AddDays(-1).ToString()));
+            run.PauseFirst = TimeSpan.FromSeconds(301);
+            string output = run.Play(StartAndHitTheWall.Concat(new[] { "show", "tap Canvas/ScoreGuideUICtrl/starBtn5", "wait 1", "show" }).ToArray());
+            Assert.Contains("button Canvas/ScoreGuideUICtrl/starBtn5", output);
+            Assert.Contains("OpenURL: https://play.google.com/store/apps/details?id=", output);
+            Assert.Contains("button Canvas/GameOverUICtrl/RestartBtn", output);
+            Assert.Contains("\"scorestatu\": 1", File.ReadAllText(prefs));
+        }
+    }
+
     [Fact]
     public void ReviveWatchesAVideoAndPlaysOnAtMostThreeTimesARoundThenTheUnlockShowsOnTheMenu()
     {

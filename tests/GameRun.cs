@@ -13,6 +13,9 @@ public sealed class GameRun : IDisposable
 {
     public readonly string SaveFolder = Directory.CreateTempSubdirectory("hexland-").FullName;
     public readonly Dictionary<string, string> Settings = new Dictionary<string, string>();
+    // A pause in real time after each launch, before the commands are typed, for the rules that go
+    // by the wall clock.
+    public TimeSpan PauseFirst = TimeSpan.Zero;
     ConfigServer server;
 
     // configPath: the config JSON the server gives (default config.json beside the tests).
@@ -46,6 +49,7 @@ public sealed class GameRun : IDisposable
         {
             var error = game.StandardError.ReadToEndAsync();
             var output = game.StandardOutput.ReadToEndAsync();
+            System.Threading.Thread.Sleep(PauseFirst);
             foreach (string command in commands)
             {
                 game.StandardInput.WriteLine(command);

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -145,6 +146,20 @@ public class MatchTests
             Assert.Equal(Values(parts[1], "Canvas/MyinfoUICtrl/mySizePerText"), Values(parts[1], "Canvas/ChartCtrl/playerChart/SizeText"));
             Assert.Equal("HexSn", Values(parts[1], "Canvas/ChartCtrl/playerChart/NameText").Single());
             Assert.Equal("X0", Values(parts[1], "Canvas/MyinfoUICtrl/MyKillCountText").Single());
+        }
+    }
+
+    // J11: a player who dies with little land moves the AI rank down a step, and the new rank is
+    // saved for the next launch.
+    [Fact]
+    public void DyingSmallMovesTheAIRankDownAndSavesIt()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.Play("wait 1");
+            run.Save("CurrentAIRank", BitConverter.GetBytes(3));
+            run.Play("wait 5", "tap Canvas/MainMenuUICtrl/endlessBtn", "wait 3", "joy 0", "wait 40");
+            Assert.Equal(2, BitConverter.ToInt32(run.Saved("CurrentAIRank")));
         }
     }
 }
