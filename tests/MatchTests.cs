@@ -96,7 +96,7 @@ public class MatchTests
             string screen = run.Play(Play(Start, Enumerable.Range(0, 30).SelectMany(i => Loops("joy", 10, true).Concat(again)).ToArray()));
             Assert.Contains("text Canvas/MyinfoUICtrl/MyKillCountText: X1", screen);
             Assert.Contains("text Canvas/MyinfoUICtrl/parentTrans/HoldSizeUp(Clone)/Text: Kill", screen);
-            Assert.Contains("text Canvas/GameMainCtrl/parentTrans/LianSha(Clone)/Text: Double Kill!", screen);
+            Assert.Contains("text Canvas/GameMainCtrl/parentTrans/LianSha(Clone)/Text: First Blood!", screen);
         }
     }
 
