@@ -45,6 +45,8 @@ public class EggAwardCtrl : MonoBehaviour
 
     bool isGeting;
     Tweener tweener;
+    System.IDisposable coinSubscription;
+    System.IDisposable videoSubscription;
 
     void Start()
     {
@@ -62,12 +64,12 @@ public class EggAwardCtrl : MonoBehaviour
 
         // The red point is recomputed whenever coins or video availability change, since either
         // can switch which draw option is open.
-        GlobalPersistanceData.Instance.CoinCount.Subscribe(x =>
+        coinSubscription = GlobalPersistanceData.Instance.CoinCount.Subscribe(x =>
         {
             UpdatePointImageStatu();
         });
 
-        IAP_Ad.IsVideoADPlayable.Subscribe(value =>
+        videoSubscription = IAP_Ad.IsVideoADPlayable.Subscribe(value =>
         {
             UpdatePointImageStatu();
         });
@@ -102,14 +104,14 @@ public class EggAwardCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// Shows the red point when a video draw is left today (under 3 and a video ready) or coins
-    /// cover the cost with eggs left.
+    /// Shows the red point when a video draw is left today (under 3, a video ready and eggs left)
+    /// or coins cover the cost with eggs left.
     /// </summary>
     void UpdatePointImageStatu()
     {
         if (System.DateTime.Today == GlobalPersistanceData.Instance.eggGetDay.Value)
         {
-            if (GlobalPersistanceData.Instance.eggCountEveryDay.Value < 3 && IAP_Ad.IsVideoADPlayable.Value)
+            if (GlobalPersistanceData.Instance.eggCountEveryDay.Value < 3 && IAP_Ad.IsVideoADPlayable.Value && GlobalPersistanceData.Instance.EggList.Count > 0)
             {
                 // Only this branch null-checks pointImage; the other branches assume it is
                 // assigned.
@@ -205,14 +207,14 @@ public class EggAwardCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// Picks one visible action: video button first while daily video draws remain, else the coin
-    /// button if affordable with eggs left, else the coin-lack button.
+    /// Picks one visible action: video button first while daily video draws and eggs remain, else
+    /// the coin button if affordable with eggs left, else the coin-lack button.
     /// </summary>
     void UpdateUIShow()
     {
         if (System.DateTime.Today == GlobalPersistanceData.Instance.eggGetDay.Value)
         {
-            if (GlobalPersistanceData.Instance.eggCountEveryDay.Value < 3 && IAP_Ad.IsVideoADPlayable.Value)
+            if (GlobalPersistanceData.Instance.eggCountEveryDay.Value < 3 && IAP_Ad.IsVideoADPlayable.Value && GlobalPersistanceData.Instance.EggList.Count > 0)
             {
                 videoBtn.gameObject.SetActive(true);
                 hint.gameObject.SetActive(true);
@@ -476,11 +478,11 @@ public class EggAwardCtrl : MonoBehaviour
     }
 
     /// <summary>
-    /// Matches by sprite asset name; with no match a new empty sprite is returned.
+    /// Matches by sprite asset name; with no match null is returned.
     /// </summary>
     Sprite GetAwardSprite(string id)
     {
-        Sprite spriteGetted = new Sprite();
+        Sprite spriteGetted = null;
         for (int i = 0; i < SkinList.Count; i++)
         {
             if (SkinList[i].name == id)
@@ -530,8 +532,10 @@ public class EggAwardCtrl : MonoBehaviour
     void OnDestroy()
     {
         // The event is static, so the listener capturing this panel must go when the panel is
-        // destroyed.
+        // destroyed; so must the subscriptions that update its red point.
         UIEvent.evtTwistEggVideo.RemoveAllListeners();
+        coinSubscription?.Dispose();
+        videoSubscription?.Dispose();
     }
 
 }

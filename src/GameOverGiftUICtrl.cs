@@ -18,6 +18,10 @@ public class GameOverGiftUICtrl : MonoBehaviour
     /// removes one per open.
     /// </summary>
     private List<int> openedGift = new List<int> { 0, 1, 2 };
+    /// <summary>
+    /// Boxes opened this visit. Show clears it; OpenGift adds the box pressed.
+    /// </summary>
+    private List<Button> openedBtns = new List<Button>();
     public Button videoBtn;
     public Button getBtn;
     public CanvasGroup cg;
@@ -74,12 +78,10 @@ public class GameOverGiftUICtrl : MonoBehaviour
     
     void ClickableBtn()
     {
-        for (int a = 0; a < openedGift.Count; a++)
+        for (int a = 0; a < giftBtns.Length; a++)
         {
-            // Entries are category numbers, used here as button positions, so three buttons are
-            // assumed in category order.
-            var index = openedGift[a];
-            giftBtns[index].interactable = true;
+            // Only the boxes still closed come back; an opened box stays shut.
+            giftBtns[a].interactable = !openedBtns.Contains(giftBtns[a]);
         }
     }
 
@@ -100,13 +102,16 @@ public class GameOverGiftUICtrl : MonoBehaviour
 
     /// <summary>
     /// The category comes from RandomSkinIndex, not from which button was pressed, so any box can
-    /// show any unopened category.
+    /// show any unopened category. Every box is then disabled until a video re-enables the closed
+    /// ones, and the skin shown is unlocked.
     /// </summary>
     void OpenGift(Button btn)
     {
         //随机打开的类型
         int index = RandomSkinIndex();
         openedGift.Remove(index);
+        openedBtns.Add(btn);
+        UnclickableBtn();
 
         //根据类型选择随机用于替换的spirit
         if (index == 0)
@@ -117,6 +122,7 @@ public class GameOverGiftUICtrl : MonoBehaviour
             if(skindIndex != 0)
             {
                 btn.GetComponent<Image>().sprite = GetHeadSkinSprite(skindIndex);
+                GlobalPersistanceData.UnLockSkin(skindIndex);
             }
         }
         else if (index == 1)
@@ -125,6 +131,7 @@ public class GameOverGiftUICtrl : MonoBehaviour
             if(areaSkinIndex != 0)
             {
                 btn.GetComponent<Image>().sprite = GetAreaSkinsprite(areaSkinIndex);
+                GlobalPersistanceData.UnLockSkin(areaSkinIndex);
             }
         }
         else
@@ -133,6 +140,7 @@ public class GameOverGiftUICtrl : MonoBehaviour
             if(pathSkinIndex != 0)
             {
                 btn.GetComponent<Image>().sprite = GetPathEffectSprite(pathSkinIndex);
+                GlobalPersistanceData.UnLockSkin(pathSkinIndex);
             }
         }
 
@@ -149,8 +157,8 @@ public class GameOverGiftUICtrl : MonoBehaviour
 
     public Sprite GetHeadSkinSprite(int id) {
         // Sprites are matched by asset name equal to the skin id as a string, e.g. id 7 matches a
-        // sprite named "7". With no match a blank sprite is returned.
-        Sprite cur = new Sprite();
+        // sprite named "7". With no match null is returned.
+        Sprite cur = null;
         for (int a = 0; a < headSkinSprits.Count; a++) {
             if (headSkinSprits[a].name == id.ToString()) {
                 cur = headSkinSprits[a];
@@ -160,7 +168,7 @@ public class GameOverGiftUICtrl : MonoBehaviour
         return cur;
     }
     Sprite GetAreaSkinsprite(int id) {
-        Sprite cur = new Sprite();
+        Sprite cur = null;
         for (int a = 0; a < areaSkinSprits.Count; a++) {
             if (areaSkinSprits[a].name == id.ToString()) {
                 cur = areaSkinSprits[a];
@@ -170,7 +178,7 @@ public class GameOverGiftUICtrl : MonoBehaviour
         return cur;
     }
     public Sprite GetPathEffectSprite(int id) {
-        Sprite cur = new Sprite();
+        Sprite cur = null;
         for (int a = 0; a < pathSkinSprits.Count; a++) {
             if (pathSkinSprits[a].name == id.ToString()) {
                 cur = pathSkinSprits[a];
@@ -258,11 +266,13 @@ public class GameOverGiftUICtrl : MonoBehaviour
         cg.interactable = true;
         cg.blocksRaycasts = true;
 
-        // Reset to all three categories each time the screen opens.
+        // Reset to all three categories and closed boxes each time the screen opens.
         openedGift.Clear();
         openedGift.Add(0);
         openedGift.Add(1);
         openedGift.Add(2);
+        openedBtns.Clear();
+        ClickableBtn();
     }
 
     void Hide()

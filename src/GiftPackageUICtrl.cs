@@ -27,6 +27,8 @@ public class GiftPackageUICtrl : MonoBehaviour
     int coinCount;
     int timeSet;
     TimeSpan timeSpan;
+    IDisposable getSubscription;
+    IDisposable timeSubscription;
 
     void Start()
     {
@@ -35,7 +37,7 @@ public class GiftPackageUICtrl : MonoBehaviour
 
         // GiftPaackageGet drives the panel. True shows the claim state, false hides the claim
         // button and shows the countdown.
-        GlobalPersistanceData.Instance.GiftPaackageGet.Subscribe(x =>
+        getSubscription = GlobalPersistanceData.Instance.GiftPaackageGet.Subscribe(x =>
         {
             if (x)
             {
@@ -55,7 +57,7 @@ public class GiftPackageUICtrl : MonoBehaviour
 
         // Each new gift time is checked once against the clock. A time already past unlocks the
         // gift straight away.
-        GlobalPersistanceData.Instance.GiftGetTime.Subscribe(x =>
+        timeSubscription = GlobalPersistanceData.Instance.GiftGetTime.Subscribe(x =>
         {
             if (DateTime.Now >= x)
             {
@@ -231,6 +233,8 @@ public class GiftPackageUICtrl : MonoBehaviour
     void OnDestroy()
     {
         RemoveEvent();
+        getSubscription?.Dispose();
+        timeSubscription?.Dispose();
     }
 
     /// <summary>

@@ -674,12 +674,12 @@ public class MyinfoData : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Unity's int Random.Range excludes the upper bound. For example, min 10 and max 20 yields 10
-	/// to 19, never 20.
+	/// Unity's int Random.Range excludes the upper bound, so one is added to it. For example, min 10
+	/// and max 20 yields 10 to 20.
 	/// </summary>
 	public static int getGiftCoinCount ()
 	{
-		return Random.Range (int.Parse (getGiftpackageConfigure ().minCoin), int.Parse (getGiftpackageConfigure ().maxCoin));
+		return Random.Range (int.Parse (getGiftpackageConfigure ().minCoin), int.Parse (getGiftpackageConfigure ().maxCoin) + 1);
 	}
 
 	/// <summary>

@@ -40,9 +40,9 @@ public class ShopUICtrl : MonoBehaviour
     private int pathColorIndex=0;
     /// <summary>
     /// Shared fallback for both sprite lookups. When an ID has no match, the lookup returns
-    /// whatever sprite was found last.
+    /// whatever sprite was found last, or none before the first match.
     /// </summary>
-    private Sprite sprite=new Sprite();
+    private Sprite sprite;
 
     private Vector3 FirstPos;
     private Vector3 SecondPos;

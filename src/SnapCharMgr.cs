@@ -330,7 +330,7 @@ public class SnapCharMgr : MonoBehaviour
                 }
             }
             UpdateScrollView();
-            GlobalPersistanceData.SetCurSelSuit(GlobalPersistanceData.Instance.CurSelSuit.Value + 1);
+            GlobalPersistanceData.SetCurSelSuit(curScrollIndex - 1);
             GameCtrl.instance.NewUnlockList.Add(value);
             return;
         }
@@ -351,12 +351,12 @@ public class SnapCharMgr : MonoBehaviour
                      
                         GA_Ctrl.GA_EVENT("UnlockSkin", id, "task");
                         int index = -1;
-                        // Remembers the task id under the focused cell so that after the unlock
-                        // changes the list, both the view and CurSelSuit can follow that task. On
-                        // the default cell (index 0) nothing is refreshed.
-                        if (curScrollIndex > 0)
+                        // Remembers the task id of the selected suit so that after the unlock
+                        // changes the list, both the view and CurSelSuit can follow that task. With
+                        // the default suit selected (-1) nothing is refreshed.
+                        if (GlobalPersistanceData.Instance.CurSelSuit.Value >= 0)
                         {
-                            index = GlobalPersistanceData.Instance.UnlockTaskList[curScrollIndex - 1];
+                            index = GlobalPersistanceData.Instance.UnlockTaskList[GlobalPersistanceData.Instance.CurSelSuit.Value];
                         }
                            
                         GlobalPersistanceData.Instance.UnlockTask(id);

@@ -142,11 +142,14 @@ public class VipBuyUICtrl : MonoBehaviour
         }));
         
         
-        // Registered in Start, so an invoke before this object's Start runs is not heard.
-        UIEvent.evtVipBuyShow.AddListener((() =>
-        {
-            Show();
-        }));
+        // Registered in Start, so an invoke before this object's Start runs is not heard; removed
+        // in OnDestroy.
+        UIEvent.evtVipBuyShow.AddListener(Show);
+    }
+
+    void OnDestroy()
+    {
+        UIEvent.evtVipBuyShow.RemoveListener(Show);
     }
 
     private void Hide()

@@ -30,6 +30,7 @@ public class VipSignUI : MonoBehaviour
     public VideoPlayer video2;
     public VideoPlayer video3;
     public VideoPlayer video4;
+    System.IDisposable subscribeSubscription;
 
     void Start()
     {
@@ -80,10 +81,10 @@ public class VipSignUI : MonoBehaviour
         }));
 
         // The subscription is taken only while not yet subscribed, to pop the screen the moment a
-        // purchase succeeds; it is never disposed.
+        // purchase succeeds; it is disposed in OnDestroy.
         if (GlobalPersistanceData.Instance.IsSubscribeOpen.Value == 0)
         {
-            GlobalPersistanceData.Instance.IsSubscribeOpen.Subscribe(ret =>
+            subscribeSubscription = GlobalPersistanceData.Instance.IsSubscribeOpen.Subscribe(ret =>
             {
                 if (ret >0 )
                 {
@@ -186,5 +187,6 @@ public class VipSignUI : MonoBehaviour
 
     void OnDestroy()
     {
+        subscribeSubscription?.Dispose();
     }
 }

@@ -80,6 +80,23 @@ public class SkinTests
     }
 
     [Fact]
+    public void CarouselVideoUnlockSelectsTheNewSuitAlsoAfterTheDefaultWasChosenAgain()
+    {
+        using (GameRun run = new GameRun())
+        {
+            // Suit 21 (cell 25) by video, the default chosen again, then suit 22 (now cell 26,
+            // head 1004) by video: the new suit is the one worn, not suit 21.
+            string screen = run.Play(Then(Start, new[] {
+                "tap " + Menu + "TaskBtn", "wait 1", Drag + "-" + (25 * 350), "wait 1", "tap " + Carousel + "videoBtn", "wait 1",
+                Drag + Cell, "wait 1", "tap " + Carousel + "selectBtn", "wait 0.5",
+                Drag + "-" + (26 * 350), "wait 1", "tap " + Carousel + "videoBtn", "wait 1",
+                "tap " + Carousel + "closeBtn", "images" }));
+            Assert.DoesNotContain("error:", screen);
+            Assert.Equal("1004", Regex.Matches(screen, "image " + Menu + "curSkinHeadImage: (\\S+)").Last().Groups[1].Value);
+        }
+    }
+
+    [Fact]
     public void ThreeRevivesAdvanceTheReviveTasksAndUnlockTheirSuitWithAnInMatchHint()
     {
         // The server's revive threshold at 0% of the map, so that the starting land may be revived.
@@ -96,6 +113,23 @@ public class SkinTests
             string carousel = run.Play("wait 5", "tap " + Menu + "TaskBtn", "wait 1", Drag + "-" + (12 * 350), "wait 1", "show");
             Assert.Contains("text " + Carousel + "progressPanel/progressText: 30%", carousel);
             Assert.DoesNotContain("button " + Carousel + "selectBtn", carousel);
+        }
+    }
+
+    [Fact]
+    public void ATaskUnlockedInTheMatchAfterTheCarouselRestedOnALockedCellStillUnlocks()
+    {
+        // Two revives already counted, so the next one unlocks task 5 (head 1005).
+        using (GameRun run = new GameRun(configPath: GameRun.Config(("holdSize", 0))))
+        {
+            File.WriteAllText(Path.Combine(run.SaveFolder, "PlayerPrefs.json"), "{ \"AllReviveTimes\": 2 }");
+            string match = run.Play(Then(Start, new[] {
+                "tap " + Menu + "TaskBtn", "wait 1", Drag + "-" + (12 * 350), "wait 1", "tap " + Carousel + "closeBtn",
+                "tap " + Menu + "endlessBtn", "wait 2" },
+                Enumerable.Range(0, 20).SelectMany(i => new[] { "joy 0", "wait 1", "tap Canvas/ReviveUICtrl/ReviveBtn", "images" }).ToArray()));
+            Assert.Contains("unlock skin taskid = 5", match);
+            Assert.DoesNotContain("Exception", match);
+            Assert.Contains("image Canvas/MyinfoUICtrl/parentTrans/skinunlockhint(Clone)/item/head: 1005", match);
         }
     }
 
