@@ -40,6 +40,7 @@ public class MainMenuUICtrl : MonoBehaviour
     public Image curSkinHeadImage;
     public Image redDot;
     public bool isSettingOut = false;
+    float settingPanelY;
 
 
     bool isfirstenter = true;
@@ -79,6 +80,7 @@ public class MainMenuUICtrl : MonoBehaviour
     public CanvasGroup skindemoCg;
     public Button mainBtn;
     Coroutine cortoutineCurSkinHead;
+    Coroutine coroutineVideoDynamic;
     private int index;
     private bool isWatchVideo;
     private bool isvideodynamic;
@@ -128,9 +130,9 @@ public class MainMenuUICtrl : MonoBehaviour
         inputField.onEndEdit.AddListener((string value) => {
             GA_Ctrl.GA_EVENT("HomeScreen", "Edit Name");
             FlowAnalytics.Instance.GA_EVENT_GAME_FLOW("as");
-            // The empty check runs on the raw text, before trimming. Only a truly empty entry
-            // falls back to the default name.
-            if (value == string.Empty)
+            // The empty check runs on the trimmed text, so an entry of only spaces also falls
+            // back to the default name.
+            if (value.Trim() == string.Empty)
             {
                 GlobalPersistanceData.SetMyName("HexSnake_6893");
             }
@@ -366,25 +368,28 @@ public class MainMenuUICtrl : MonoBehaviour
             else
             {
                 isvideodynamic = true;
-                StopCoroutine("AnimVideoDynamic");
+                if (coroutineVideoDynamic != null)
+                {
+                    StopCoroutine(coroutineVideoDynamic);
+                }
                 // Only head ids 1 to 5 have dynamic frame lists, namely vipHead5 to vipHead9. Any
                 // other id leaves the image unchanged.
                 switch (headid)
                 {
                     case 1:
-                        StartCoroutine(AnimVideoDynamic(offlineSkin, vipHead5));
+                        coroutineVideoDynamic = StartCoroutine(AnimVideoDynamic(offlineSkin, vipHead5));
                         break;
                     case 2:
-                        StartCoroutine(AnimVideoDynamic(offlineSkin, vipHead6));
+                        coroutineVideoDynamic = StartCoroutine(AnimVideoDynamic(offlineSkin, vipHead6));
                         break;
                     case 3:
-                        StartCoroutine(AnimVideoDynamic(offlineSkin, vipHead7));
+                        coroutineVideoDynamic = StartCoroutine(AnimVideoDynamic(offlineSkin, vipHead7));
                         break;
                     case 4:
-                        StartCoroutine(AnimVideoDynamic(offlineSkin, vipHead8));
+                        coroutineVideoDynamic = StartCoroutine(AnimVideoDynamic(offlineSkin, vipHead8));
                         break;
                     case 5:
-                        StartCoroutine(AnimVideoDynamic(offlineSkin, vipHead9));
+                        coroutineVideoDynamic = StartCoroutine(AnimVideoDynamic(offlineSkin, vipHead9));
                         break;
                 }
             }
@@ -414,7 +419,10 @@ public class MainMenuUICtrl : MonoBehaviour
     }
     void HideOfflineCg()
     {
-        StopCoroutine("AnimVideoDynamic");
+        if (coroutineVideoDynamic != null)
+        {
+            StopCoroutine(coroutineVideoDynamic);
+        }
         isvideodynamic = false;
         // The hide is tweened over 0.2 seconds. Raycasts stay blocked until the scale tween
         // completes.
@@ -439,23 +447,26 @@ public class MainMenuUICtrl : MonoBehaviour
                 else
                 {
                     isvideodynamic = true;
-                    StopCoroutine("AnimVideoDynamic");
+                    if (coroutineVideoDynamic != null)
+                    {
+                        StopCoroutine(coroutineVideoDynamic);
+                    }
                     switch (headid)
                     {
                         case 1:
-                            StartCoroutine(AnimVideoDynamic(videoHead, vipHead5));
+                            coroutineVideoDynamic = StartCoroutine(AnimVideoDynamic(videoHead, vipHead5));
                             break;
                         case 2:
-                            StartCoroutine(AnimVideoDynamic(videoHead, vipHead6));
+                            coroutineVideoDynamic = StartCoroutine(AnimVideoDynamic(videoHead, vipHead6));
                             break;
                         case 3:
-                            StartCoroutine(AnimVideoDynamic(videoHead, vipHead7));
+                            coroutineVideoDynamic = StartCoroutine(AnimVideoDynamic(videoHead, vipHead7));
                             break;
                         case 4:
-                            StartCoroutine(AnimVideoDynamic(videoHead, vipHead8));
+                            coroutineVideoDynamic = StartCoroutine(AnimVideoDynamic(videoHead, vipHead8));
                             break;
                         case 5:
-                            StartCoroutine(AnimVideoDynamic(videoHead, vipHead9));
+                            coroutineVideoDynamic = StartCoroutine(AnimVideoDynamic(videoHead, vipHead9));
                             break;
                     }
                 }
@@ -495,7 +506,7 @@ public class MainMenuUICtrl : MonoBehaviour
 
     void InitSettingPanel()
     {
-       
+        settingPanelY = SettingPannel.transform.localPosition.y;
         SettingBtn.onClick.AddListener(() => {
             isSettingOut = !isSettingOut;
             ChangeSettingPanelMode();
@@ -576,10 +587,9 @@ public class MainMenuUICtrl : MonoBehaviour
         {
             float MuburOini = SettingPannel.transform.localPosition.y;
             Debug.LogError("true des = " + MuburOini);
-            // The move is relative to the current y position, and 240 units out is matched by 240
-            // units back. Each open must be paired with a close for the panel to return to its
-            // starting place.
-            SettingPannel.transform.DOLocalMoveY(MuburOini - 240f, 0.5f);
+            // The moves go to 240 units out from the starting y and back to it, so a tap while the
+            // panel is still moving does not shift its place.
+            SettingPannel.transform.DOLocalMoveY(settingPanelY - 240f, 0.5f);
             SettingBtn.transform.DORotate(new Vector3(0, 0, -180), 0.5f);
 
         }
@@ -587,7 +597,7 @@ public class MainMenuUICtrl : MonoBehaviour
         {
             float MuburOini = SettingPannel.transform.localPosition.y;
             Debug.LogError("false des = " + MuburOini);
-            SettingPannel.transform.DOLocalMoveY(MuburOini + 240f, 0.5f);
+            SettingPannel.transform.DOLocalMoveY(settingPanelY, 0.5f);
             SettingBtn.transform.DORotate(new Vector3(0, 0, 0), 0.5f);
         }
     }
@@ -659,7 +669,10 @@ public class MainMenuUICtrl : MonoBehaviour
             return;
         }
         isvideodynamic = false;
-        StopCoroutine("AnimVideoDynamic");
+        if (coroutineVideoDynamic != null)
+        {
+            StopCoroutine(coroutineVideoDynamic);
+        }
         skinDemoBtn.interactable = true;
         if (genVideoSkinId != -1)
         {
@@ -675,23 +688,26 @@ public class MainMenuUICtrl : MonoBehaviour
             else
             {
                 isvideodynamic = true;
-                StopCoroutine("AnimVideoDynamic");
+                if (coroutineVideoDynamic != null)
+                {
+                    StopCoroutine(coroutineVideoDynamic);
+                }
                 switch (headid)
                 {
                     case 1:
-                        StartCoroutine(AnimVideoDynamic(videoHead, vipHead5));
+                        coroutineVideoDynamic = StartCoroutine(AnimVideoDynamic(videoHead, vipHead5));
                         break;
                     case 2:
-                        StartCoroutine(AnimVideoDynamic(videoHead, vipHead6));
+                        coroutineVideoDynamic = StartCoroutine(AnimVideoDynamic(videoHead, vipHead6));
                         break;
                     case 3:
-                        StartCoroutine(AnimVideoDynamic(videoHead, vipHead7));
+                        coroutineVideoDynamic = StartCoroutine(AnimVideoDynamic(videoHead, vipHead7));
                         break;
                     case 4:
-                        StartCoroutine(AnimVideoDynamic(videoHead, vipHead8));
+                        coroutineVideoDynamic = StartCoroutine(AnimVideoDynamic(videoHead, vipHead8));
                         break;
                     case 5:
-                        StartCoroutine(AnimVideoDynamic(videoHead, vipHead9));
+                        coroutineVideoDynamic = StartCoroutine(AnimVideoDynamic(videoHead, vipHead9));
                         break;
                 }
             }

@@ -30,13 +30,17 @@ public class MissionUICtrl_Game : MonoBehaviour {
 	private float endTime;
 	private int timeOffset;
 	private Coroutine waitSecondCoroutine;
+	private System.IDisposable missionSubscription;
+	private System.IDisposable accLoginSubscription;
 	/// <summary>
 	/// Each change of CurrentMission rebinds the handlers for the mission at that index. A value
-	/// reaching this while CurrentGameStatu is not none is ignored.
+	/// reaching this while CurrentGameStatu is not none is ignored. The subscription of the last
+	/// Init is disposed first, so only one stays.
 	/// </summary>
 	void Init()
 	{
-		GlobalPersistanceData.Instance.CurrentMission.Subscribe(x=>{
+		if(missionSubscription != null) missionSubscription.Dispose();
+		missionSubscription = GlobalPersistanceData.Instance.CurrentMission.Subscribe(x=>{
 			if(GlobalPersistanceData.Instance.CurrentGameStatu.Value != (int)GameStatusType.none) return;
 			// MissionOrderList maps the current mission index to the mission key that selects the
 			// handlers.
@@ -108,28 +112,28 @@ public class MissionUICtrl_Game : MonoBehaviour {
 					}
 					break;
 				case "mission9":
-					if(GlobalPersistanceData.Instance.MissionStatus.Value.missionStatuDic.ContainsKey("mission8"))
+					if(GlobalPersistanceData.Instance.MissionStatus.Value.missionStatuDic.ContainsKey("mission9"))
 					{
 						RemoveEvent();
 						EventMission.evtAddEggCount.AddListener(AddEggCount);
 					}
 					break;
 				case "mission10":
-					if(GlobalPersistanceData.Instance.MissionStatus.Value.missionStatuDic.ContainsKey("mission8"))
+					if(GlobalPersistanceData.Instance.MissionStatus.Value.missionStatuDic.ContainsKey("mission10"))
 					{
 						RemoveEvent();
 						EventMission.evtAddGames.AddListener(AddGames);
 					}
 					break;
 				case "mission11":
-					if(GlobalPersistanceData.Instance.MissionStatus.Value.missionStatuDic.ContainsKey("mission8"))
+					if(GlobalPersistanceData.Instance.MissionStatus.Value.missionStatuDic.ContainsKey("mission11"))
 					{
 						RemoveEvent();
-						GlobalPersistanceData.Instance.AccLogin_mission.Subscribe(value=>{AccLogin(value);});
+						accLoginSubscription = GlobalPersistanceData.Instance.AccLogin_mission.Subscribe(value=>{AccLogin(value);});
 					}
 					break;
 				case "mission12":
-					if(GlobalPersistanceData.Instance.MissionStatus.Value.missionStatuDic.ContainsKey("mission8"))
+					if(GlobalPersistanceData.Instance.MissionStatus.Value.missionStatuDic.ContainsKey("mission12"))
 					{
 						RemoveEvent();
 					}
@@ -218,6 +222,7 @@ public class MissionUICtrl_Game : MonoBehaviour {
 		EventMission.evtAddGetCoin.RemoveListener(AddGetCoin);
 		EventMission.evtAddEggCount.RemoveListener(AddEggCount);
 		EventMission.evtAddGames.RemoveListener(AddGames);
+		if(accLoginSubscription != null) accLoginSubscription.Dispose();
 	}
 
 	/// <summary>
@@ -634,10 +639,10 @@ public class MissionUICtrl_Game : MonoBehaviour {
 	#endregion
 	void OpenUI()
 	{
-	    // This stops every coroutine on this component, not only a running OpenAnim, before the
-	    // banner replays from the start.
-	    StopAllCoroutines();
-		StartCoroutine(OpenAnim());
+	    // Only a running OpenAnim is stopped, so the match's ten second wait and a pending coin
+	    // reward go on, before the banner replays from the start.
+	    StopCoroutine("OpenAnim");
+		StartCoroutine("OpenAnim");
     }
 
 	/// <summary>

@@ -17,6 +17,7 @@ public class MissionUICtrl_Menu : MonoBehaviour
     public Button skipBtn;
     public CanvasGroup skipCg;
     private Mission_8_Configure config8;
+    private System.IDisposable missionSubscription, accLoginSubscription, skinCountSubscription;
     // Start is called before the first frame update
     void Start()
     {
@@ -56,12 +57,16 @@ public class MissionUICtrl_Menu : MonoBehaviour
     }
 
     /// <summary>
-    /// Runs on each return to the main UI and binds the panel to CurrentMission. Each call adds
-    /// another subscription.
+    /// Runs on each return to the main UI and binds the panel to CurrentMission. Each call disposes
+    /// the subscription of the last call before it adds its own.
     /// </summary>
     void Init()
     {
-        GlobalPersistanceData.Instance.CurrentMission.Subscribe(x => 
+        if (missionSubscription!=null)
+        {
+            missionSubscription.Dispose();
+        }
+        missionSubscription=GlobalPersistanceData.Instance.CurrentMission.Subscribe(x => 
         {
             // Mission changes are only drawn while the game is in the menu; during play this
             // handler returns.
@@ -249,12 +254,12 @@ public class MissionUICtrl_Menu : MonoBehaviour
                 }
                     break;
                 case "mission11":
-                    // Also drops the coin, egg and skin listeners, since logins are counted
-                    // through the subscription below.
+                    // Also drops the coin, egg and skin listeners and the last login and skin
+                    // subscriptions, since logins are counted through the subscription below.
                     RemoveEvent();
                     // This subscription runs for every later login value, so it checks the current
                     // mission again itself before touching the panel.
-                    GlobalPersistanceData.Instance.AccLogin_mission.Subscribe(accDay =>
+                    accLoginSubscription=GlobalPersistanceData.Instance.AccLogin_mission.Subscribe(accDay =>
                     {
                         if (GlobalPersistanceData.Instance.MissionOrderList[GlobalPersistanceData.Instance.CurrentMission.Value].Order!="mission11")
                         {
@@ -301,7 +306,7 @@ public class MissionUICtrl_Menu : MonoBehaviour
                     EventMission.evtGetSkin.AddListener(GetSkin);
                     // Like mission 11, progress is pushed through the reactive count. The
                     // evtGetSkin listener feeds that count.
-                    GlobalPersistanceData.Instance.GetSkinCount_mission.Subscribe(count=>
+                    skinCountSubscription=GlobalPersistanceData.Instance.GetSkinCount_mission.Subscribe(count=>
                     {
                         if (GlobalPersistanceData.Instance.MissionOrderList[GlobalPersistanceData.Instance.CurrentMission.Value].Order!="mission12")
                         {
@@ -728,13 +733,22 @@ public class MissionUICtrl_Menu : MonoBehaviour
         GetReward(config8.RewardType,config8.Reward);
     }
     /// <summary>
-    /// The parameter is ignored; all three mission listeners are always removed.
+    /// The parameter is ignored; all three mission listeners and both mission subscriptions are
+    /// always removed.
     /// </summary>
     void RemoveEvent(int mission=0)
     {
         EventMission.evtAddGetCoin.RemoveListener(AddGetCoin);
         EventMission.evtAddEggCount.RemoveListener(AddEggCount);
         EventMission.evtGetSkin.RemoveListener(GetSkin);
+        if (accLoginSubscription!=null)
+        {
+            accLoginSubscription.Dispose();
+        }
+        if (skinCountSubscription!=null)
+        {
+            skinCountSubscription.Dispose();
+        }
     }
 
     /// <summary>

@@ -35,12 +35,15 @@ public class MyinfoUICtrl : MonoBehaviour {
 
     public CanvasGroup canvasGroup;
     public int singleStartTime;
+    private IDisposable firstPlayerSubscription;
+    private IDisposable bestSizeSubscription;
     void Start () {
         gameFeedBack = Resources.Load<GameObject>("HoldSizeUp");
         goSkinHint = Resources.Load<GameObject>("skinunlockhint");
         ctx = Contexts.sharedInstance;
-        // These four handlers are removed in OnDestroy with the same matchers; any handler added
-        // here needs a matching removal there.
+        // These four handlers are removed in OnDestroy with the same matchers, as are the two
+        // subscriptions and the listener below; any handler added here needs a matching removal
+        // there.
         ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.HoldSize)).OnEntityAdded += AddSizePercent;
         ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.KillCount)).OnEntityAdded += AddKillCount;
         ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.HoldSize)).OnEntityUpdated += UpdateSizePercent;
@@ -48,7 +51,7 @@ public class MyinfoUICtrl : MonoBehaviour {
 
         // firstPlayer true means the tutorial is up, so this panel stays hidden until the flag
         // turns false.
-        GlobalPersistanceData.Instance.firstPlayer.Subscribe(x =>
+        firstPlayerSubscription = GlobalPersistanceData.Instance.firstPlayer.Subscribe(x =>
         {
             if (!x)
             {
@@ -67,7 +70,7 @@ public class MyinfoUICtrl : MonoBehaviour {
          
         // The label is rebuilt in the current language on every change of the endless best, e.g. a
         // localized prefix then "37.5%".
-        GlobalPersistanceData.Instance.BestSizePercent_Endless.Subscribe(value => bestRecordText.text = MyinfoData.getText(115, GlobalPersistanceData.Instance.CurrentLanguage.Value) + value + "%");
+        bestSizeSubscription = GlobalPersistanceData.Instance.BestSizePercent_Endless.Subscribe(value => bestRecordText.text = MyinfoData.getText(115, GlobalPersistanceData.Instance.CurrentLanguage.Value) + value + "%");
         iPhoneXShow();
         GameEvent.evtUnlockTaskCtrl.AddListener(NewTaskUnlocked);
     }
@@ -232,6 +235,9 @@ public class MyinfoUICtrl : MonoBehaviour {
         ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.KillCount)).OnEntityAdded -= AddKillCount;
         ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.HoldSize)).OnEntityUpdated -= UpdateSizePercent;
         ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.KillCount)).OnEntityUpdated -= UpdateKillCount;
+        firstPlayerSubscription.Dispose();
+        bestSizeSubscription.Dispose();
+        GameEvent.evtUnlockTaskCtrl.RemoveListener(NewTaskUnlocked);
     }
 
     #region myget

@@ -13,8 +13,8 @@ public class NameUICtrl : MonoBehaviour
     public RectTransform NameRect;//血条和名称的父挂载
     public GameObject NameGo;
     /// <summary>
-    /// Both maps are static and outlive this object; OnDestroy clears only NameDic, so NameTextDic
-    /// can keep ids whose labels were destroyed.
+    /// Both maps are static and outlive this object; OnDestroy clears both, so no id keeps a label
+    /// that was destroyed with it.
     /// </summary>
     public static Dictionary<int, RectTransform> NameDic = new Dictionary<int, RectTransform>();//存储所有玩家血条和名称对象
     public static Dictionary<int, TextMesh> NameTextDic = new Dictionary<int, TextMesh>();//存储所有玩家血条和名称对象
@@ -164,6 +164,7 @@ public class NameUICtrl : MonoBehaviour
     private void OnDestroy()
     {
         NameDic.Clear();
+        NameTextDic.Clear();
         StopAllCoroutines();
         gamectx.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.Name, GameMatcher.Position)).OnEntityAdded -= AddName;//当绑定了组件时生成血条和名称
         gamectx.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.Name, GameMatcher.Position)).OnEntityUpdated -= UpdateNamePos;

@@ -39,12 +39,15 @@ public class SmallMapUI : MonoBehaviour
     int playernum;
     public Image warning_Chinese;
     public Image warning_English;
+    IDisposable languageSubscription;
+    IDisposable gameModelSubscription;
+    bool handlersAdded;
 
     void Start()
     {
         // Only Chinese and English have their own warning image. Any other language leaves both
         // images as they were.
-        GlobalPersistanceData.Instance.CurrentLanguage.Subscribe(value =>
+        languageSubscription = GlobalPersistanceData.Instance.CurrentLanguage.Subscribe(value =>
           {
               switch (value)
               {
@@ -95,13 +98,18 @@ public class SmallMapUI : MonoBehaviour
 
         ctx = Contexts.sharedInstance;
 
-        // Each time the model turns to Battlegrounds, another copy of every handler is added.
-        // OnDestroy removes only one copy per handler.
-        GlobalPersistanceData.Instance.CurrentGameModel.Subscribe(x =>
+        // The handlers are added the first time the model turns to Battlegrounds and stay, so
+        // OnDestroy removes the one copy of each.
+        gameModelSubscription = GlobalPersistanceData.Instance.CurrentGameModel.Subscribe(x =>
           {
               if(x==GameModel.Battlegrounds)
               {
                   canvasGroup.alpha = 1;
+                  if (handlersAdded)
+                  {
+                      return;
+                  }
+                  handlersAdded = true;
                   ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.Position)).OnEntityUpdated += SmallMapMoveUpdate;
                   ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.KillByWho)).OnEntityUpdated += UpdateDeathMessage;
                   ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Gas, GameMatcher.GasCurLength, GameMatcher.GasRestart)).OnEntityUpdated += UpdateDrawGas;
@@ -257,6 +265,8 @@ public class SmallMapUI : MonoBehaviour
         ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.GasState, GameMatcher.GasStaticTime, GameMatcher.GasMoveTime)).OnEntityUpdated -= CountDown;
         ctx.game.GetGroup(GameMatcher.GasState).OnEntityUpdated -= Warning;
         ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.NoHealth, GameMatcher.Rank)).OnEntityUpdated -= CurrentPlayerCount;
+        languageSubscription.Dispose();
+        gameModelSubscription.Dispose();
     }
 
 

@@ -216,6 +216,26 @@ public class EconomyTests
         }
     }
 
+    // J32: a mission done in the first ten seconds of a match (rank 5, reached at the start) still
+    // lets the match count for the next one, "play 3 games".
+    [Fact]
+    public void AMatchCountsForTheGamesMissionAfterAMissionDoneInItsFirstSeconds()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.Play("wait 1");
+            // The second mission of the order becomes the rank mission, before the games mission.
+            byte[] order = run.Saved("MissionOrderList");
+            System.Text.Encoding.ASCII.GetBytes("mission4").CopyTo(order, System.Text.Encoding.ASCII.GetString(order).IndexOf("mission2"));
+            run.Save("MissionOrderList", order);
+            run.Save("CurrentMission", BitConverter.GetBytes(1));
+            string screen = run.Play(new[] { "wait 5", "show" }.Concat(Games(1)).Append("show").ToArray());
+            Assert.Contains("describeText: Reach rank 5 in one game", screen);
+            Assert.Contains("describeText: Play 3 games", screen);
+            Assert.Contains("statuText: 1/3", screen);
+        }
+    }
+
     // J34: the rank button opens the leaderboard stand-in; the best area is reported at start and
     // again when a game raises it.
     [Fact]

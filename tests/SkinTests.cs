@@ -114,6 +114,23 @@ public class SkinTests
         }
     }
 
+    // Back at the menu after each match, a new featured skin is rolled: only its animation plays,
+    // each of its frames held for three frames.
+    [Fact]
+    public void BackAtTheMenuOnlyTheNewFeaturedSkinIsAnimated()
+    {
+        using (GameRun run = new GameRun())
+        {
+            string[] game = { "tap " + Menu + "endlessBtn", "wait 1", "joy 0", "wait 30", "tap Canvas/GameOverUICtrl/RestartBtn", "wait 1", "tap Canvas/RemoveInterUICtrl/closeBtn", "wait 2" };
+            string[] frames = Enumerable.Range(0, 12).SelectMany(i => new[] { "images", "wait 0.0167" }).ToArray();
+            string screen = run.Play(Then(Start, game, game, frames));
+            string[] sprites = Regex.Matches(screen, "image " + Menu + "videoHead: (\\S+)").Select(m => m.Groups[1].Value).ToArray();
+            Assert.Equal(12, sprites.Length);
+            Assert.Single(sprites.Select(s => s.Substring(0, s.IndexOf('['))).Distinct());
+            Assert.True(sprites.Distinct().Count() <= 5, string.Join(" ", sprites));
+        }
+    }
+
     [Fact]
     public void BackAtTheMenuEachNewUnlockIsShownInTurn()
     {
