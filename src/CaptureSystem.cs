@@ -122,11 +122,11 @@ public class CaptureSystem : ReactiveSystem<GameEntity>
 
         signToCapture(game);
 
-        // The scan starts one column and one row outside the capture box; mapStatus there was not
-        // set in this run, so it may hold values left from earlier runs.
-        for (int i = (int)game.captureBoundary.minX.x - 1; i < game.captureBoundary.maxX.x + 1; i++)
+        // The scan covers the capture box, whose mapStatus signToCapture has just set; a region
+        // outside the box is never enclosed.
+        for (int i = (int)game.captureBoundary.minX.x; i < game.captureBoundary.maxX.x + 1; i++)
         {
-            for (int j = (int)game.captureBoundary.minY.y - 1; j < game.captureBoundary.maxY.y + 1; j++)
+            for (int j = (int)game.captureBoundary.minY.y; j < game.captureBoundary.maxY.y + 1; j++)
             {
                 // TestArea clears every cell it visits, so each unowned region is tested once; a
                 // region is filled only if its flood never leaves the box.

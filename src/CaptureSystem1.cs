@@ -97,6 +97,9 @@ public class CaptureSystem1 : ReactiveSystem<GameEntity>
 
             for (int i = (int)game.captureBoundary.minX.x - 1; i <= game.captureBoundary.maxX.x + 1; i++)
             {
+                // A column without an own tile keeps this empty span, so it adds no candidates.
+                minY = (int)game.captureBoundary.maxY.y + 1;
+                maxY = minY - 1;
                 for (int j = (int)game.captureBoundary.minY.y - 1; j <= game.captureBoundary.maxY.y + 1; j++)
                 {
                     point = Vector2.right * i + Vector2.up * j;
@@ -117,9 +120,9 @@ public class CaptureSystem1 : ReactiveSystem<GameEntity>
                             if (map.captureID == game.iD.id)
                             {
                                 y = j;
+                                minY = j;
                                 // Walks down from the player's own tile, adding cells that touch
-                                // the player's territory; minY keeps j from the last accepted
-                                // cell.
+                                // the player's territory; minY keeps the row of that own tile.
                                 while (y >= game.captureBoundary.minY.y + 1)
                                 {
                                     y--;
@@ -129,11 +132,10 @@ public class CaptureSystem1 : ReactiveSystem<GameEntity>
                                         index = MapTools.instance.getMapsIndex(point);
                                         map = MapTools.instance.getMaps(index);
                                         map.type = 0;
-                                        // Dictionary.Add throws on a duplicate key, and the passes
-                                        // over the same column can reach the same index more than
-                                        // once.
+                                        // Dictionary.Add throws on a duplicate key; the walks and
+                                        // the span between minY and maxY take separate rows of the
+                                        // column.
                                         dic.Add(index, index);
-                                        minY = j;
                                         MapTools.instance.setMapsStatus(map);
                                     }
                                     else
@@ -148,8 +150,8 @@ public class CaptureSystem1 : ReactiveSystem<GameEntity>
                         MapTools.instance.setMapsStatus(map);
                     }
                 }
-                // minY and maxY are fields, so when nothing in this column set them they keep
-                // values from an earlier column or an earlier call.
+                // minY is the row of this column's lowest own tile; this pass finds the highest one
+                // and keeps its row in maxY.
                 for (int k = (int)game.captureBoundary.maxY.y + 1; k >= minY; k--)
                 {
                     if (i == (int)game.captureBoundary.minX.x - 1 || i == (int)game.captureBoundary.maxX.x + 1)
@@ -164,7 +166,9 @@ public class CaptureSystem1 : ReactiveSystem<GameEntity>
                         if (map.captureID == game.iD.id)
                         {
                             y = k;
-                            while (y <= game.captureBoundary.maxY.y + 1)
+                            maxY = k;
+                            // Walks up inside the box, as the walk down does.
+                            while (y <= game.captureBoundary.maxY.y - 1)
                             {
                                 y++;
                                 point = Vector2.right * i + Vector2.up * y;
@@ -174,7 +178,6 @@ public class CaptureSystem1 : ReactiveSystem<GameEntity>
                                     map = MapTools.instance.getMaps(index);
                                     map.type = 0;
                                     dic.Add(index, index);
-                                    maxY = k;
                                     MapTools.instance.setMapsStatus(map);
                                 }
                                 else
@@ -377,8 +380,8 @@ public class CaptureSystem1 : ReactiveSystem<GameEntity>
         return b;
     }
     /// <summary>
-    /// Unlike CaptureSystem, this version takes no rival tiles and kills no one, and the else-if
-    /// chain grows at most one side of the box per tile.
+    /// Unlike CaptureSystem, this version takes no rival tiles and kills no one; the box grows on
+    /// every side that the tile lies beyond.
     /// </summary>
     private void setMyCapture(int index, GameEntity player)
     {
@@ -408,15 +411,15 @@ public class CaptureSystem1 : ReactiveSystem<GameEntity>
         {
             player.captureBoundary.maxX = map.mapPosition;
         }
-        else if (map.mapPosition.x < player.captureBoundary.minX.x)
+        if (map.mapPosition.x < player.captureBoundary.minX.x)
         {
             player.captureBoundary.minX = map.mapPosition;
         }
-        else if (map.mapPosition.y > player.captureBoundary.maxY.y)
+        if (map.mapPosition.y > player.captureBoundary.maxY.y)
         {
             player.captureBoundary.maxY = map.mapPosition;
         }
-        else if (map.mapPosition.y < player.captureBoundary.minY.y)
+        if (map.mapPosition.y < player.captureBoundary.minY.y)
         {
             player.captureBoundary.minY = map.mapPosition;
         }

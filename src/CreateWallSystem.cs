@@ -47,7 +47,10 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
         {
             // The left and right corner tiles sit off = 2/3 of the map length columns away from
             // the centre. For example, mapLength 30 gives off 20, so the corners are at x ± 20.
+            // An odd off is rounded up to even (mapLength 32 gives 22): an odd one puts the corners
+            // on even columns, where the walks below never land on their end tiles.
             int off = mapLength * 2 / 3;
+            off += off % 2;
             Vector2 center1 = centerMapPosition;
             Vector2 center2 = centerMapPosition;
             center1.x += off;

@@ -21,7 +21,10 @@ public class HoldSizeSystem : ReactiveSystem<GameEntity>
                 {
                     point = Vector2.right * i + Vector2.up * j;
                     map = MapTools.instance.getMapes(point);
-                    size++;
+                    if ((map.mapType == 2 || map.mapType == 4) && map.captureID == e.iD.id)
+                    {
+                        size++;
+                    }
                 }
             }
             e.ReplaceHoldSize(size);

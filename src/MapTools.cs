@@ -104,13 +104,13 @@ public class MapTools : MonoBehaviour
     Vector3 _worldPosition = Vector3.zero;
     /// <summary>
     /// Scans every tile. Any tile closer than hexagonLength overwrites the result, so the last
-    /// matching tile in dictionary order is returned. If nothing matches, the result of the
-    /// previous call comes back.
+    /// matching tile in dictionary order is returned. If nothing matches, nullMap comes back.
     /// </summary>
     public Map getMap(Vector3 worldPosition)
     {
         _worldPosition = worldPosition;
         _worldPosition.z = 0;
+        _map = nullMap;
         foreach (KeyValuePair<Vector2,Map> item in mapDic)
         {
             if(item.Value.worldPosition == _worldPosition)
@@ -220,12 +220,12 @@ public class MapTools : MonoBehaviour
          
         // First rejects anything outside the bounding box of the hexagon. A point exactly on the
         // edge counts as outside.
-        if (Mathf.Abs(worldPosition.x - mapCenterWorldPosition.x) >= (System.Single.Parse(MyinfoData.getMapInfoConfigure(1).length)) * MapSetting.hexagonLength * value
-                || Mathf.Abs(worldPosition.y - mapCenterWorldPosition.y) >= (System.Single.Parse(MyinfoData.getMapInfoConfigure(1).length)) * MapSetting.hexagonLength * MapSetting.sine60 * value )
+        if (Mathf.Abs(worldPosition.x - mapCenterWorldPosition.x) >= (System.Single.Parse(MyinfoData.getMapInfoConfigure(GameCtrl.mapId).length)) * MapSetting.hexagonLength * value
+                || Mathf.Abs(worldPosition.y - mapCenterWorldPosition.y) >= (System.Single.Parse(MyinfoData.getMapInfoConfigure(GameCtrl.mapId).length)) * MapSetting.hexagonLength * MapSetting.sine60 * value )
                 {
                     inWall = false;
                 }
-                else if (Mathf.Abs(worldPosition.x - mapCenterWorldPosition.x) >= (System.Single.Parse(MyinfoData.getMapInfoConfigure(1).length)) * MapSetting.hexagonLength * value
+                else if (Mathf.Abs(worldPosition.x - mapCenterWorldPosition.x) >= (System.Single.Parse(MyinfoData.getMapInfoConfigure(GameCtrl.mapId).length)) * MapSetting.hexagonLength * value
                          - Mathf.Abs(worldPosition.y - mapCenterWorldPosition.y) * MapSetting.tan30)
                 {
                     inWall = false;
@@ -274,8 +274,10 @@ public class MapTools : MonoBehaviour
         if (mapCenter.x % 2 == 1)
         {
             // Integer truncation, for example currentlength 9 gives 6 and currentlength 10 gives
-            // 6.
+            // 6. An odd result is rounded up to even, as for the wall: from an odd length the
+            // walks below never land on their end cells.
             int length = (int)(currentlength * 2 / 3);
+            length += length % 2;
             Vector2 c0 = mapCenter;
             Vector2 c1 = mapCenter;
             c0.x +=  length;
@@ -1108,8 +1110,9 @@ public class MapTools : MonoBehaviour
             else
             {
                 // Inverted, so that only positions outside the screen margin are accepted for
-                // others.
-                isScreen = !isInScreen(map.worldPosition);    //true False 出屏幕 返回true
+                // others. With areaRenderer off isInScreen is always true, so any position is
+                // accepted then.
+                isScreen = !AIActionCtrl.instance.areaRenderer || !isInScreen(map.worldPosition);    //true False 出屏幕 返回true
             }
                 if (inWall(map, length) && IsAvaliablePosition(map, 1) && isScreen)
                 {
@@ -1328,6 +1331,7 @@ public class MapTools : MonoBehaviour
     {
         _worldPosition = worldPosition;
         _worldPosition.z = 0;
+        _map = nullMap;
         Map m;
         Map[,] maps = mapes;
         int numX = maps.GetLength(0);

@@ -208,6 +208,7 @@ public class PlayerOccupationSystem : ReactiveSystem<GameEntity> {
 				for (int j = miny - 1; j <= maxy + 1; j++) {
 					point = Vector2.right * i + Vector2.up * j;
 					map = MapTools.instance.getMapes(point);
+					index = MapTools.instance.getMapsIndex(point);
 					if (status[index] == 1) {
 						count ++;
 

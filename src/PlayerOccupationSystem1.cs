@@ -105,10 +105,11 @@ public class PlayerOccupationSystem1 : ReactiveSystem<GameEntity> {
 			minY = (int)item.captureBoundary.minY.y;
 			maxY = (int)item.captureBoundary.maxY.y;
 
-			// Cells inside the old bounds are pre-marked 1 when they are owned by this player. The
-			// flood fill later upgrades the reachable ones to 2.
-			for (int i = (int)item.captureBoundary.minX.x; i <= item.captureBoundary.maxX.x; i++) {
-                for (int j = (int)item.captureBoundary.minY.y; j <= item.captureBoundary.maxY.y; j++) {
+			// Cells inside the old bounds and the ring around them that the scan below reads are
+			// reset, and pre-marked 1 when they are owned by this player, so no mark of a player
+			// handled before stays. The flood fill later upgrades the reachable ones to 2.
+			for (int i = minX - 1; i <= maxX + 1; i++) {
+                for (int j = minY - 1; j <= maxY + 1; j++) {
                     map = MapTools.instance.getMapes(i, j);
 					status[i, j] = 0;
 					if (map.mapType == 2 || map.mapType == 4) {

@@ -86,9 +86,11 @@ public class PlayerSignSystem : ReactiveSystem<GameEntity>
                 {
                     game.ReplaceNoHealth(true);
                 }
-                // A killer id of -1 means the wall caused the death.
+                // A killer id of -1 means the wall caused the death; a dead player marks and kills
+                // nothing more.
                 game.ReplaceKillByWho(-1, "wall");
                 //墙
+                return;
             }
             if (map.mapType == MapType.sign || map.mapType == MapType.signPath)
             {

@@ -85,6 +85,8 @@ public class WillCaptureSystem  : ReactiveSystem<GameEntity> {
             // Each column is scanned from both ends to find its lowest and highest owned cell;
             // only the span between them can be enclosed.
             for (int i = (int)game.captureBoundary.minX.x - 1; i <= game.captureBoundary.maxX.x + 1; i++) {
+                minY=0;
+                maxY=0;
                 for (int j = (int)game.captureBoundary.minY.y - 1; j <= game.captureBoundary.maxY.y + 1; j++) {
                     point = Vector2.right * i + Vector2.up * j;
                     index=MapTools.instance.getMapsIndex(point);
@@ -106,8 +108,8 @@ public class WillCaptureSystem  : ReactiveSystem<GameEntity> {
                     } 
                 }
                 // A column with fewer than two distinct owned cells has no interior span and is
-                // skipped; minY and maxY keep values from earlier columns, so this test reads
-                // whatever they last held.
+                // skipped; minY and maxY are reset for each column, so a column without owned
+                // cells is skipped too.
                 if(maxY>minY){
                     for (int j =minY; j <= maxY; j++) {                   
                     point = Vector2.right * i + Vector2.up * j;
@@ -312,15 +314,18 @@ public class WillCaptureSystem  : ReactiveSystem<GameEntity> {
         }
 
         MapTools.instance.setMapsStatus (map);
-        // Only one bound grows per call because of the else chain; a cell beyond both an x and a y
-        // bound widens only the x one.
+        // Each bound that the cell lies beyond grows, so a diagonal cell widens both an x and a y
+        // bound.
         if (map.mapPosition.x > player.captureBoundary.maxX.x) {
             player.captureBoundary.maxX = map.mapPosition;
-        } else                 if (map.mapPosition.x < player.captureBoundary.minX.x) {
+        }
+        if (map.mapPosition.x < player.captureBoundary.minX.x) {
             player.captureBoundary.minX = map.mapPosition;
-        } else                 if (map.mapPosition.y > player.captureBoundary.maxY.y) {
+        }
+        if (map.mapPosition.y > player.captureBoundary.maxY.y) {
             player.captureBoundary.maxY = map.mapPosition;
-        } else                 if (map.mapPosition.y < player.captureBoundary.minY.y) {
+        }
+        if (map.mapPosition.y < player.captureBoundary.minY.y) {
             player.captureBoundary.minY = map.mapPosition;
         }
     }
