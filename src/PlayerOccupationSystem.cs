@@ -69,10 +69,10 @@ public class PlayerOccupationSystem : ReactiveSystem<GameEntity> {
 			var miny = (int)item.captureBoundary.minY.y;
 			var maxy = (int)item.captureBoundary.maxY.y;
 
-			// Only cells inside the previous bounds are reset; status marks outside them can
-			// remain from an earlier pass.
-			for (int i = (int)item.captureBoundary.minX.x; i <= item.captureBoundary.maxX.x; i++) {
-                for (int j = (int)item.captureBoundary.minY.y; j <= item.captureBoundary.maxY.y; j++) {
+			// Cells inside the previous bounds and the ring around them that the scan below reads
+			// are reset, so no mark of a player handled before stays.
+			for (int i = minx - 1; i <= maxx + 1; i++) {
+                for (int j = miny - 1; j <= maxy + 1; j++) {
                     point = Vector2.right * i + Vector2.up * j;
 					index = MapTools.instance.getMapsIndex(point);
 					status[index] = 0;
