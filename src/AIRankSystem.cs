@@ -1,5 +1,6 @@
 using Entitas;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 /// <summary>
 /// After the human player runs out of health, moves the AI difficulty rank up or down and
@@ -43,7 +44,7 @@ public class AIRankSystem : ReactiveSystem<GameEntity>
                     }
 
                 }
-                else if (e.holdSize.size / 100 < float.Parse(upordown.downsize))//mass down
+                else if (e.holdSize.size / 100 < float.Parse(upordown.downsize, CultureInfo.InvariantCulture))//mass down
                 {
                     currentRank -= 1;
                 }
@@ -107,20 +108,20 @@ public class AIRankSystem : ReactiveSystem<GameEntity>
                 // Both wait arguments get waitTime times FPSCtrl.FPS; a waitTime of 2 at 30 gives
                 // 60.
                 j.ReplaceAINewConfig(
-                      float.Parse(ai1.signCount),
-                      float.Parse(ai1.signAttackDistance),
-                      float.Parse(ai1.signMoveBack),
-                      float.Parse(ai1.captureDistance),
-                      float.Parse(ai1.captureEscapeDistance),
-                      float.Parse(ai1.captureMoveBack),
-                      float.Parse(ai1.moveMinDistance),
-                      float.Parse(ai1.moveMaxDistance),
-                      float.Parse(ai1.waitTime) * FPSCtrl.FPS,
-                      float.Parse(ai1.waitTime) * FPSCtrl.FPS,
+                      float.Parse(ai1.signCount, CultureInfo.InvariantCulture),
+                      float.Parse(ai1.signAttackDistance, CultureInfo.InvariantCulture),
+                      float.Parse(ai1.signMoveBack, CultureInfo.InvariantCulture),
+                      float.Parse(ai1.captureDistance, CultureInfo.InvariantCulture),
+                      float.Parse(ai1.captureEscapeDistance, CultureInfo.InvariantCulture),
+                      float.Parse(ai1.captureMoveBack, CultureInfo.InvariantCulture),
+                      float.Parse(ai1.moveMinDistance, CultureInfo.InvariantCulture),
+                      float.Parse(ai1.moveMaxDistance, CultureInfo.InvariantCulture),
+                      float.Parse(ai1.waitTime, CultureInfo.InvariantCulture) * FPSCtrl.FPS,
+                      float.Parse(ai1.waitTime, CultureInfo.InvariantCulture) * FPSCtrl.FPS,
                       bool.Parse(ai1.gotoPlayer),
-                      float.Parse(ai1.size),
-                      float.Parse(ai1.aiSignDistance),
-                      float.Parse(ai1.aiSignAngle)
+                      float.Parse(ai1.size, CultureInfo.InvariantCulture),
+                      float.Parse(ai1.aiSignDistance, CultureInfo.InvariantCulture),
+                      float.Parse(ai1.aiSignAngle, CultureInfo.InvariantCulture)
                       );
                 ii++;
             }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Entitas;
 using UnityEngine;
 
@@ -47,7 +48,7 @@ public class AISystem1 : IInitializeSystem, IExecuteSystem
                     if (item.speed.speed == 0)
                     {
                         item.ReplaceSpeed(
-                            float.Parse(MyinfoData.getPlayerPropertyConfigure(1).moveSpeed) *
+                            float.Parse(MyinfoData.getPlayerPropertyConfigure(1).moveSpeed, CultureInfo.InvariantCulture) *
                             MapSetting.hexagonLength);
                     }
 

@@ -7,6 +7,7 @@ using System;
 using System.Collections;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using System.Globalization;
 using UniRx;
 
 public class GameCtrl : MonoBehaviour
@@ -318,13 +319,13 @@ public class GameCtrl : MonoBehaviour
         cameraEntity.isCamera = true;
         // Camera limits are parsed from config strings, so a malformed value throws and aborts the
         // coroutine.
-        cameraEntity.AddCameraDistance(float.Parse(MyinfoData.getCameraConfigure().maxValue), float.Parse(MyinfoData.getCameraConfigure().minValue), float.Parse(MyinfoData.getCameraConfigure().deathValue));
-        cameraEntity.AddCameraA(float.Parse(MyinfoData.getCameraConfigure().A));
+        cameraEntity.AddCameraDistance(float.Parse(MyinfoData.getCameraConfigure().maxValue, CultureInfo.InvariantCulture), float.Parse(MyinfoData.getCameraConfigure().minValue, CultureInfo.InvariantCulture), float.Parse(MyinfoData.getCameraConfigure().deathValue, CultureInfo.InvariantCulture));
+        cameraEntity.AddCameraA(float.Parse(MyinfoData.getCameraConfigure().A, CultureInfo.InvariantCulture));
 
         cameraEntity.AddPosition(Vector3.zero);
-        cameraEntity.AddCameraSize(float.Parse(MyinfoData.getCameraConfigure().minValue));
+        cameraEntity.AddCameraSize(float.Parse(MyinfoData.getCameraConfigure().minValue, CultureInfo.InvariantCulture));
         cameraEntity.ReplacePosition(MapTools.instance.getMapes(MapTools.instance.mapCenter).worldPosition);
-        cameraEntity.ReplaceCameraSize(float.Parse(MyinfoData.getCameraConfigure().minValue));
+        cameraEntity.ReplaceCameraSize(float.Parse(MyinfoData.getCameraConfigure().minValue, CultureInfo.InvariantCulture));
         cameraEntity.AddCameraBoundary(Vector2.zero, Vector2.zero, Vector2.zero, Vector2.zero);
 
         drawMesh = drawMeshGO.GetComponent<MeshFilter>().sharedMesh;
@@ -425,9 +426,9 @@ public class GameCtrl : MonoBehaviour
         entity.AddAlpha(1);
         entity.AddScale(new Vector2(0.66f, 0.58f));
         // The prop timer is in seconds, converted to frames with FPS.
-        entity.AddAICurrentTick(float.Parse(MyinfoData.getCreatPropConfigure().newPropTimer) * FPSCtrl.FPS);
-        entity.AddAITick(float.Parse(MyinfoData.getCreatPropConfigure().newPropTimer) * FPSCtrl.FPS);
-        entity.AddSpeed(float.Parse(MyinfoData.getCreatPropConfigure().speed));
+        entity.AddAICurrentTick(float.Parse(MyinfoData.getCreatPropConfigure().newPropTimer, CultureInfo.InvariantCulture) * FPSCtrl.FPS);
+        entity.AddAITick(float.Parse(MyinfoData.getCreatPropConfigure().newPropTimer, CultureInfo.InvariantCulture) * FPSCtrl.FPS);
+        entity.AddSpeed(float.Parse(MyinfoData.getCreatPropConfigure().speed, CultureInfo.InvariantCulture));
 
     }
 
@@ -439,11 +440,11 @@ public class GameCtrl : MonoBehaviour
 
         entity.AddGasRestart(true);
         entity.AddGasIndex(1);
-        entity.AddGasTotalLength(float.Parse(MyinfoData.getMapInfoConfigure(mapId).length));
-        entity.AddGasCurLength(float.Parse(MyinfoData.getMapInfoConfigure(mapId).length));
+        entity.AddGasTotalLength(float.Parse(MyinfoData.getMapInfoConfigure(mapId).length, CultureInfo.InvariantCulture));
+        entity.AddGasCurLength(float.Parse(MyinfoData.getMapInfoConfigure(mapId).length, CultureInfo.InvariantCulture));
         entity.AddGasState(false);
-        float minscale = float.Parse(MyinfoData.getGasConfigure("index1").scale_min);
-        float maxscale = float.Parse(MyinfoData.getGasConfigure("index1").scale_max);
+        float minscale = float.Parse(MyinfoData.getGasConfigure("index1").scale_min, CultureInfo.InvariantCulture);
+        float maxscale = float.Parse(MyinfoData.getGasConfigure("index1").scale_max, CultureInfo.InvariantCulture);
         // The gas scale is drawn at random between the configured minimum and maximum for stage
         // index1.
         float scalevalue = UnityEngine.Random.Range(minscale, maxscale);
@@ -469,11 +470,11 @@ public class GameCtrl : MonoBehaviour
 
         GasEntity.ReplaceGasRestart(true);
         GasEntity.ReplaceGasIndex(1);
-        GasEntity.ReplaceGasTotalLength(float.Parse(MyinfoData.getMapInfoConfigure(mapId).length));
-        GasEntity.ReplaceGasCurLength(float.Parse(MyinfoData.getMapInfoConfigure(mapId).length));
+        GasEntity.ReplaceGasTotalLength(float.Parse(MyinfoData.getMapInfoConfigure(mapId).length, CultureInfo.InvariantCulture));
+        GasEntity.ReplaceGasCurLength(float.Parse(MyinfoData.getMapInfoConfigure(mapId).length, CultureInfo.InvariantCulture));
         GasEntity.ReplaceGasState(false);
-        float minscale = float.Parse(MyinfoData.getGasConfigure("index1").scale_min);
-        float maxscale = float.Parse(MyinfoData.getGasConfigure("index1").scale_max);
+        float minscale = float.Parse(MyinfoData.getGasConfigure("index1").scale_min, CultureInfo.InvariantCulture);
+        float maxscale = float.Parse(MyinfoData.getGasConfigure("index1").scale_max, CultureInfo.InvariantCulture);
         float scalevalue = UnityEngine.Random.Range(minscale, maxscale);
         GasEntity.ReplaceGasScale(scalevalue);
         GasEntity.ReplaceGasStaticTime(int.Parse(MyinfoData.getGasConfigure("index1").staticTime));
@@ -616,8 +617,8 @@ public class GameCtrl : MonoBehaviour
         playerEntity.AddAngle(0);
         playerEntity.AddAlpha(1);
         // Configured speed is in cells and is scaled to world units by hexagonLength.
-        playerEntity.AddSpeed(float.Parse(MyinfoData.getPlayerPropertyConfigure(1).moveSpeed) * MapSetting.hexagonLength);
-        playerEntity.AddScale(new Vector2(0.66f, 0.66f) * float.Parse(MyinfoData.getPlayerPropertyConfigure(1).headSize));
+        playerEntity.AddSpeed(float.Parse(MyinfoData.getPlayerPropertyConfigure(1).moveSpeed, CultureInfo.InvariantCulture) * MapSetting.hexagonLength);
+        playerEntity.AddScale(new Vector2(0.66f, 0.66f) * float.Parse(MyinfoData.getPlayerPropertyConfigure(1).headSize, CultureInfo.InvariantCulture));
         playerEntity.AddSizePercent(0);
         playerEntity.AddKillCount(0);
         playerEntity.AddName(userInfo.name);
@@ -625,7 +626,7 @@ public class GameCtrl : MonoBehaviour
         playerEntity.AddNoHealth(false);
         playerEntity.AddPlayerStartEnd(Vector2.zero, Vector2.zero);
         playerEntity.AddPlayerInHome(true);
-        playerEntity.AddTrailRadius(float.Parse(MyinfoData.getOutSizeConfigure().OutSize) * MapSetting.hexagonLength);
+        playerEntity.AddTrailRadius(float.Parse(MyinfoData.getOutSizeConfigure().OutSize, CultureInfo.InvariantCulture) * MapSetting.hexagonLength);
         playerEntity.AddHoldSize(7);
 
         if (pathID != -1)
@@ -998,9 +999,9 @@ public class GameCtrl : MonoBehaviour
         ai.AddAIAngleType(AIRandomAngleType.none);
         ai.AddAISignTarget(Vector2.zero);
         ai.AddAIAction(AIActionType.inHome);
-        ai.AddAINewConfig(float.Parse(aiNewConfigure.signCount), float.Parse(aiNewConfigure.signAttackDistance), float.Parse(aiNewConfigure.signMoveBack), float.Parse(aiNewConfigure.captureDistance),
-             float.Parse(aiNewConfigure.captureEscapeDistance), float.Parse(aiNewConfigure.captureMoveBack), float.Parse(aiNewConfigure.moveMinDistance),
-             float.Parse(aiNewConfigure.moveMaxDistance), float.Parse(aiNewConfigure.waitTime) * FPSCtrl.FPS, float.Parse(aiNewConfigure.waitTime) * FPSCtrl.FPS, bool.Parse(aiNewConfigure.gotoPlayer), float.Parse(aiNewConfigure.size), float.Parse(aiNewConfigure.aiSignDistance), float.Parse(aiNewConfigure.aiSignAngle));
+        ai.AddAINewConfig(float.Parse(aiNewConfigure.signCount, CultureInfo.InvariantCulture), float.Parse(aiNewConfigure.signAttackDistance, CultureInfo.InvariantCulture), float.Parse(aiNewConfigure.signMoveBack, CultureInfo.InvariantCulture), float.Parse(aiNewConfigure.captureDistance, CultureInfo.InvariantCulture),
+             float.Parse(aiNewConfigure.captureEscapeDistance, CultureInfo.InvariantCulture), float.Parse(aiNewConfigure.captureMoveBack, CultureInfo.InvariantCulture), float.Parse(aiNewConfigure.moveMinDistance, CultureInfo.InvariantCulture),
+             float.Parse(aiNewConfigure.moveMaxDistance, CultureInfo.InvariantCulture), float.Parse(aiNewConfigure.waitTime, CultureInfo.InvariantCulture) * FPSCtrl.FPS, float.Parse(aiNewConfigure.waitTime, CultureInfo.InvariantCulture) * FPSCtrl.FPS, bool.Parse(aiNewConfigure.gotoPlayer), float.Parse(aiNewConfigure.size, CultureInfo.InvariantCulture), float.Parse(aiNewConfigure.aiSignDistance, CultureInfo.InvariantCulture), float.Parse(aiNewConfigure.aiSignAngle, CultureInfo.InvariantCulture));
         ai.AddAITarget(Vector2.zero);
         ai.AddAIGoHomePoint(MapTools.instance.nullMap);
     }
@@ -1643,7 +1644,7 @@ public class GameCtrl : MonoBehaviour
             myPlayer.ReplaceDirection(myPlayer.nextDirection.nextDirc);
         }
         myPlayer.ReplacePosition(map.worldPosition);
-        myPlayer.ReplaceSpeed(float.Parse(MyinfoData.getPlayerPropertyConfigure(1).moveSpeed) * MapSetting.hexagonLength);
+        myPlayer.ReplaceSpeed(float.Parse(MyinfoData.getPlayerPropertyConfigure(1).moveSpeed, CultureInfo.InvariantCulture) * MapSetting.hexagonLength);
 
         myPlayer.ReplacePlayerLocation(map.mapPosition);
         if (type == GameStatusType.reStartGame)

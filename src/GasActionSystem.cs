@@ -1,5 +1,6 @@
 using Entitas;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 using UniRx;
 
@@ -182,7 +183,7 @@ public class GasActionSystem : IExecuteSystem
     private float Speed(int index, float length, GameEntity gas)
     {
         float speed = 0;
-        float moveTime = float.Parse(MyinfoData.getGasConfigure("index" + index.ToString()).moveTime) * FPSCtrl.FPS;
+        float moveTime = float.Parse(MyinfoData.getGasConfigure("index" + index.ToString()).moveTime, CultureInfo.InvariantCulture) * FPSCtrl.FPS;
         speed = (length - length * gas.gasScale.scaleComponent) / moveTime;
         return speed;
     }
@@ -213,8 +214,8 @@ public class GasActionSystem : IExecuteSystem
 
     void RandomScale(int index, GameEntity gas)
     {
-        float scale_min = float.Parse(MyinfoData.getGasConfigure("index" + index.ToString()).scale_min);
-        float scale_max = float.Parse(MyinfoData.getGasConfigure("index" + index.ToString()).scale_max);
+        float scale_min = float.Parse(MyinfoData.getGasConfigure("index" + index.ToString()).scale_min, CultureInfo.InvariantCulture);
+        float scale_max = float.Parse(MyinfoData.getGasConfigure("index" + index.ToString()).scale_max, CultureInfo.InvariantCulture);
         float r = Random.Range(scale_min, scale_max);
         gas.ReplaceGasScale(r);
     }

@@ -1,5 +1,6 @@
 using DarkTonic.MasterAudio;
 using System.Collections.Generic;
+using System.Globalization;
 using Entitas;
 using UnityEngine;
 
@@ -77,9 +78,9 @@ public class NoHealthSystem : ReactiveSystem<GameEntity>
 
                 VibratorCtrl.instance.playVibrator();
                 MasterAudio.PlaySound3DAtVector3AndForget("Died", new Vector3(), GlobalPersistanceData.Instance.AudioValue.Value);
-                // float.Parse uses the current culture, so the configured delay must match its
-                // decimal format.
-                GameEvent.evtGameCtrlDelay.Invoke(GameStatusType.gotoGameOverUI, float.Parse(MyinfoData.getCameraTimeOfDeathConfigure().TimeOfDeath), e.holdSize.size, e);
+                // The configured delay is parsed with the invariant culture, as the data writes
+                // it with a dot.
+                GameEvent.evtGameCtrlDelay.Invoke(GameStatusType.gotoGameOverUI, float.Parse(MyinfoData.getCameraTimeOfDeathConfigure().TimeOfDeath, CultureInfo.InvariantCulture), e.holdSize.size, e);
 
 
             }

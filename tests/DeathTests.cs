@@ -36,6 +36,20 @@ public class DeathTests
         }
     }
 
+    // On a device whose numbers take a decimal comma, the data's dot decimals (the game-over delay
+    // of 1.5 s, the AI profiles that a death re-applies) still read as written.
+    [Fact]
+    public void InACommaDecimalLocaleTheWallLeadsToGameOverAfterTheConfiguredDelay()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.Settings["LC_ALL"] = "fr_FR.UTF-8";
+            string screen = run.Play(StartAndHitTheWall.Take(4).Concat(new[] { "wait 10", "show" }).ToArray());
+            Assert.DoesNotContain("Exception", screen);
+            Assert.Contains("button Canvas/GameOverUICtrl/RestartBtn", screen);
+        }
+    }
+
     // J14: five minutes after the launch, on another day than the last prompt, a death below the
     // revive threshold asks for a rating; five stars record it, open the store page and go on to
     // game over.
