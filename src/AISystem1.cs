@@ -117,7 +117,7 @@ public class AISystem1 : IInitializeSystem, IExecuteSystem
     private void attackAiSign(GameEntity ai)
     {
         // 如果正在移动攻击信号或者回城不计算目标
-        if (ai.aIAction.value != AIActionType.moveBack || ai.aIAction.value != AIActionType.attackSign)
+        if (ai.aIAction.value != AIActionType.moveBack && ai.aIAction.value != AIActionType.attackSign)
         {
             // 遍历范围内的点
             aiSignList.Clear();
@@ -165,7 +165,7 @@ public class AISystem1 : IInitializeSystem, IExecuteSystem
                         if (Vector3.Angle(v.normalized, ai.direction.dirc.normalized) <= ai.aINewConfig.aiSignAngle / 2)
                         {
                             if (MapTools.instance.getDistance(map.mapPosition, localPosition) <=
-                                MapTools.instance.getDistance(nearPosition, localPosition))
+                                MapTools.instance.getDistance(inHomeNearPosition, localPosition))
                             {
                                 inHomeNearPosition = map.mapPosition;
                             }

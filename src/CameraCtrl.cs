@@ -23,8 +23,7 @@ public class CameraCtrl : MonoBehaviour {
     void Start () {
 		ctx = Contexts.sharedInstance;
 
-		// Only position and size are unsubscribed in OnDestroy; the two shake handlers stay
-		// attached.
+		// All four handlers are unsubscribed in OnDestroy.
 		ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Camera,GameMatcher.Position)).OnEntityUpdated += updatePosition;
 
      		ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Camera,GameMatcher.CameraSize)).OnEntityUpdated += updateCameraSize;
@@ -172,5 +171,7 @@ public class CameraCtrl : MonoBehaviour {
 	{
 		ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Camera,GameMatcher.Position)).OnEntityUpdated -= updatePosition;
 		ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Camera,GameMatcher.CameraSize)).OnEntityUpdated -= updateCameraSize;
+		ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.ID,GameMatcher.Player,GameMatcher.NoHealth)).OnEntityUpdated -= NoHealthShake;
+		ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.ID,GameMatcher.Player,GameMatcher.KillCount)).OnEntityUpdated -= KillShake;
 	}
 }

@@ -946,11 +946,11 @@ public class GameCtrl : MonoBehaviour
         aiCountDetail.Add(int.Parse(aiCount.AI_9));
         aiCountDetail.Add(int.Parse(aiCount.AI_10));
 
+        // allcount is the AI total of this call, so the "allcount + 1 == count" checks in
+        // waitStartGame can match the placements counted since count was last reset.
+        allcount = 0;
         for (int i = 0; i < aiCountDetail.Count; i++)
         {
-            // allcount is static and only ever added to, never reset here, so each initAI call in
-            // the same session grows it by the full AI total. The "allcount + 1 == count" checks
-            // in waitStartGame depend on this running total matching count.
             allcount +=  aiCountDetail[i];
         }
         // Next(allcount) yields 0..allcount-1 while aiId starts at 1, so an index of 0 picks no
@@ -1227,7 +1227,6 @@ public class GameCtrl : MonoBehaviour
             curReviveTimes = 0;
             gameTime = Time.realtimeSinceStartup;
             singleRoundTime = ToolsUtil.GetSecondsByCurrentTime();
-            timeCT = StartCoroutine(PlayingTimeRotine());
 
             if (!PlayerPrefs.HasKey("IsFirstTime"))
             {
@@ -1236,10 +1235,11 @@ public class GameCtrl : MonoBehaviour
             }
             if (GlobalPersistanceData.Instance.CurrentGameModel.Value == GameModel.Battlegrounds)
             {
-                // In Battlegrounds this also stops the survival timer just started and any other
-                // coroutine on this object, including pending respawn or delay routines.
+                // In Battlegrounds this stops any other coroutine on this object, including
+                // pending respawn or delay routines; the survival timer starts after it.
                 StopAllCoroutines();
             }
+            timeCT = StartCoroutine(PlayingTimeRotine());
             StartCoroutine("waitStartGame", type);
 
             // A new subscription is added on every startGame and never disposed, so each start
@@ -1326,12 +1326,12 @@ public class GameCtrl : MonoBehaviour
             curReviveTimes = 0;
             gameTime = Time.realtimeSinceStartup;
             singleRoundTime = ToolsUtil.GetSecondsByCurrentTime();
-            timeCT = StartCoroutine(PlayingTimeRotine());
 
             if (GlobalPersistanceData.Instance.CurrentGameModel.Value == GameModel.Battlegrounds)
             {
                 StopAllCoroutines();
             }
+            timeCT = StartCoroutine(PlayingTimeRotine());
             StartCoroutine("waitStartGame", type);
         }
         else if (type == GameStatusType.gotoGameOverUI)
@@ -1406,6 +1406,7 @@ public class GameCtrl : MonoBehaviour
     {
         if (type == GameStatusType.startGame)
         {
+            count = 0;
             VipTaskInfo vtask = GetCurSelTaskVipInfo();
             if (vtask.isVip)
             {

@@ -64,7 +64,8 @@ public class GamePlayTimeCtrl : MonoBehaviour
                     // keeps whatever value the last count left.
                     if (GlobalPersistanceData.Instance.IsFirstLogin.Value)
                     {
-                        StartCoroutine(PlayTimeCount());
+                        StopCoroutine("PlayTimeCount");
+                        StartCoroutine("PlayTimeCount");
                     }
                  
                     break;
@@ -75,7 +76,8 @@ public class GamePlayTimeCtrl : MonoBehaviour
                 case GameStatusType.reStartGame:
                     if (GlobalPersistanceData.Instance.IsFirstLogin.Value)
                     {
-                        StartCoroutine(PlayTimeCount());
+                        StopCoroutine("PlayTimeCount");
+                        StartCoroutine("PlayTimeCount");
                     }
                  
                     break;

@@ -160,7 +160,7 @@ public class GasActionSystem : IExecuteSystem
     {
         foreach (GameEntity playerEntity in Players.GetEntities())
         {
-            for (int i = 0; i < deadList.Count; i++)
+            if (deadList.Contains(playerEntity.iD.id))
             {
                 playerEntity.ReplaceNoHealth(true);
                 playerEntity.ReplaceKillByWho(-1, "gas");
@@ -172,9 +172,9 @@ public class GasActionSystem : IExecuteSystem
 
         foreach (GameEntity playerEntity in Players.GetEntities())
         {
-            foreach (int id in _gasMinus.Keys)
+            if (_gasMinus.ContainsKey(playerEntity.iD.id))
             {
-                playerEntity.ReplaceSignCount(playerEntity.signCount.value - _gasMinus[id]);
+                playerEntity.ReplaceSignCount(playerEntity.signCount.value - _gasMinus[playerEntity.iD.id]);
             }
         }
 
