@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using Entitas;
 using UnityEngine;
 
@@ -47,7 +48,7 @@ public class AISystem1 : IInitializeSystem, IExecuteSystem
                     if (item.speed.speed == 0)
                     {
                         item.ReplaceSpeed(
-                            float.Parse(MyinfoData.getPlayerPropertyConfigure(1).moveSpeed) *
+                            float.Parse(MyinfoData.getPlayerPropertyConfigure(1).moveSpeed, CultureInfo.InvariantCulture) *
                             MapSetting.hexagonLength);
                     }
 
@@ -116,7 +117,7 @@ public class AISystem1 : IInitializeSystem, IExecuteSystem
     private void attackAiSign(GameEntity ai)
     {
         // 如果正在移动攻击信号或者回城不计算目标
-        if (ai.aIAction.value != AIActionType.moveBack || ai.aIAction.value != AIActionType.attackSign)
+        if (ai.aIAction.value != AIActionType.moveBack && ai.aIAction.value != AIActionType.attackSign)
         {
             // 遍历范围内的点
             aiSignList.Clear();
@@ -164,7 +165,7 @@ public class AISystem1 : IInitializeSystem, IExecuteSystem
                         if (Vector3.Angle(v.normalized, ai.direction.dirc.normalized) <= ai.aINewConfig.aiSignAngle / 2)
                         {
                             if (MapTools.instance.getDistance(map.mapPosition, localPosition) <=
-                                MapTools.instance.getDistance(nearPosition, localPosition))
+                                MapTools.instance.getDistance(inHomeNearPosition, localPosition))
                             {
                                 inHomeNearPosition = map.mapPosition;
                             }

@@ -7,6 +7,7 @@ using System;
 using System.Collections;
 using UnityEngine.UI;
 using System.Collections.Generic;
+using System.Globalization;
 using UniRx;
 
 public class GameCtrl : MonoBehaviour
@@ -318,13 +319,13 @@ public class GameCtrl : MonoBehaviour
         cameraEntity.isCamera = true;
         // Camera limits are parsed from config strings, so a malformed value throws and aborts the
         // coroutine.
-        cameraEntity.AddCameraDistance(float.Parse(MyinfoData.getCameraConfigure().maxValue), float.Parse(MyinfoData.getCameraConfigure().minValue), float.Parse(MyinfoData.getCameraConfigure().deathValue));
-        cameraEntity.AddCameraA(float.Parse(MyinfoData.getCameraConfigure().A));
+        cameraEntity.AddCameraDistance(float.Parse(MyinfoData.getCameraConfigure().maxValue, CultureInfo.InvariantCulture), float.Parse(MyinfoData.getCameraConfigure().minValue, CultureInfo.InvariantCulture), float.Parse(MyinfoData.getCameraConfigure().deathValue, CultureInfo.InvariantCulture));
+        cameraEntity.AddCameraA(float.Parse(MyinfoData.getCameraConfigure().A, CultureInfo.InvariantCulture));
 
         cameraEntity.AddPosition(Vector3.zero);
-        cameraEntity.AddCameraSize(float.Parse(MyinfoData.getCameraConfigure().minValue));
+        cameraEntity.AddCameraSize(float.Parse(MyinfoData.getCameraConfigure().minValue, CultureInfo.InvariantCulture));
         cameraEntity.ReplacePosition(MapTools.instance.getMapes(MapTools.instance.mapCenter).worldPosition);
-        cameraEntity.ReplaceCameraSize(float.Parse(MyinfoData.getCameraConfigure().minValue));
+        cameraEntity.ReplaceCameraSize(float.Parse(MyinfoData.getCameraConfigure().minValue, CultureInfo.InvariantCulture));
         cameraEntity.AddCameraBoundary(Vector2.zero, Vector2.zero, Vector2.zero, Vector2.zero);
 
         drawMesh = drawMeshGO.GetComponent<MeshFilter>().sharedMesh;
@@ -425,9 +426,9 @@ public class GameCtrl : MonoBehaviour
         entity.AddAlpha(1);
         entity.AddScale(new Vector2(0.66f, 0.58f));
         // The prop timer is in seconds, converted to frames with FPS.
-        entity.AddAICurrentTick(float.Parse(MyinfoData.getCreatPropConfigure().newPropTimer) * FPSCtrl.FPS);
-        entity.AddAITick(float.Parse(MyinfoData.getCreatPropConfigure().newPropTimer) * FPSCtrl.FPS);
-        entity.AddSpeed(float.Parse(MyinfoData.getCreatPropConfigure().speed));
+        entity.AddAICurrentTick(float.Parse(MyinfoData.getCreatPropConfigure().newPropTimer, CultureInfo.InvariantCulture) * FPSCtrl.FPS);
+        entity.AddAITick(float.Parse(MyinfoData.getCreatPropConfigure().newPropTimer, CultureInfo.InvariantCulture) * FPSCtrl.FPS);
+        entity.AddSpeed(float.Parse(MyinfoData.getCreatPropConfigure().speed, CultureInfo.InvariantCulture));
 
     }
 
@@ -439,11 +440,11 @@ public class GameCtrl : MonoBehaviour
 
         entity.AddGasRestart(true);
         entity.AddGasIndex(1);
-        entity.AddGasTotalLength(float.Parse(MyinfoData.getMapInfoConfigure(mapId).length));
-        entity.AddGasCurLength(float.Parse(MyinfoData.getMapInfoConfigure(mapId).length));
+        entity.AddGasTotalLength(float.Parse(MyinfoData.getMapInfoConfigure(mapId).length, CultureInfo.InvariantCulture));
+        entity.AddGasCurLength(float.Parse(MyinfoData.getMapInfoConfigure(mapId).length, CultureInfo.InvariantCulture));
         entity.AddGasState(false);
-        float minscale = float.Parse(MyinfoData.getGasConfigure("index1").scale_min);
-        float maxscale = float.Parse(MyinfoData.getGasConfigure("index1").scale_max);
+        float minscale = float.Parse(MyinfoData.getGasConfigure("index1").scale_min, CultureInfo.InvariantCulture);
+        float maxscale = float.Parse(MyinfoData.getGasConfigure("index1").scale_max, CultureInfo.InvariantCulture);
         // The gas scale is drawn at random between the configured minimum and maximum for stage
         // index1.
         float scalevalue = UnityEngine.Random.Range(minscale, maxscale);
@@ -469,11 +470,11 @@ public class GameCtrl : MonoBehaviour
 
         GasEntity.ReplaceGasRestart(true);
         GasEntity.ReplaceGasIndex(1);
-        GasEntity.ReplaceGasTotalLength(float.Parse(MyinfoData.getMapInfoConfigure(mapId).length));
-        GasEntity.ReplaceGasCurLength(float.Parse(MyinfoData.getMapInfoConfigure(mapId).length));
+        GasEntity.ReplaceGasTotalLength(float.Parse(MyinfoData.getMapInfoConfigure(mapId).length, CultureInfo.InvariantCulture));
+        GasEntity.ReplaceGasCurLength(float.Parse(MyinfoData.getMapInfoConfigure(mapId).length, CultureInfo.InvariantCulture));
         GasEntity.ReplaceGasState(false);
-        float minscale = float.Parse(MyinfoData.getGasConfigure("index1").scale_min);
-        float maxscale = float.Parse(MyinfoData.getGasConfigure("index1").scale_max);
+        float minscale = float.Parse(MyinfoData.getGasConfigure("index1").scale_min, CultureInfo.InvariantCulture);
+        float maxscale = float.Parse(MyinfoData.getGasConfigure("index1").scale_max, CultureInfo.InvariantCulture);
         float scalevalue = UnityEngine.Random.Range(minscale, maxscale);
         GasEntity.ReplaceGasScale(scalevalue);
         GasEntity.ReplaceGasStaticTime(int.Parse(MyinfoData.getGasConfigure("index1").staticTime));
@@ -616,8 +617,8 @@ public class GameCtrl : MonoBehaviour
         playerEntity.AddAngle(0);
         playerEntity.AddAlpha(1);
         // Configured speed is in cells and is scaled to world units by hexagonLength.
-        playerEntity.AddSpeed(float.Parse(MyinfoData.getPlayerPropertyConfigure(1).moveSpeed) * MapSetting.hexagonLength);
-        playerEntity.AddScale(new Vector2(0.66f, 0.66f) * float.Parse(MyinfoData.getPlayerPropertyConfigure(1).headSize));
+        playerEntity.AddSpeed(float.Parse(MyinfoData.getPlayerPropertyConfigure(1).moveSpeed, CultureInfo.InvariantCulture) * MapSetting.hexagonLength);
+        playerEntity.AddScale(new Vector2(0.66f, 0.66f) * float.Parse(MyinfoData.getPlayerPropertyConfigure(1).headSize, CultureInfo.InvariantCulture));
         playerEntity.AddSizePercent(0);
         playerEntity.AddKillCount(0);
         playerEntity.AddName(userInfo.name);
@@ -625,7 +626,7 @@ public class GameCtrl : MonoBehaviour
         playerEntity.AddNoHealth(false);
         playerEntity.AddPlayerStartEnd(Vector2.zero, Vector2.zero);
         playerEntity.AddPlayerInHome(true);
-        playerEntity.AddTrailRadius(float.Parse(MyinfoData.getOutSizeConfigure().OutSize) * MapSetting.hexagonLength);
+        playerEntity.AddTrailRadius(float.Parse(MyinfoData.getOutSizeConfigure().OutSize, CultureInfo.InvariantCulture) * MapSetting.hexagonLength);
         playerEntity.AddHoldSize(7);
 
         if (pathID != -1)
@@ -945,11 +946,11 @@ public class GameCtrl : MonoBehaviour
         aiCountDetail.Add(int.Parse(aiCount.AI_9));
         aiCountDetail.Add(int.Parse(aiCount.AI_10));
 
+        // allcount is the AI total of this call, so the "allcount + 1 == count" checks in
+        // waitStartGame can match the placements counted since count was last reset.
+        allcount = 0;
         for (int i = 0; i < aiCountDetail.Count; i++)
         {
-            // allcount is static and only ever added to, never reset here, so each initAI call in
-            // the same session grows it by the full AI total. The "allcount + 1 == count" checks
-            // in waitStartGame depend on this running total matching count.
             allcount +=  aiCountDetail[i];
         }
         // Next(allcount) yields 0..allcount-1 while aiId starts at 1, so an index of 0 picks no
@@ -998,9 +999,9 @@ public class GameCtrl : MonoBehaviour
         ai.AddAIAngleType(AIRandomAngleType.none);
         ai.AddAISignTarget(Vector2.zero);
         ai.AddAIAction(AIActionType.inHome);
-        ai.AddAINewConfig(float.Parse(aiNewConfigure.signCount), float.Parse(aiNewConfigure.signAttackDistance), float.Parse(aiNewConfigure.signMoveBack), float.Parse(aiNewConfigure.captureDistance),
-             float.Parse(aiNewConfigure.captureEscapeDistance), float.Parse(aiNewConfigure.captureMoveBack), float.Parse(aiNewConfigure.moveMinDistance),
-             float.Parse(aiNewConfigure.moveMaxDistance), float.Parse(aiNewConfigure.waitTime) * FPSCtrl.FPS, float.Parse(aiNewConfigure.waitTime) * FPSCtrl.FPS, bool.Parse(aiNewConfigure.gotoPlayer), float.Parse(aiNewConfigure.size), float.Parse(aiNewConfigure.aiSignDistance), float.Parse(aiNewConfigure.aiSignAngle));
+        ai.AddAINewConfig(float.Parse(aiNewConfigure.signCount, CultureInfo.InvariantCulture), float.Parse(aiNewConfigure.signAttackDistance, CultureInfo.InvariantCulture), float.Parse(aiNewConfigure.signMoveBack, CultureInfo.InvariantCulture), float.Parse(aiNewConfigure.captureDistance, CultureInfo.InvariantCulture),
+             float.Parse(aiNewConfigure.captureEscapeDistance, CultureInfo.InvariantCulture), float.Parse(aiNewConfigure.captureMoveBack, CultureInfo.InvariantCulture), float.Parse(aiNewConfigure.moveMinDistance, CultureInfo.InvariantCulture),
+             float.Parse(aiNewConfigure.moveMaxDistance, CultureInfo.InvariantCulture), float.Parse(aiNewConfigure.waitTime, CultureInfo.InvariantCulture) * FPSCtrl.FPS, float.Parse(aiNewConfigure.waitTime, CultureInfo.InvariantCulture) * FPSCtrl.FPS, bool.Parse(aiNewConfigure.gotoPlayer), float.Parse(aiNewConfigure.size, CultureInfo.InvariantCulture), float.Parse(aiNewConfigure.aiSignDistance, CultureInfo.InvariantCulture), float.Parse(aiNewConfigure.aiSignAngle, CultureInfo.InvariantCulture));
         ai.AddAITarget(Vector2.zero);
         ai.AddAIGoHomePoint(MapTools.instance.nullMap);
     }
@@ -1226,7 +1227,6 @@ public class GameCtrl : MonoBehaviour
             curReviveTimes = 0;
             gameTime = Time.realtimeSinceStartup;
             singleRoundTime = ToolsUtil.GetSecondsByCurrentTime();
-            timeCT = StartCoroutine(PlayingTimeRotine());
 
             if (!PlayerPrefs.HasKey("IsFirstTime"))
             {
@@ -1235,10 +1235,11 @@ public class GameCtrl : MonoBehaviour
             }
             if (GlobalPersistanceData.Instance.CurrentGameModel.Value == GameModel.Battlegrounds)
             {
-                // In Battlegrounds this also stops the survival timer just started and any other
-                // coroutine on this object, including pending respawn or delay routines.
+                // In Battlegrounds this stops any other coroutine on this object, including
+                // pending respawn or delay routines; the survival timer starts after it.
                 StopAllCoroutines();
             }
+            timeCT = StartCoroutine(PlayingTimeRotine());
             StartCoroutine("waitStartGame", type);
 
             // A new subscription is added on every startGame and never disposed, so each start
@@ -1325,12 +1326,12 @@ public class GameCtrl : MonoBehaviour
             curReviveTimes = 0;
             gameTime = Time.realtimeSinceStartup;
             singleRoundTime = ToolsUtil.GetSecondsByCurrentTime();
-            timeCT = StartCoroutine(PlayingTimeRotine());
 
             if (GlobalPersistanceData.Instance.CurrentGameModel.Value == GameModel.Battlegrounds)
             {
                 StopAllCoroutines();
             }
+            timeCT = StartCoroutine(PlayingTimeRotine());
             StartCoroutine("waitStartGame", type);
         }
         else if (type == GameStatusType.gotoGameOverUI)
@@ -1405,6 +1406,7 @@ public class GameCtrl : MonoBehaviour
     {
         if (type == GameStatusType.startGame)
         {
+            count = 0;
             VipTaskInfo vtask = GetCurSelTaskVipInfo();
             if (vtask.isVip)
             {
@@ -1643,7 +1645,7 @@ public class GameCtrl : MonoBehaviour
             myPlayer.ReplaceDirection(myPlayer.nextDirection.nextDirc);
         }
         myPlayer.ReplacePosition(map.worldPosition);
-        myPlayer.ReplaceSpeed(float.Parse(MyinfoData.getPlayerPropertyConfigure(1).moveSpeed) * MapSetting.hexagonLength);
+        myPlayer.ReplaceSpeed(float.Parse(MyinfoData.getPlayerPropertyConfigure(1).moveSpeed, CultureInfo.InvariantCulture) * MapSetting.hexagonLength);
 
         myPlayer.ReplacePlayerLocation(map.mapPosition);
         if (type == GameStatusType.reStartGame)
