@@ -219,6 +219,7 @@ public class AdMgr : MonoBehaviour
 
         //得到网页中HTML的内容
         string configStr = newUrl.text;
+        newUrl.Dispose();
 
         Debug.Log("AD Config content:" + configStr);
         
@@ -381,7 +382,7 @@ public class AdMgr : MonoBehaviour
     /// <param name="bannerAction"></param>
     public void ShowBanner(Action bannerAction)
     {
-        if ((GetSecondsByCurrentTime() - long.Parse(PlayerPrefs.GetString("HW_InstallTime"))) >= BannerStartShow)
+        if (GetBanner != 0 && PlayerPrefs.GetInt("Hw_NoAds",0) != 1 && (GetSecondsByCurrentTime() - long.Parse(PlayerPrefs.GetString("HW_InstallTime"))) >= BannerStartShow)
         {
          
             HwAdsCtrl.ShowBanner(bannerAction);

@@ -54,13 +54,12 @@ public class AdsLoadingUICtrl : MonoBehaviour
             });
         // The poll and the timeout race: whichever fires first disposes the timer or stops the
         // poll.
-        StartCoroutine(IsRewardReady(rewardAction));
+        StartCoroutine("IsRewardReady", rewardAction);
     }
 
     void ShowHint()
     {
-        // A coroutine started with an IEnumerator is not stopped by its name string, so the poll
-        // is actually ended by Hide's StopAllCoroutines.
+        // Stops the poll, so the ad is not shown after the "not ready" hint.
         StopCoroutine("IsRewardReady");
         if (Application.internetReachability == NetworkReachability.NotReachable)
         {

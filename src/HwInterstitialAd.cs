@@ -73,6 +73,7 @@ public class HwInterstitialAd : MonoBehaviour
             //如果网络不可用则稍后重新尝试
             if (Application.internetReachability == NetworkReachability.NotReachable)
             {
+                IsLoaded = false;
                 // The method checks reachability again itself, so the first retry starts 5 s from
                 // now.
                 WhetherNetworkIsConnect();
@@ -89,7 +90,7 @@ public class HwInterstitialAd : MonoBehaviour
 
         if (OnComplete != null)
         {
-            OnComplete(false);
+            OnComplete(ret);
         }
         // OnComplete is one-shot, so the caller must set it again before each Show.
         OnComplete = null;
@@ -207,9 +208,9 @@ public class HwInterstitialAd : MonoBehaviour
         }
     }
 
-    private void OnMoPubFailedEvent(string adUnitid, string errorMsg)
+    private void OnMoPubFailedEvent(string adUnit, string errorMsg)
     {
-        if (!errorMsg.Contains(adUnitid))
+        if (adUnit != adUnitid)
         {
             return;
         }

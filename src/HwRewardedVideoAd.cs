@@ -164,9 +164,7 @@ public class HwRewardedVideoAd : MonoBehaviour
     }
     private void OnRewardedVideoFailedEvent(string adUnit, string errorMsg)
     {
-        // A failure is matched by finding this unit id inside the error message, not by the adUnit
-        // argument.
-        if (!errorMsg.Contains(adUnitid))
+        if (adUnit != adUnitid)
         {
             return;
         }
@@ -202,6 +200,7 @@ public class HwRewardedVideoAd : MonoBehaviour
         {
             LoadRewardedVideo();
         }
+        isLoaded = false;
         RewardStatusChange(false);
 
     }

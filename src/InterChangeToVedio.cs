@@ -25,7 +25,7 @@ public class InterChangeToVedio
     }
 
     public int todayWatchVedio; //看视频次数
-    private int lastVedioDisSecond; //上次视频距离现在的时间
+    private float lastVedioDisSecond; //上次视频距离现在的时间
     public DateTime lastPlayVedioTime;
     private int todayChangeTimes; //今日变视频
     private DateTime lastPlayTime; //上次游戏时间
@@ -68,7 +68,7 @@ public class InterChangeToVedio
 
     public bool IsChangeToVedio()
     {
-        lastVedioDisSecond = (int) TjTools.Instance.GetSeconds(lastPlayVedioTime, System.DateTime.Now);
+        lastVedioDisSecond = TjTools.Instance.GetSeconds(lastPlayVedioTime, System.DateTime.Now);
         Debug.LogFormat("IsRewardVideoAdLoaded:{0},lastVedioDisMinute:{1},todayChangeTimes:{2},lastPlayVedioTime:{3},firest:{4}", AdMgr.Instance.IsRewardVideoAdLoaded, lastVedioDisSecond, todayChangeTimes,lastPlayVedioTime,TjTools.Instance.GetSeconds(fistrEnterGame, System.DateTime.Now));
         // All conditions must hold. With lastVideoWatchDis = 2, both the session age and the gap
         // since the last video must be at least 120 seconds.

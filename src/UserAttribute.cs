@@ -73,7 +73,11 @@ public class UserAttribute : MonoBehaviour
 
         isInit = true;
 
-        LogEvent(HwAnalyticEventType.basic, HwConst.lanuchkey);
+        if (!isSendLanuchEvent)
+        {
+            isSendLanuchEvent = true;
+            LogEvent(HwAnalyticEventType.basic, HwConst.lanuchkey);
+        }
 
     }
 
