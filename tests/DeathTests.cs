@@ -128,6 +128,21 @@ public class DeathTests
         }
     }
 
+    // When the first request of each ad unit finds no ad, the failure brings a new request: the
+    // restart shows the interstitial and the coin shop's video plays.
+    [Fact]
+    public void AdsThatFindNoAdAtFirstAreRequestedAgain()
+    {
+        using (GameRun run = new GameRun(configPath: GameRun.Config(("RVRemoveInter_Switch", 0))))
+        {
+            run.Settings["GAME_NO_FILL"] = "1";
+            string output = run.Play(StartAndHitTheWall.Concat(new[] { "tap Canvas/GameOverUICtrl/RestartBtn", "wait 2",
+                "tap Canvas/MainMenuUICtrl/CoinShopUICtrl.OpenBtn", "wait 1", "tap Canvas/CoinShopUICtrl/video/CoinBtn", "wait 2" }).ToArray());
+            Assert.Contains("[ads stand-in] interstitial shown", output);
+            Assert.Contains("[ads stand-in] rewarded video shown", output);
+        }
+    }
+
     [Fact]
     public void TheNextRoundPowerUpVideoRestartsWithThePowerUpUntilItExpires()
     {

@@ -2,6 +2,8 @@
 // network. Every request loads its ad on the next frame, a shown interstitial is dismissed on the
 // next frame, and a shown rewarded video is shown, grants its reward and closes on the next frame,
 // each through the MoPubManager events the game listens to. Each shown ad prints one line.
+// GAME_NO_FILL=1: the first request of each interstitial and rewarded video unit finds no ad and
+// fails on the next frame instead.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -17,6 +19,7 @@ public class MoPubBase
 public class MoPubAndroid : MoPubBase
 {
     private static readonly HashSet<string> loadedRewardedVideos = new HashSet<string>();
+    private static readonly HashSet<string> unfilledAdUnits = new HashSet<string>();
 
     public static void InitializeSdk(string anyAdUnitId)
     {
@@ -53,6 +56,11 @@ public class MoPubAndroid : MoPubBase
 
     public static void RequestInterstitialAd(string adUnitId)
     {
+        if (NoFill(adUnitId))
+        {
+            MoPubManager.NextFrame(() => MoPubManager.OnInterstitialFailedEvent?.Invoke(adUnitId, "No ads found."));
+            return;
+        }
         MoPubManager.NextFrame(() => MoPubManager.OnInterstitialLoadedEvent?.Invoke(adUnitId));
     }
 
@@ -64,6 +72,11 @@ public class MoPubAndroid : MoPubBase
 
     public static void RequestRewardedVideo(string adUnitId)
     {
+        if (NoFill(adUnitId))
+        {
+            MoPubManager.NextFrame(() => MoPubManager.OnRewardedVideoFailedEvent?.Invoke(adUnitId, "No ads found."));
+            return;
+        }
         MoPubManager.NextFrame(() =>
         {
             loadedRewardedVideos.Add(adUnitId);
@@ -86,6 +99,11 @@ public class MoPubAndroid : MoPubBase
             MoPubManager.OnRewardedVideoReceivedRewardEvent?.Invoke(adUnitId, "reward", 1f);
             MoPubManager.OnRewardedVideoClosedEvent?.Invoke(adUnitId);
         });
+    }
+
+    static bool NoFill(string adUnitId)
+    {
+        return Environment.GetEnvironmentVariable("GAME_NO_FILL") == "1" && unfilledAdUnits.Add(adUnitId);
     }
 }
 
