@@ -4,6 +4,7 @@ using UnityEngine;
 using PathologicalGames;
 using DarkTonic.MasterAudio;
 using UniRx;
+using System.Globalization;
 
 /// <summary>
 /// Prop system.
@@ -76,8 +77,8 @@ public class CreatePropSystem : ReactiveSystem<GameEntity>
 				propEntity.AddMove(true);
 				// The countdown is in frames: changeDirTimer seconds times FPS, so "3" at 30 FPS
 				// is 90. Non-numeric config makes float.Parse throw.
-				propEntity.AddAICurrentTick(float.Parse(MyinfoData.getCreatPropConfigure().changeDirTimer) * FPSCtrl.FPS);
-				propEntity.AddAITick(float.Parse(MyinfoData.getCreatPropConfigure().changeDirTimer) * FPSCtrl.FPS);
+				propEntity.AddAICurrentTick(float.Parse(MyinfoData.getCreatPropConfigure().changeDirTimer, CultureInfo.InvariantCulture) * FPSCtrl.FPS);
+				propEntity.AddAITick(float.Parse(MyinfoData.getCreatPropConfigure().changeDirTimer, CultureInfo.InvariantCulture) * FPSCtrl.FPS);
 
 				switch (proptype)
 				{

@@ -7,6 +7,7 @@ using Entitas;
 using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
+using System.Globalization;
 
 [RequireComponent(typeof(CanvasRenderer), typeof(RectTransform))]
 public class GameOverUICtrl : MonoBehaviour
@@ -429,8 +430,8 @@ public class GameOverUICtrl : MonoBehaviour
             if (JoystickMoveCtrl.instance.myPlayer.hasHoldSize && JoystickMoveCtrl.instance.myPlayer.hasKillCount)
             {
                 coinCount = (int)(JoystickMoveCtrl.instance.myPlayer.holdSize.size / MapSetting.maxCount * 100 *
-                    float.Parse(MyinfoData.getGameOverGetCoinConfigure().A) +
-                    JoystickMoveCtrl.instance.myPlayer.killCount.value * float.Parse(MyinfoData.getGameOverGetCoinConfigure().B));
+                    float.Parse(MyinfoData.getGameOverGetCoinConfigure().A, CultureInfo.InvariantCulture) +
+                    JoystickMoveCtrl.instance.myPlayer.killCount.value * float.Parse(MyinfoData.getGameOverGetCoinConfigure().B, CultureInfo.InvariantCulture));
                 if (coinCount <= int.Parse(MyinfoData.getGameOverGetCoinConfigure().minCoin))
                 {
                     coinCount = int.Parse(MyinfoData.getGameOverGetCoinConfigure().minCoin);

@@ -3,6 +3,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using Random = UnityEngine.Random;
+using System.Globalization;
 
 /// <summary>
 /// Maps工具类
@@ -220,12 +221,12 @@ public class MapTools : MonoBehaviour
          
         // First rejects anything outside the bounding box of the hexagon. A point exactly on the
         // edge counts as outside.
-        if (Mathf.Abs(worldPosition.x - mapCenterWorldPosition.x) >= (System.Single.Parse(MyinfoData.getMapInfoConfigure(GameCtrl.mapId).length)) * MapSetting.hexagonLength * value
-                || Mathf.Abs(worldPosition.y - mapCenterWorldPosition.y) >= (System.Single.Parse(MyinfoData.getMapInfoConfigure(GameCtrl.mapId).length)) * MapSetting.hexagonLength * MapSetting.sine60 * value )
+        if (Mathf.Abs(worldPosition.x - mapCenterWorldPosition.x) >= (System.Single.Parse(MyinfoData.getMapInfoConfigure(GameCtrl.mapId).length, CultureInfo.InvariantCulture)) * MapSetting.hexagonLength * value
+                || Mathf.Abs(worldPosition.y - mapCenterWorldPosition.y) >= (System.Single.Parse(MyinfoData.getMapInfoConfigure(GameCtrl.mapId).length, CultureInfo.InvariantCulture)) * MapSetting.hexagonLength * MapSetting.sine60 * value )
                 {
                     inWall = false;
                 }
-                else if (Mathf.Abs(worldPosition.x - mapCenterWorldPosition.x) >= (System.Single.Parse(MyinfoData.getMapInfoConfigure(GameCtrl.mapId).length)) * MapSetting.hexagonLength * value
+                else if (Mathf.Abs(worldPosition.x - mapCenterWorldPosition.x) >= (System.Single.Parse(MyinfoData.getMapInfoConfigure(GameCtrl.mapId).length, CultureInfo.InvariantCulture)) * MapSetting.hexagonLength * value
                          - Mathf.Abs(worldPosition.y - mapCenterWorldPosition.y) * MapSetting.tan30)
                 {
                     inWall = false;

@@ -6,6 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using UniRx;
 using UnityEngine.Events;
+using System.Globalization;
 
 /// <summary>
 /// Shows a banner when the player completes the current mission during a match. It binds progress
@@ -273,7 +274,7 @@ public class MissionUICtrl_Game : MonoBehaviour {
 			// with sizePercent from the config.
 			if(entity.holdSize.size/MapSetting.maxCount*100 > GlobalPersistanceData.Instance.BestSizePercent_mission.Value)
 				GlobalPersistanceData.SetBestSizePercent_mission(entity.holdSize.size/MapSetting.maxCount*100);
-			if(entity.holdSize.size/MapSetting.maxCount*100 >= float.Parse(MyinfoData.getMission_2_Configure(GlobalPersistanceData.GetMissionLevel("mission2")).sizePercent)
+			if(entity.holdSize.size/MapSetting.maxCount*100 >= float.Parse(MyinfoData.getMission_2_Configure(GlobalPersistanceData.GetMissionLevel("mission2")).sizePercent, CultureInfo.InvariantCulture)
 				&& !GlobalPersistanceData.GetMissionStatu("mission2",GlobalPersistanceData.GetMissionLevel("mission2")))
 			{
 				Mission_2_Configure mission_2_Configure = MyinfoData.getMission_2_Configure(GlobalPersistanceData.GetMissionLevel("mission2"));
@@ -309,7 +310,7 @@ public class MissionUICtrl_Game : MonoBehaviour {
 		// Kills count only while the size share is at or above the target. The count starts from
 		// the kills recorded at the last new best size. With 4 kills recorded and a target of 3,
 		// the mission completes at 7 kills.
-		if(entity.iD.id == MyinfoData.ID && entity.holdSize.size/MapSetting.maxCount*100 >= float.Parse(MyinfoData.getMission_3_Configure(GlobalPersistanceData.GetMissionLevel("mission3")).sizePercent))
+		if(entity.iD.id == MyinfoData.ID && entity.holdSize.size/MapSetting.maxCount*100 >= float.Parse(MyinfoData.getMission_3_Configure(GlobalPersistanceData.GetMissionLevel("mission3")).sizePercent, CultureInfo.InvariantCulture))
 		{
 			if(entity.killCount.value - killCount > GlobalPersistanceData.Instance.BestKillCount_mission.Value)
 				GlobalPersistanceData.SetBestKillCount_mission(entity.killCount.value);
@@ -522,7 +523,7 @@ public class MissionUICtrl_Game : MonoBehaviour {
 				timeOffset = (int)(endTime - startTime);
 				if(timeOffset > GlobalPersistanceData.Instance.BestAlive_mission.Value)
 					GlobalPersistanceData.SetBestAlive_mission(timeOffset);
-				if(timeOffset >= float.Parse(MyinfoData.getMission_7_Configure(GlobalPersistanceData.GetMissionLevel("mission7")).aliveTime)
+				if(timeOffset >= float.Parse(MyinfoData.getMission_7_Configure(GlobalPersistanceData.GetMissionLevel("mission7")).aliveTime, CultureInfo.InvariantCulture)
 					&& !GlobalPersistanceData.GetMissionStatu("mission7",GlobalPersistanceData.GetMissionLevel("mission7")))
 				{
 					Mission_7_Configure mission_7_Configure = MyinfoData.getMission_7_Configure(GlobalPersistanceData.GetMissionLevel("mission7"));

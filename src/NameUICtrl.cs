@@ -2,6 +2,7 @@ using Entitas;
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Creates and moves world-space TextMesh labels for every player, keyed by entity id.
@@ -159,7 +160,7 @@ public class NameUICtrl : MonoBehaviour
     /// </summary>
     float GetCameraSizeOffset()
     {
-        return Camera.main.orthographicSize / float.Parse(cameraConfig.minValue);
+        return Camera.main.orthographicSize / float.Parse(cameraConfig.minValue, CultureInfo.InvariantCulture);
     }
     private void OnDestroy()
     {

@@ -3,6 +3,7 @@ using Entitas;
 using UnityEngine;
 using DarkTonic.MasterAudio;
 using UniRx;
+using System.Globalization;
 
 /// <summary>
 /// Prop select system.
@@ -52,7 +53,7 @@ public class PropSelectSystem : ReactiveSystem<GameEntity>
 					}
 					else
 					{
-						playerEntity.AddPropSpeedUp(int.Parse(speedUptimer) * (int)FPSCtrl.FPS, float.Parse(speedUpConfigure.speed));
+						playerEntity.AddPropSpeedUp(int.Parse(speedUptimer) * (int)FPSCtrl.FPS, float.Parse(speedUpConfigure.speed, CultureInfo.InvariantCulture));
 					}
 
 					// Sound and analytics run only for the local player.
@@ -98,7 +99,7 @@ public class PropSelectSystem : ReactiveSystem<GameEntity>
 					}
 					else
 					{
-						playerEntity.AddPropBig(int.Parse(bigtimer) * (int)FPSCtrl.FPS, float.Parse(bigConfigure.headScale), float.Parse(bigConfigure.pathScale));
+						playerEntity.AddPropBig(int.Parse(bigtimer) * (int)FPSCtrl.FPS, float.Parse(bigConfigure.headScale, CultureInfo.InvariantCulture), float.Parse(bigConfigure.pathScale, CultureInfo.InvariantCulture));
 					}
 
 					if (playerEntity.iD.id == MyinfoData.ID)
@@ -120,7 +121,7 @@ public class PropSelectSystem : ReactiveSystem<GameEntity>
 					{
 						// Starts with an empty list of slowed rivals, which PropSpeedDownSystem
 						// fills.
-						playerEntity.AddPropSpeedDown(int.Parse(speedDownConfigure.holdTime) * (int)FPSCtrl.FPS, float.Parse(speedDownConfigure.speedDown), float.Parse(speedDownConfigure.radius), new List<GameEntity>());
+						playerEntity.AddPropSpeedDown(int.Parse(speedDownConfigure.holdTime) * (int)FPSCtrl.FPS, float.Parse(speedDownConfigure.speedDown, CultureInfo.InvariantCulture), float.Parse(speedDownConfigure.radius, CultureInfo.InvariantCulture), new List<GameEntity>());
 					}
 
 					if (playerEntity.iD.id == MyinfoData.ID)

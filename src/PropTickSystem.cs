@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Entitas;
 using UnityEngine;
+using System.Globalization;
 
 /// <summary>
 /// Prop tick system.
@@ -38,7 +39,7 @@ public class PropTickSystem : IExecuteSystem
             {
                 // These factors are re-read from config and must match the ones applied at pickup,
                 // or the undo leaves the scale off.
-                playerEntity.ReplacePropBig( 0 , float.Parse(MyinfoData.getBigerPropConfigure(1).headScale) , float.Parse( MyinfoData.getBigerPropConfigure( 1 ).pathScale) );
+                playerEntity.ReplacePropBig( 0 , float.Parse(MyinfoData.getBigerPropConfigure(1).headScale, CultureInfo.InvariantCulture) , float.Parse( MyinfoData.getBigerPropConfigure( 1 ).pathScale, CultureInfo.InvariantCulture) );
             }
         };
         foreach( var playerEntity in propShield.GetEntities() )
@@ -60,7 +61,7 @@ public class PropTickSystem : IExecuteSystem
             }
             else
             {
-                playerEntity.ReplacePropSpeedUp( 0,float.Parse( MyinfoData.getSpeedUpPropConfigure(1).speed ) );
+                playerEntity.ReplacePropSpeedUp( 0,float.Parse( MyinfoData.getSpeedUpPropConfigure(1).speed , CultureInfo.InvariantCulture) );
 
             }
         };
@@ -75,11 +76,11 @@ public class PropTickSystem : IExecuteSystem
                 holdOnTime--; ;
                 // Unlike the other effects, this one is replaced on every tick, so
                 // PropSpeedDownSystem rechecks the area each frame.
-                playerEntity.ReplacePropSpeedDown( holdOnTime , float.Parse(MyinfoData.getSpeedDownPropConfigure(1).speedDown ),float.Parse(MyinfoData.getSpeedDownPropConfigure(1).radius), otherEntites );
+                playerEntity.ReplacePropSpeedDown( holdOnTime , float.Parse(MyinfoData.getSpeedDownPropConfigure(1).speedDown , CultureInfo.InvariantCulture),float.Parse(MyinfoData.getSpeedDownPropConfigure(1).radius, CultureInfo.InvariantCulture), otherEntites );
                 
             }
             else
-            {   playerEntity.ReplacePropSpeedDown( 0 , float.Parse(MyinfoData.getSpeedDownPropConfigure(1).speedDown) , float.Parse(MyinfoData.getSpeedDownPropConfigure(1).radius), otherEntites);
+            {   playerEntity.ReplacePropSpeedDown( 0 , float.Parse(MyinfoData.getSpeedDownPropConfigure(1).speedDown, CultureInfo.InvariantCulture) , float.Parse(MyinfoData.getSpeedDownPropConfigure(1).radius, CultureInfo.InvariantCulture), otherEntites);
             }
             
         };

@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using Entitas;
 using UniRx;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Minimap HUD for the battlegrounds mode. It shows the local player's dot, the gas hexagon, kill
@@ -82,7 +83,7 @@ public class SmallMapUI : MonoBehaviour
         // The map length comes from config as a string. float.Parse throws on a non-numeric value,
         // and parsing follows the current culture's decimal separator.
         slength = MyinfoData.getMapInfoConfigure(GameCtrl.mapId).length;
-        flegth = float.Parse(slength);
+        flegth = float.Parse(slength, CultureInfo.InvariantCulture);
         // The full map width and height in world units, for a hexagon of flegth tiles. For
         // example, flegth 10 with hexagonLength 1 gives a width of 20 and a height of 10*sqrt(3),
         // about 17.32.
