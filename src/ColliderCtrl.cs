@@ -50,8 +50,7 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
     {
         if (entity.iD.id == id)
         {
-            // Ranks above 3 hide the badge. It is never shown again here, even if the rank later
-            // drops to 3 or below.
+            // Ranks above 3 hide the badge; ranks of 3 or better show it again.
             if (entity.rank.rank > 3)
             {
                 RankGo.SetActive(false);
@@ -59,6 +58,7 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
             else
             {
                 sr.sprite = GetRankIcon(entity.rank.rank);
+                RankGo.SetActive(true);
             }
         }
     }
@@ -73,6 +73,7 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
             else
             {
                 sr.sprite = GetRankIcon(entity.rank.rank);
+                RankGo.SetActive(true);
             }
         }
     }
@@ -82,6 +83,7 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
     void Start()
     {
         game = gameObject.GetEntity();
+        id = gameObject.GetEntity().iD.id;
         AddName();
         AddRank();
 
@@ -92,7 +94,6 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
         {
             isAi = true;
         }
-        id = gameObject.GetEntity().iD.id;
 
         // The grid is sized 100 by 100 cells.
         mapStatus = new int[100, 100];
@@ -483,7 +484,7 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
     #endregion
     #region 新的计算图形面积的方法
 
-    private Stack<Map> stack;
+    private Stack<Map> stack = new Stack<Map>();
 
     private int[,] mapStatus;
 

@@ -78,6 +78,7 @@ public class ColliderCtrl1 : MonoBehaviour
 		ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.PropSpeedDown)).OnEntityAdded += AddSpeedDown;
 		ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.PropSpeedDown)).OnEntityRemoved += RemoveSpeedDown;
 		ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.Invincible)).OnEntityRemoved += RemoveInvincible;
+		ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.InvicibleCD)).OnEntityUpdated += UpdateInvincible;
 		 
 		// This config value is used in Update as a per-second Lerp rate, so larger values turn
 		// faster. float.Parse throws on non-numeric text.
@@ -187,6 +188,7 @@ public class ColliderCtrl1 : MonoBehaviour
         ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.PropSpeedDown)).OnEntityAdded -= AddSpeedDown;
 		ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.PropSpeedDown)).OnEntityRemoved -= RemoveSpeedDown;
 		ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.Invincible)).OnEntityRemoved -= RemoveInvincible;
+		ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.InvicibleCD)).OnEntityUpdated -= UpdateInvincible;
 
 		if (NameGameObject != null) {
 			Object.Destroy (NameGameObject);
@@ -457,7 +459,7 @@ public class ColliderCtrl1 : MonoBehaviour
 
 	private void ChangeToNormal(int pathColorID,bool isvip)
 	{
-		if (isvip) {
+		if (isvip && gameObject.GetEntity ().vipSuitIndex.value < 4) {
 			pathColor = vipsColors [pathColorID];
 		} else {
 			pathColor = colors [(pathColorID % 100) - 1];

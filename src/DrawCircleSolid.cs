@@ -36,7 +36,8 @@ public class DrawCircleSolid : MonoBehaviour {
 			indices [3 * i + 2] = i + 2;
 		}
 
-		// One shared object is created on first use. Every later call replaces its mesh.
+		// One shared object is created on first use. Every later call replaces its mesh and
+		// destroys the old one.
 		if (go == null) {
 			go = new GameObject ("mesh");
 			go.transform.position = new Vector3(0,0.1f,0);
@@ -46,6 +47,7 @@ public class DrawCircleSolid : MonoBehaviour {
 		}
 		mesh.vertices = vertices.ToArray();
 		mesh.triangles = indices;
+		Destroy (mf.sharedMesh);
 		mf.mesh = mesh;
 		mr.material.shader = shader;
 		mr.material.color = Color.red;

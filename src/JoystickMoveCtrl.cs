@@ -64,6 +64,10 @@ public class JoystickMoveCtrl : MonoBehaviour
 
     public CanvasGroup cg;
 
+    private System.IDisposable handModelSubscription;
+
+    private UnityEngine.Events.UnityAction<GameStatusType> gameCtrlListener;
+
     public Image image1, image2;
 
     void Start()
@@ -93,7 +97,7 @@ public class JoystickMoveCtrl : MonoBehaviour
 
         AddEvent();
 
-        GlobalPersistanceData.Instance.HandModel.Subscribe(value =>
+        handModelSubscription = GlobalPersistanceData.Instance.HandModel.Subscribe(value =>
         {
 
             // Swipe mode switches on the per-frame tap check in Update and hides the joystick; the
@@ -123,7 +127,7 @@ public class JoystickMoveCtrl : MonoBehaviour
             }
         });
 
-        GameEvent.evtGameCtrl.AddListener((type) =>
+        gameCtrlListener = (type) =>
         {
             switch (type)
             {
@@ -150,26 +154,21 @@ public class JoystickMoveCtrl : MonoBehaviour
                 case GameStatusType.gotoGameOverUI:
                     break;
                 case GameStatusType.gotoMainUI:
-                    if (GlobalPersistanceData.Instance.HandModel.Value == HandleModel.Swipe)
-                    {
-                        EasyTouch.On_Swipe -= JoystickSwipe;
-                    }
+                    EasyTouch.On_Swipe -= JoystickSwipe;
                     break;
 
 
 
                 case GameStatusType.firstGotoMainUI:
-                    if (GlobalPersistanceData.Instance.HandModel.Value == HandleModel.Swipe)
-                    {
-                        EasyTouch.On_Swipe -= JoystickSwipe;
-                    }
+                    EasyTouch.On_Swipe -= JoystickSwipe;
                     break;
 
 
                 default:
                     break;
             }
-        });
+        };
+        GameEvent.evtGameCtrl.AddListener(gameCtrlListener);
 
     }
 
@@ -316,17 +315,17 @@ public class JoystickMoveCtrl : MonoBehaviour
 
 
     /// <summary>
-    /// Removes the swipe handler only if the mode is still Swipe at teardown.
+    /// Removes the swipe handler whatever the mode at teardown, since the mode may have changed
+    /// since it was added.
     /// </summary>
     void RemoveEvent()
     {
         joystick.onMove.RemoveListener(this.Move);
         joystick.onMoveEnd.RemoveListener(this.moveEnd);
 
-        if (GlobalPersistanceData.Instance.HandModel.Value == HandleModel.Swipe)
-        {
-            EasyTouch.On_Swipe -= JoystickSwipe;
-        }
+        EasyTouch.On_Swipe -= JoystickSwipe;
+        handModelSubscription.Dispose();
+        GameEvent.evtGameCtrl.RemoveListener(gameCtrlListener);
 
         ctx.game
             .GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.NoHealth))

@@ -9,6 +9,7 @@ using System.Collections.Generic;
 public class NextDirctCtrl:MonoBehaviour{
 	private Contexts ctx;
 	private Entitas.IGroup<GameEntity> players;
+	private Dictionary<GameEntity, Coroutine> lerps = new Dictionary<GameEntity, Coroutine> ();
 
 	void  Awake ()
 	{
@@ -17,13 +18,16 @@ public class NextDirctCtrl:MonoBehaviour{
 	}
 
 	/// <summary>
-	/// This fires on any update to a player's NextDirection. StopCoroutine is handed a fresh
-	/// enumerator, not the one that is running, so it does not stop an earlier easing.
+	/// This fires on any update to a player's NextDirection. The easing last started for that
+	/// player is stopped before a new one starts, so only one eases each player.
 	/// </summary>
 	void DirectionUpdate(Entitas.IGroup<GameEntity> group, GameEntity entity, int index, Entitas.IComponent previousComponent, Entitas.IComponent newComponent)
 	{
-		StopCoroutine (DirecLerp (entity));
-		StartCoroutine (DirecLerp (entity));
+		Coroutine running;
+		if (lerps.TryGetValue (entity, out running)) {
+			StopCoroutine (running);
+		}
+		lerps [entity] = StartCoroutine (DirecLerp (entity));
 	}
 
 	IEnumerator DirecLerp(GameEntity entity)
