@@ -1,4 +1,4 @@
-using System.Collections;using System.Collections.Generic;using UnityEngine;using Entitas;using System;using System.Linq;     public class ColliderCtrl : MonoBehaviour
+using System.Collections;using System.Collections.Generic;using UnityEngine;using Entitas;using System;using System.Linq;using System.Globalization;     public class ColliderCtrl : MonoBehaviour
 {
     public LayerType layerType;
     private List<int> occupationList = new List<int>();
@@ -43,7 +43,7 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
 
         rigidBody = transform.GetComponent<Rigidbody>();
 
-        MinRotaRadius = float.Parse(MyinfoData.getMinRotaRadiusConfigure().MinRadius);
+        MinRotaRadius = float.Parse(MyinfoData.getMinRotaRadiusConfigure().MinRadius, CultureInfo.InvariantCulture);
         StartCoroutine(updateRotine());
     }
     private void RankAdd(IGroup<GameEntity> group, GameEntity entity, int index, IComponent component)
@@ -151,11 +151,11 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
                         // its hold time instead of stacking it.
                         if (game.hasPropBig)
                         {
-                            game.ReplacePropBig(int.Parse(cigerPropConfigure.holdTime), float.Parse(cigerPropConfigure.headScale), float.Parse(cigerPropConfigure.pathScale));
+                            game.ReplacePropBig(int.Parse(cigerPropConfigure.holdTime), float.Parse(cigerPropConfigure.headScale, CultureInfo.InvariantCulture), float.Parse(cigerPropConfigure.pathScale, CultureInfo.InvariantCulture));
                         }
                         else
                         {
-                            game.AddPropBig(int.Parse(cigerPropConfigure.holdTime), float.Parse(cigerPropConfigure.headScale), float.Parse(cigerPropConfigure.pathScale));
+                            game.AddPropBig(int.Parse(cigerPropConfigure.holdTime), float.Parse(cigerPropConfigure.headScale, CultureInfo.InvariantCulture), float.Parse(cigerPropConfigure.pathScale, CultureInfo.InvariantCulture));
                         }
                         break;
                     case PropType.Shield:
@@ -184,11 +184,11 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
                         SpeedUpPropConfigure speedUpPropConfigure = MyinfoData.getSpeedUpPropConfigure(1);
                         if (!game.hasPropSpeedUp)
                         {
-                            game.AddPropSpeedUp(int.Parse(speedUpPropConfigure.holdTime), float.Parse(speedUpPropConfigure.speed));
+                            game.AddPropSpeedUp(int.Parse(speedUpPropConfigure.holdTime), float.Parse(speedUpPropConfigure.speed, CultureInfo.InvariantCulture));
                         }
                         else
                         {
-                            game.ReplacePropSpeedUp(int.Parse(speedUpPropConfigure.holdTime), float.Parse(speedUpPropConfigure.speed));
+                            game.ReplacePropSpeedUp(int.Parse(speedUpPropConfigure.holdTime), float.Parse(speedUpPropConfigure.speed, CultureInfo.InvariantCulture));
                         }
                         break;
                     default:

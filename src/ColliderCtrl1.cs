@@ -4,6 +4,7 @@ using Entitas;
 using System.Collections.Generic;
 using DarkTonic.MasterAudio;
 using DG.Tweening;
+using System.Globalization;
 
 /// <summary>
 /// Binds one player avatar to its GameEntity. Every handler listens to groups shared by all
@@ -82,7 +83,7 @@ public class ColliderCtrl1 : MonoBehaviour
 		 
 		// This config value is used in Update as a per-second Lerp rate, so larger values turn
 		// faster. float.Parse throws on non-numeric text.
-		MinRotaRadius = float.Parse(MyinfoData.getMinRotaRadiusConfigure().MinRadius);
+		MinRotaRadius = float.Parse(MyinfoData.getMinRotaRadiusConfigure().MinRadius, CultureInfo.InvariantCulture);
 
 		deathEffect = Resources.Load<GameObject>("siwang");
 	}

@@ -1,5 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
+using System.Globalization;
 
 /// <summary>
 /// Debug helper: pressing C draws a filled circle with the speed-down radius at this object's
@@ -14,7 +15,7 @@ public class DrawCircleSolid : MonoBehaviour {
 
 	void Update () {
 		if (Input.GetKeyDown (KeyCode.C)) {
-			ToDrawCircleSolid (transform,transform.localPosition,float.Parse(MyinfoData.getSpeedDownPropConfigure(1).radius));
+			ToDrawCircleSolid (transform,transform.localPosition,float.Parse(MyinfoData.getSpeedDownPropConfigure(1).radius, CultureInfo.InvariantCulture));
 		}
 	}
 
