@@ -840,7 +840,7 @@ public class GlobalPersistanceData : MonoBehaviour
                 //蛋里还有
                 RemoveEggList(id);
                 //更新获得皮肤任务
-                EventMission.evtGetSkin.Invoke(new Skin(id, SkinType.HeadSkin, Instance.AllHeadSkinList[i].skinQuality));
+                EventMission.evtGetSkin.Invoke(new Skin(id, SkinType.HeadSkin, GetHeadSkin(id).skinQuality));
             }
         }
         if (IsHaveSkin == false)
@@ -892,7 +892,7 @@ public class GlobalPersistanceData : MonoBehaviour
                 ES2.Save(Instance.AllAreaSkinList, "AllAreaSkinList");
                 //蛋里还有
                 RemoveEggList(id);
-                EventMission.evtGetSkin.Invoke(new Skin(id, SkinType.AreaSkin, Instance.AllAreaSkinList[i].skinQuality));
+                EventMission.evtGetSkin.Invoke(new Skin(id, SkinType.AreaSkin, GetAreaSkin(id).skinQuality));
             }
         }
         if (IsHaveSkin == false)
@@ -942,7 +942,7 @@ public class GlobalPersistanceData : MonoBehaviour
                 ES2.Save(Instance.AllPathSkinList, "AllPathSkinList");
                 //蛋里还有
                 RemoveEggList(id);
-                EventMission.evtGetSkin.Invoke(new Skin(id, SkinType.PathSkin, Instance.AllPathSkinList[i].skinQuality));
+                EventMission.evtGetSkin.Invoke(new Skin(id, SkinType.PathSkin, GetPathSkin(id).skinQuality));
             }
         }
         if (IsHaveSkin == false)

@@ -236,6 +236,25 @@ public class EconomyTests
         }
     }
 
+    // J32: the "get a common land skin" mission counts a common land skin bought in the shop, and
+    // the next mission follows.
+    [Fact]
+    public void TheSkinMissionCountsALandSkinBoughtInTheShop()
+    {
+        using (GameRun run = new GameRun())
+        {
+            run.Play("wait 1");
+            run.Save("CurrentMission", BitConverter.GetBytes(10));
+            string screen = run.Play("wait 5", "show",
+                "tap Canvas/MainMenuUICtrl/CoinShopUICtrl.OpenBtn", "wait 1",
+                "tap Canvas/CoinShopUICtrl/video/CoinBtn", "wait 1", "tap Canvas/CoinShopUICtrl/video/CoinBtn", "wait 1",
+                "tap Canvas/CoinShopUICtrl/CloseBtn", Shop, "wait 1", "tap Canvas/ShopUICtrl/AreaToggle", "wait 0.5",
+                "tap Canvas/ShopUICtrl/AreaCG/AreaSkinUICtrl/areaSkins[5]/priceBtn", "wait 0.5", "tap Canvas/ShopUICtrl/CloseBtn", "wait 1", "show");
+            string[] missions = Regex.Matches(screen, "describeText: (.*)").Select(m => m.Groups[1].Value).ToArray();
+            Assert.Equal(new[] { "Unlock a new common territory skin", "Play 3 games in Endless mode" }, missions);
+        }
+    }
+
     // J34: the rank button opens the leaderboard stand-in; the best area is reported at start and
     // again when a game raises it.
     [Fact]
