@@ -321,9 +321,9 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
     }
     private void initTrailLine(int pathColorID)
     {
-        // The color index is taken from the last digit of the id and moved down by one, so ids
-        // ending in 1..9 map to colors 0..8. An id ending in 0 gives -1 and throws.
-        pathColor = colors[(pathColorID % 10) - 1];
+        // The color index is taken from the last two digits of the id and moved down by one, as
+        // in ColliderCtrl1, so ids ending in 01..10 map to colors 0..9.
+        pathColor = colors[(pathColorID % 100) - 1];
         mRenderer.material.SetColor("_TintColor", pathColor);
         line.Clear();
         line.enabled = false;
