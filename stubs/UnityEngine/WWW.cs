@@ -2,7 +2,7 @@
 // background (GET, or POST of the form's fields url-encoded), done after at most 10 s. A WWW is a
 // yield instruction: a coroutine that yields it resumes once it is done. The frames run faster than
 // the clock, so the first time a request to this machine is asked whether it is done it waits up to
-// 1 s for the answer (a local server's answer then comes at the same frame on every run).
+// 5 s for the answer (a local server's answer then comes at the same frame on every run).
 using System;
 using System.Collections.Generic;
 using System.Net.Http;
@@ -68,7 +68,7 @@ namespace UnityEngine
             get
             {
                 if (!asked && new Uri(url).IsLoopback)
-                    fetch.Wait(1000);
+                    fetch.Wait(5000);
                 asked = true;
                 return done;
             }
