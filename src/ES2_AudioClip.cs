@@ -59,7 +59,7 @@ public sealed class ES2_AudioClip : ES2Type
                 case 4:
                     // The clip is only built when index 4 is reached, so data holding fewer than 5
                     // properties loads as null.
-                    value = AudioClip.Create(_name, (int)_samples, (int)_channels, (int)_frequency, false);            
+                    value = AudioClip.Create(_name, _samples, _channels, _frequency, false);            
                     value.SetData(reader.ReadArray<float>(new ES2_float()), 0);
                     break;
                 default:
