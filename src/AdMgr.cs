@@ -312,7 +312,7 @@ public class AdMgr : MonoBehaviour
         // Started by name, so the coroutine's method name must match this string.
         StartCoroutine("requesetAds");
 
-        bool on = Subscribe_switch == 1 ? true : false;
+        bool on = Subscribe_switch == 1;
         UIEvent.evtSubscribeSwitch.Invoke(on);
         return;
     }
@@ -534,9 +534,8 @@ public class AdMgr : MonoBehaviour
     /// </summary>
     public static long GetSecondsByCurrentTime()
     {
-        System.DateTime startTime = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
-        long totalSeconds = (int)(DateTime.UtcNow - startTime).TotalSeconds;
-        return totalSeconds;
+        System.DateTime epoch = new System.DateTime(1970, 1, 1, 0, 0, 0, System.DateTimeKind.Utc);
+        return (int)(DateTime.UtcNow - epoch).TotalSeconds;
     }
 
     /// <summary>
