@@ -225,39 +225,37 @@ public class AdMgr : MonoBehaviour
         
         try
         {
-            JSONNode parseJsonFromFile = JSONNode.Parse(configStr);
+            JSONNode configJson = JSONNode.Parse(configStr);
             
-            JSONNode eventInfoDict = parseJsonFromFile[App_Config_KEY];
+            JSONNode appConfig = configJson[App_Config_KEY];
 
-            NewUserNoAdTime = eventInfoDict[NewUserNoAdTimeKey].AsInt;
-            NewUserNoAdDayTime = eventInfoDict[NewUserNoAdDayTimeKey].AsInt;
-            InterAdsInteral = eventInfoDict[InterAdsInteralKey].AsInt;
-            InterAdsCount = eventInfoDict[InterAdsCountKey].AsInt;
-            Gift_Time = eventInfoDict[Gift_TimeKey].AsInt;
-            AdBreak_Switch = eventInfoDict[AdBreak_Key].AsInt;
-            AdBreak_Time = eventInfoDict[AdBreakTime_Key].AsFloat;
-            GetBanner = eventInfoDict[GetBanner_Key].AsInt;
-            BannerStartShow = eventInfoDict[BannerStartShow_Key].AsInt;
-            NoAdsInterval = eventInfoDict[NoAdsInterval_Key].AsInt;
-            HoldSize = eventInfoDict[HoldSize_Key].AsInt;
-            Subscribe_switch = eventInfoDict[Subscribe_switch_Key].AsInt;
-            lastVideoWatchDis = eventInfoDict[lastVedioWatchDis_key].AsFloat;
-            interChangeToVideoTimes = eventInfoDict[interChangeToVedioTimes_key].AsInt;
-            upltv_switch_on = eventInfoDict[upltv_switch_on_key].AsInt; //upltv开关
-            RVRemoveInter_Switch = eventInfoDict[RVRemoveInter_Switch_key].AsInt; //激励视频移除广告开关
+            NewUserNoAdTime = appConfig[NewUserNoAdTimeKey].AsInt;
+            NewUserNoAdDayTime = appConfig[NewUserNoAdDayTimeKey].AsInt;
+            InterAdsInteral = appConfig[InterAdsInteralKey].AsInt;
+            InterAdsCount = appConfig[InterAdsCountKey].AsInt;
+            Gift_Time = appConfig[Gift_TimeKey].AsInt;
+            AdBreak_Switch = appConfig[AdBreak_Key].AsInt;
+            AdBreak_Time = appConfig[AdBreakTime_Key].AsFloat;
+            GetBanner = appConfig[GetBanner_Key].AsInt;
+            BannerStartShow = appConfig[BannerStartShow_Key].AsInt;
+            NoAdsInterval = appConfig[NoAdsInterval_Key].AsInt;
+            HoldSize = appConfig[HoldSize_Key].AsInt;
+            Subscribe_switch = appConfig[Subscribe_switch_Key].AsInt;
+            lastVideoWatchDis = appConfig[lastVedioWatchDis_key].AsFloat;
+            interChangeToVideoTimes = appConfig[interChangeToVedioTimes_key].AsInt;
+            upltv_switch_on = appConfig[upltv_switch_on_key].AsInt; //upltv开关
+            RVRemoveInter_Switch = appConfig[RVRemoveInter_Switch_key].AsInt; //激励视频移除广告开关
 
-            OfflineRV_Switch = eventInfoDict[OfflineRV_Switch_key].AsInt;
+            OfflineRV_Switch = appConfig[OfflineRV_Switch_key].AsInt;
             PlayerPrefs.SetInt("OfflineRV_Switch", OfflineRV_Switch);
 
-            Gameflow_Switch = eventInfoDict[gameflow_Switch_key].AsInt; //判断流量
+            Gameflow_Switch = appConfig[gameflow_Switch_key].AsInt; //判断流量
             
-            GameMode_Switch = eventInfoDict[gameMode_Switch_key].AsInt; //判断新手教学模式
+            GameMode_Switch = appConfig[gameMode_Switch_key].AsInt; //判断新手教学模式
 
-            GA_Flow_Switch = eventInfoDict[GA_Flow_Switch_key].AsInt;
+            GA_Flow_Switch = appConfig[GA_Flow_Switch_key].AsInt;
 
-            JSONNode parseJsonFromFiles = JSONNode.Parse(configStr);
-
-            JSONNode countryCode = parseJsonFromFile[HwCountryCode_Key];
+            JSONNode countryCode = configJson[HwCountryCode_Key];
 
             if (!string.IsNullOrEmpty(countryCode))
             {
