@@ -76,15 +76,15 @@ public class FlowAnalytics : MonoBehaviour
             PlayerPrefs.SetInt("flowlaunchTimes", (launchTimes));
         }
 
-        long now_sec = 0;
+        long gapSec = 0;
         // The first step after start has no earlier time, so its gap is 0.
         if (lastTimeSec != 0)
         {
-            now_sec = Utilities.TotalSeconds(DateTime.UtcNow) - lastTimeSec;
+            gapSec = Utilities.TotalSeconds(DateTime.UtcNow) - lastTimeSec;
         }
 
         lastTimeSec = Utilities.TotalSeconds(DateTime.UtcNow);
-        string lastflowdata = flow + "|" + now_sec + "_";
+        string lastflowdata = flow + "|" + gapSec + "_";
         lastVaule += lastflowdata;
 
     }
