@@ -27,8 +27,8 @@ public class TjTools
     /// </summary>
     private Sprite sp;
     private Bounds bounds;
-    private float length;
-    private float wight;
+    private float width;
+    private float height;
 
     private float scal;
 
@@ -76,24 +76,24 @@ public class TjTools
         sp = traget.GetComponent<Image>().sprite;
         bounds = sp.bounds;
         // Sprite bounds are in units, and multiplying by 100 gives pixels at 100 pixels per unit.
-        length = (bounds.max.x - bounds.min.x) * 100;
-        wight = (bounds.max.y - bounds.min.y) * 100;
+        width = (bounds.max.x - bounds.min.x) * 100;
+        height = (bounds.max.y - bounds.min.y) * 100;
         scal = 0f;
         // Taking the smaller ratio fits the sprite inside the box with its aspect ratio kept. For
         // example, a 200×100 sprite in a 100×100 box gets a scale of 0.5, which gives 100×50.
-        scal = ((tragetScal.x / length) < (tragetScal.y / wight)) ? (tragetScal.x / length) : (tragetScal.y / wight);
-        traget.sizeDelta = new Vector2(length * scal, wight * scal);
+        scal = ((tragetScal.x / width) < (tragetScal.y / height)) ? (tragetScal.x / width) : (tragetScal.y / height);
+        traget.sizeDelta = new Vector2(width * scal, height * scal);
     }
 
     public void SetTextureFit(Image traget, Vector2 tragetScal)
     {
         sp = traget.sprite;
         bounds = sp.bounds;
-        length = (bounds.max.x - bounds.min.x) * 100;
-        wight = (bounds.max.y - bounds.min.y) * 100;
+        width = (bounds.max.x - bounds.min.x) * 100;
+        height = (bounds.max.y - bounds.min.y) * 100;
         scal = 0f;
-        scal = ((tragetScal.x / length) < (tragetScal.y / wight)) ? (tragetScal.x / length) : (tragetScal.y / wight);
-        traget.GetComponent<RectTransform>().sizeDelta = new Vector2(length * scal, wight * scal);
+        scal = ((tragetScal.x / width) < (tragetScal.y / height)) ? (tragetScal.x / width) : (tragetScal.y / height);
+        traget.GetComponent<RectTransform>().sizeDelta = new Vector2(width * scal, height * scal);
     }
 
     /// <summary>
