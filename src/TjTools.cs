@@ -38,11 +38,9 @@ public class TjTools
     /// </summary>
     public float GetSeconds(DateTime startTime, DateTime endTime)
     {
-        float sum = 0;
         long diff = endTime.Ticks - startTime.Ticks;
         TimeSpan dt = new TimeSpan(diff);
-        sum = dt.Seconds + dt.Minutes * 60 + dt.Hours * 3600 + dt.Days * 3600f * 24;
-        return sum;
+        return dt.Seconds + dt.Minutes * 60 + dt.Hours * 3600 + dt.Days * 3600f * 24;
     }
 
     // UI事件监听
