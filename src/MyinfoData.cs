@@ -707,9 +707,9 @@ public class MyinfoData : MonoBehaviour
 				int index = Random.Range (1, gameData._NameConfigure.Length - 1);
 				if (!nameList.Contains (gameData._NameConfigure [index].RangeName1)) {
 					nameList.Add (gameData._NameConfigure [index].RangeName1);
-					string nameIndex = gameData != null ? gameData._NameConfigure [index].RangeName1 : string.Empty;
+					string userName = gameData != null ? gameData._NameConfigure [index].RangeName1 : string.Empty;
 					int coutryIndex = gameData != null ? int.Parse (gameData._CountryConfigure [index].RangeName1) : 0;
-					return new UserInfo (nameIndex, coutryIndex);
+					return new UserInfo (userName, coutryIndex);
 				}
 			}
 		case Languege.ChineseTraditional:
@@ -717,9 +717,9 @@ public class MyinfoData : MonoBehaviour
 				int index = Random.Range (1, gameData._NameConfigure.Length - 1);
 				if (!nameList.Contains (gameData._NameConfigure [index].RangeName2)) {
 					nameList.Add (gameData._NameConfigure [index].RangeName2);
-					string nameIndex = gameData != null ? gameData._NameConfigure [index].RangeName2 : string.Empty;
+					string userName = gameData != null ? gameData._NameConfigure [index].RangeName2 : string.Empty;
 					int coutryIndex = gameData != null ? int.Parse (gameData._CountryConfigure [index].RangeName2) : 0;
-					return new UserInfo (nameIndex, coutryIndex);
+					return new UserInfo (userName, coutryIndex);
 				}
 			}
 		default:
@@ -727,9 +727,9 @@ public class MyinfoData : MonoBehaviour
 				int index = Random.Range (1, gameData._NameConfigure.Length - 1);
 				if (!nameList.Contains (gameData._NameConfigure [index].RangeName)) {
 					nameList.Add (gameData._NameConfigure [index].RangeName);
-					string nameIndex = gameData != null ? gameData._NameConfigure [index].RangeName : string.Empty;
+					string userName = gameData != null ? gameData._NameConfigure [index].RangeName : string.Empty;
 					int coutryIndex = gameData != null ? int.Parse (gameData._CountryConfigure [index].RangeName) : 0;
-					return new UserInfo (nameIndex, coutryIndex);
+					return new UserInfo (userName, coutryIndex);
 				}
 			}
 		}
@@ -800,16 +800,16 @@ public class MyinfoData : MonoBehaviour
 		int lockedSkinNumber = Random.Range (0, 5);
 		// For example, a random value of 3 gives index 55. This needs at least 57 rows, or the
 		// first read can be out of range.
-		int skinLength = 52 + lockedSkinNumber;
+		int skinIndex = 52 + lockedSkinNumber;
 		for (int i = 0; i < 5; i++) {
-			int skinID = int.Parse (gameData._VideoSuitConfigure [skinLength].id);
+			int skinID = int.Parse (gameData._VideoSuitConfigure [skinIndex].id);
 			if (!GlobalPersistanceData.Instance.UnlockTaskList.Contains (skinID)) {
-				return skinLength;
+				return skinIndex;
 			}
 
-			skinLength++;
-			if (skinLength >= gameData._VideoSuitConfigure.Length) {
-				skinLength = 52;
+			skinIndex++;
+			if (skinIndex >= gameData._VideoSuitConfigure.Length) {
+				skinIndex = 52;
 			}
 		}
 
