@@ -140,12 +140,12 @@ public class MainMenuUICtrl : MonoBehaviour
             {
                 // The name is trimmed, then cut to at most 20 characters. For example, a
                 // 25-character name keeps its first 20.
-                string vale = value.Trim();
-                if (vale.Length > 20)
+                string trimmed = value.Trim();
+                if (trimmed.Length > 20)
                 {
-                    vale = vale.Substring(0, 20);
+                    trimmed = trimmed.Substring(0, 20);
                 }
-                GlobalPersistanceData.SetMyName(vale);
+                GlobalPersistanceData.SetMyName(trimmed);
             }
         });
 
@@ -426,9 +426,9 @@ public class MainMenuUICtrl : MonoBehaviour
         isvideodynamic = false;
         // The hide is tweened over 0.2 seconds. Raycasts stay blocked until the scale tween
         // completes.
-        Tween finger = offlinebg.DOScale(0.1f, 0.2f);
+        Tween shrink = offlinebg.DOScale(0.1f, 0.2f);
         DOTween.To(() => offlineCg.alpha, x => offlineCg.alpha = x, 0f, 0.2f);
-        finger.OnComplete(() => {
+        shrink.OnComplete(() => {
             offlineCg.alpha = 0f;
             offlineCg.blocksRaycasts = false;
             offlineCg.interactable = false;
@@ -471,8 +471,8 @@ public class MainMenuUICtrl : MonoBehaviour
                     }
                 }
                 //show
-                Tween endlessFin = DOTween.To(() => skindemoCg.alpha, x => skindemoCg.alpha = x, 1f, 0.3f);
-                endlessFin.OnComplete(() => {
+                Tween fadeIn = DOTween.To(() => skindemoCg.alpha, x => skindemoCg.alpha = x, 1f, 0.3f);
+                fadeIn.OnComplete(() => {
                     ShowSkinDemo();
                 });
             }
@@ -585,8 +585,8 @@ public class MainMenuUICtrl : MonoBehaviour
     {
         if (isSettingOut)
         {
-            float MuburOini = SettingPannel.transform.localPosition.y;
-            Debug.LogError("true des = " + MuburOini);
+            float panelY = SettingPannel.transform.localPosition.y;
+            Debug.LogError("true des = " + panelY);
             // The moves go to 240 units out from the starting y and back to it, so a tap while the
             // panel is still moving does not shift its place.
             SettingPannel.transform.DOLocalMoveY(settingPanelY - 240f, 0.5f);
@@ -595,8 +595,8 @@ public class MainMenuUICtrl : MonoBehaviour
         }
         else
         {
-            float MuburOini = SettingPannel.transform.localPosition.y;
-            Debug.LogError("false des = " + MuburOini);
+            float panelY = SettingPannel.transform.localPosition.y;
+            Debug.LogError("false des = " + panelY);
             SettingPannel.transform.DOLocalMoveY(settingPanelY, 0.5f);
             SettingBtn.transform.DORotate(new Vector3(0, 0, 0), 0.5f);
         }
@@ -720,14 +720,14 @@ public class MainMenuUICtrl : MonoBehaviour
     }
 
 
-    void ActionEndlessBtn(bool novice, bool _bool)
+    void ActionEndlessBtn(bool novice, bool show)
     {
         if (novice)
         {
             // Only the novice flow toggles the menu here. Non-novice calls are ignored.
-            canvasGroup.alpha = _bool ? 1 : 0;
-            canvasGroup.blocksRaycasts = _bool;
-            canvasGroup.interactable = _bool;
+            canvasGroup.alpha = show ? 1 : 0;
+            canvasGroup.blocksRaycasts = show;
+            canvasGroup.interactable = show;
         }
     }
     IEnumerator Wait()
@@ -809,17 +809,17 @@ public class MainMenuUICtrl : MonoBehaviour
     {
         // When no sprite's name matches, a new empty Sprite is returned. Sprite names must be the
         // plain numeric ids, such as "7".
-        Sprite _target = new Sprite();
+        Sprite sprite = new Sprite();
         for (int i = 0; i < pathEffectSprits.Count; i++)
         {
 
             if (pathEffectSprits[i].name == id.ToString())
             {
-                _target = pathEffectSprits[i];
+                sprite = pathEffectSprits[i];
                 break;
             }
         }
-        return _target;
+        return sprite;
     }
 
     public void GenerateDefautSkinRandomIndex()
@@ -834,44 +834,44 @@ public class MainMenuUICtrl : MonoBehaviour
     public Sprite GetHeadSkinSprite(int id)
     {
 
-        Sprite _target = new Sprite();
+        Sprite sprite = new Sprite();
         for (int i = 0; i < headSkinSprits.Count; i++)
         {
 
             if (headSkinSprits[i].name == id.ToString())
             {
-                _target = headSkinSprits[i];
+                sprite = headSkinSprits[i];
                 break;
             }
         }
-        return _target;
+        return sprite;
     }
 
     public Sprite GetAreaSkinsprite(int id)
     {
-        Sprite _target = new Sprite();
+        Sprite sprite = new Sprite();
         for (int i = 0; i < areaSkinSprits.Count; i++)
         {
             if (areaSkinSprits[i].name == id.ToString())
             {
-                _target = areaSkinSprits[i];
+                sprite = areaSkinSprits[i];
                 break;
             }
         }
-        return _target;
+        return sprite;
     }
     public Sprite GetPathColorsprite(int id)
     {
-        Sprite _target = new Sprite();
+        Sprite sprite = new Sprite();
         for (int i = 0; i < pathColorSprites.Count; i++)
         {
             if (pathColorSprites[i].name == id.ToString())
             {
-                _target = pathColorSprites[i];
+                sprite = pathColorSprites[i];
                 break;
             }
         }
-        return _target;
+        return sprite;
     }
 
     public Sprite GetVipLandSprite(int id)
