@@ -60,7 +60,7 @@ public class GiftUICtrl : MonoBehaviour
     /// Hides the shop and shows this screen. Only the values 3, 10 and 15 open boxes 1, 2 and 3;
     /// any other value shows the screen without starting an animation.
     /// </summary>
-    private void ActionContentImage(int _int)
+    private void ActionContentImage(int bundle)
     {
         shopCg.alpha = 0;
         shopCg.interactable = false;
@@ -68,7 +68,7 @@ public class GiftUICtrl : MonoBehaviour
         cg.alpha = 1;
         cg.interactable = true;
         cg.blocksRaycasts = true;
-        switch (_int)
+        switch (bundle)
         {
             case 3:
                 giftCg_1.alpha = 1;
@@ -101,23 +101,23 @@ public class GiftUICtrl : MonoBehaviour
     /// </summary>
     string GetEggAwardID()
     {
-        string _ID = string.Empty;
+        string skinId = string.Empty;
         if (GlobalPersistanceData.Instance.EggList.Count == 0)
         {
             Debug.LogError("没蛋了");
-            return _ID;
+            return skinId;
         }
-        string _EggId = GetRandomEggID();
-        GlobalPersistanceData.AddEggBuyList(_EggId);
-        _ID = MyinfoData.getEggAwardConfigure(_EggId).AwardID;
+        string eggId = GetRandomEggID();
+        GlobalPersistanceData.AddEggBuyList(eggId);
+        skinId = MyinfoData.getEggAwardConfigure(eggId).AwardID;
         // The award ID must parse as an int, or int.Parse throws.
-        GlobalPersistanceData.UnLockSkin(int.Parse(_ID));
-        AddEggScore(int.Parse(_ID));
+        GlobalPersistanceData.UnLockSkin(int.Parse(skinId));
+        AddEggScore(int.Parse(skinId));
         // Only counts toward the mission whose current order is "mission9".
         if (GlobalPersistanceData.Instance.MissionOrderList[GlobalPersistanceData.Instance.CurrentMission.Value].Order == "mission9") {
             EventMission.evtAddEggCount.Invoke(1);
         }
-        return _ID;
+        return skinId;
     }
 
     /// <summary>
@@ -126,9 +126,9 @@ public class GiftUICtrl : MonoBehaviour
     /// </summary>
     string GetRandomEggID()
     {
-        string _ID = string.Empty;
+        string id = string.Empty;
         // If the weights add up to less than 100, rolls above step4 return an empty ID.
-        int _int = UnityEngine.Random.Range(1, 101);
+        int roll = UnityEngine.Random.Range(1, 101);
         int generalAwardPer = int.Parse(MyinfoData.getEggAwardPercentConfigure().generalAwardPer);
         int highAwardPer = int.Parse(MyinfoData.getEggAwardPercentConfigure().highAwardPer);
         int rareAwardPer = int.Parse(MyinfoData.getEggAwardPercentConfigure().rareAwardPer);
@@ -139,88 +139,88 @@ public class GiftUICtrl : MonoBehaviour
         int step3 = generalAwardPer + highAwardPer + rareAwardPer;
         int step4 = generalAwardPer + highAwardPer + rareAwardPer + epicAwardPer;
 
-        if (_int > 0 && _int <= step1)
+        if (roll > 0 && roll <= step1)
         {
             // When the rolled rarity's list is empty, it falls back to other lists in a fixed
             // order. It returns empty only if all four lists are empty.
             if (GlobalPersistanceData.Instance.EggGeneralList.Count > 0)
             {
-                _ID = GlobalPersistanceData.Instance.EggGeneralList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggGeneralList.Count)];
+                id = GlobalPersistanceData.Instance.EggGeneralList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggGeneralList.Count)];
             }
             else if (GlobalPersistanceData.Instance.EggHighList.Count > 0)
             {
-                _ID = GlobalPersistanceData.Instance.EggHighList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggHighList.Count)];
+                id = GlobalPersistanceData.Instance.EggHighList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggHighList.Count)];
             }
             else if (GlobalPersistanceData.Instance.EggRareList.Count > 0)
             {
-                _ID = GlobalPersistanceData.Instance.EggRareList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggRareList.Count)];
+                id = GlobalPersistanceData.Instance.EggRareList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggRareList.Count)];
             }
             else if (GlobalPersistanceData.Instance.EggEpicList.Count > 0)
             {
-                _ID = GlobalPersistanceData.Instance.EggEpicList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggEpicList.Count)];
+                id = GlobalPersistanceData.Instance.EggEpicList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggEpicList.Count)];
             }
         }
-        else if (_int > step1 && _int <= step2)
+        else if (roll > step1 && roll <= step2)
         {
             Debug.LogError(2);
             if (GlobalPersistanceData.Instance.EggHighList.Count > 0)
             {
-                _ID = GlobalPersistanceData.Instance.EggHighList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggHighList.Count)];
+                id = GlobalPersistanceData.Instance.EggHighList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggHighList.Count)];
             }
             else if (GlobalPersistanceData.Instance.EggGeneralList.Count > 0)
             {
-                _ID = GlobalPersistanceData.Instance.EggGeneralList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggGeneralList.Count)];
+                id = GlobalPersistanceData.Instance.EggGeneralList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggGeneralList.Count)];
             }
             else if (GlobalPersistanceData.Instance.EggRareList.Count > 0)
             {
-                _ID = GlobalPersistanceData.Instance.EggRareList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggRareList.Count)];
+                id = GlobalPersistanceData.Instance.EggRareList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggRareList.Count)];
             }
             else if (GlobalPersistanceData.Instance.EggEpicList.Count > 0)
             {
-                _ID = GlobalPersistanceData.Instance.EggEpicList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggEpicList.Count)];
+                id = GlobalPersistanceData.Instance.EggEpicList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggEpicList.Count)];
             }
         }
-        else if (_int > step2 && _int <= step3)
+        else if (roll > step2 && roll <= step3)
         {
             Debug.LogError(3);
             if (GlobalPersistanceData.Instance.EggRareList.Count > 0)
             {
-                _ID = GlobalPersistanceData.Instance.EggRareList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggRareList.Count)];
+                id = GlobalPersistanceData.Instance.EggRareList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggRareList.Count)];
             }
             else if (GlobalPersistanceData.Instance.EggHighList.Count > 0)
             {
-                _ID = GlobalPersistanceData.Instance.EggHighList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggHighList.Count)];
+                id = GlobalPersistanceData.Instance.EggHighList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggHighList.Count)];
             }
             else if (GlobalPersistanceData.Instance.EggGeneralList.Count > 0)
             {
-                _ID = GlobalPersistanceData.Instance.EggGeneralList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggGeneralList.Count)];
+                id = GlobalPersistanceData.Instance.EggGeneralList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggGeneralList.Count)];
             }
             else if (GlobalPersistanceData.Instance.EggEpicList.Count > 0)
             {
-                _ID = GlobalPersistanceData.Instance.EggEpicList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggEpicList.Count)];
+                id = GlobalPersistanceData.Instance.EggEpicList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggEpicList.Count)];
             }
         }
-        else if (_int > step3 && _int <= step4)
+        else if (roll > step3 && roll <= step4)
         {
             Debug.LogError(4);
             if (GlobalPersistanceData.Instance.EggEpicList.Count > 0)
             {
-                _ID = GlobalPersistanceData.Instance.EggEpicList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggEpicList.Count)];
+                id = GlobalPersistanceData.Instance.EggEpicList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggEpicList.Count)];
             }
             else if (GlobalPersistanceData.Instance.EggRareList.Count > 0)
             {
-                _ID = GlobalPersistanceData.Instance.EggRareList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggRareList.Count)];
+                id = GlobalPersistanceData.Instance.EggRareList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggRareList.Count)];
             }
             else if (GlobalPersistanceData.Instance.EggHighList.Count > 0)
             {
-                _ID = GlobalPersistanceData.Instance.EggHighList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggHighList.Count)];
+                id = GlobalPersistanceData.Instance.EggHighList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggHighList.Count)];
             }
             else if (GlobalPersistanceData.Instance.EggGeneralList.Count > 0)
             {
-                _ID = GlobalPersistanceData.Instance.EggGeneralList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggGeneralList.Count)];
+                id = GlobalPersistanceData.Instance.EggGeneralList[UnityEngine.Random.Range(0, GlobalPersistanceData.Instance.EggGeneralList.Count)];
             }
         }
-        return _ID;
+        return id;
     }
 
     /// <summary>
@@ -229,21 +229,21 @@ public class GiftUICtrl : MonoBehaviour
     /// </summary>
     void AddEggScore(int skinId)
     {
-        SkinQuality Quality = SkinQuality.None;
+        SkinQuality quality = SkinQuality.None;
         if (skinId.ToString().Substring(0, 1) == "1")
         {
-            Quality = GlobalPersistanceData.GetHeadSkin(skinId).skinQuality;
+            quality = GlobalPersistanceData.GetHeadSkin(skinId).skinQuality;
         }
         else if (skinId.ToString().Substring(0, 1) == "2")
         {
-            Quality = GlobalPersistanceData.GetAreaSkin(skinId).skinQuality;
+            quality = GlobalPersistanceData.GetAreaSkin(skinId).skinQuality;
         }
         else if (skinId.ToString().Substring(0, 1) == "3")
         {
-            Quality = GlobalPersistanceData.GetPathSkin(skinId).skinQuality;
+            quality = GlobalPersistanceData.GetPathSkin(skinId).skinQuality;
         }
         
-        GlobalPersistanceData.AddEggScore(MyinfoData.getEggLevelScore(Quality));
+        GlobalPersistanceData.AddEggScore(MyinfoData.getEggLevelScore(quality));
     }
 
     /// <summary>
@@ -252,16 +252,16 @@ public class GiftUICtrl : MonoBehaviour
     /// </summary>
     Sprite GetAwardSprite(string id)
     {
-        Sprite _sprite = new Sprite();
+        Sprite sprite = new Sprite();
         for (int i = 0; i < SkinList.Count; i++)
         {
             if (SkinList[i].name == id)
             {
-                _sprite = SkinList[i];
+                sprite = SkinList[i];
                 break;
             }
         }
-        return _sprite;
+        return sprite;
     }
 
     void Hide()
@@ -278,27 +278,27 @@ public class GiftUICtrl : MonoBehaviour
     /// Animation order: the box rises to half the panel height, shakes while shrinking to 0.8 over
     /// 1.6s, opens, the lid slides left, then rewards are dealt and positions reset.
     /// </summary>
-    IEnumerator GiftAnim(int _int, Image _image, Image _imageOpen)
+    IEnumerator GiftAnim(int box, Image gift, Image giftOpen)
     {
         ContentCg_1.alpha = 0;
         ContentCg_2.alpha = 0;
         ContentCg_3.alpha = 0;
         yield return new WaitForSeconds(0.1f);
-        _image.rectTransform.DOAnchorPos(Vector3.up * (main.gameObject.GetComponent<RectTransform>().rect.height / 2), 1).OnComplete(() =>
+        gift.rectTransform.DOAnchorPos(Vector3.up * (main.gameObject.GetComponent<RectTransform>().rect.height / 2), 1).OnComplete(() =>
         {
             // This shake loops forever. It is only stopped by the DOKill in the scale-complete
             // callback.
-            _image.rectTransform.DOPunchRotation(Vector3.one * 25, 3f, 10, 1).SetLoops(-1);
-            _image.rectTransform.DOScale(0.8f, 1.6f).OnComplete(() =>
+            gift.rectTransform.DOPunchRotation(Vector3.one * 25, 3f, 10, 1).SetLoops(-1);
+            gift.rectTransform.DOScale(0.8f, 1.6f).OnComplete(() =>
             {
-                _image.rectTransform.DOKill();
-                _image.rectTransform.localScale = Vector3.one;
-                _image.enabled = false;
+                gift.rectTransform.DOKill();
+                gift.rectTransform.localScale = Vector3.one;
+                gift.enabled = false;
                 openCg.alpha = 1;
                 openCg.DOFade(0, 0.8f);
-                _imageOpen.rectTransform.DOAnchorPos(Vector3.left * (main.gameObject.GetComponent<RectTransform>().rect.width / 2), 0.8f).OnComplete(() =>
+                giftOpen.rectTransform.DOAnchorPos(Vector3.left * (main.gameObject.GetComponent<RectTransform>().rect.width / 2), 0.8f).OnComplete(() =>
                 {
-                    switch (_int)
+                    switch (box)
                     {
                         case 1:
                             Deal(ContentCg_1, ContentImage_1);
@@ -313,7 +313,7 @@ public class GiftUICtrl : MonoBehaviour
                         default:
                             break;
                     }
-                    Reset(_image, _imageOpen);
+                    Reset(gift, giftOpen);
                 });
             });
         });
@@ -322,12 +322,12 @@ public class GiftUICtrl : MonoBehaviour
     /// <summary>
     /// Each image in the list draws its own egg, so one box gives as many skins as it has slots.
     /// </summary>
-    void Deal(CanvasGroup _cg, List<Image> _List)
+    void Deal(CanvasGroup contentCg, List<Image> contentImages)
     {
-        _cg.alpha = 1;
-        for (int i = 0; i < _List.Count; i++)
+        contentCg.alpha = 1;
+        for (int i = 0; i < contentImages.Count; i++)
         {
-            _List[i].sprite = GetAwardSprite(GetEggAwardID());
+            contentImages[i].sprite = GetAwardSprite(GetEggAwardID());
         }
     }
 
@@ -335,21 +335,21 @@ public class GiftUICtrl : MonoBehaviour
     /// Puts the box and lid back at the tips anchors and hides all three boxes, ready for the next
     /// open.
     /// </summary>
-    void Reset(Image _image, Image _imageOpen)
+    void Reset(Image gift, Image giftOpen)
     {
         StopAllCoroutines();
 
-        _image.rectTransform.DOKill();
-        _image.rectTransform.position = tips.rectTransform.position;
-        _image.rectTransform.localScale = Vector3.one;
-        _image.rectTransform.localRotation = Quaternion.identity;
-        _image.enabled = true;
+        gift.rectTransform.DOKill();
+        gift.rectTransform.position = tips.rectTransform.position;
+        gift.rectTransform.localScale = Vector3.one;
+        gift.rectTransform.localRotation = Quaternion.identity;
+        gift.enabled = true;
 
         openCg.DOKill();
         openCg.alpha = 0;
 
-        _imageOpen.DOKill();
-        _imageOpen.rectTransform.position = tipsOpen.rectTransform.position;
+        giftOpen.DOKill();
+        giftOpen.rectTransform.position = tipsOpen.rectTransform.position;
         
         giftCg_1.alpha = 0;
         giftOpenCg_1.alpha = 0;
