@@ -17,7 +17,7 @@ public class GameOverGiftUICtrl : MonoBehaviour
     /// Categories still unopened this visit: 0 head, 1 area, 2 path. Show refills it; OpenGift
     /// removes one per open.
     /// </summary>
-    private List<int> openedGift = new List<int> { 0, 1, 2 };
+    private List<int> unopenedCategories = new List<int> { 0, 1, 2 };
     /// <summary>
     /// Boxes opened this visit. Show clears it; OpenGift adds the box pressed.
     /// </summary>
@@ -91,13 +91,13 @@ public class GameOverGiftUICtrl : MonoBehaviour
     /// </summary>
     int RandomSkinIndex()
     {
-        if (openedGift.Count == 0)
+        if (unopenedCategories.Count == 0)
         {
             return -1;
         }
         Random rd = new Random();
-        int index = rd.Next(openedGift.Count);
-        return openedGift[index];
+        int index = rd.Next(unopenedCategories.Count);
+        return unopenedCategories[index];
     }
 
     /// <summary>
@@ -109,43 +109,43 @@ public class GameOverGiftUICtrl : MonoBehaviour
     {
         //随机打开的类型
         int index = RandomSkinIndex();
-        openedGift.Remove(index);
+        unopenedCategories.Remove(index);
         openedBtns.Add(btn);
         UnclickableBtn();
 
         //根据类型选择随机用于替换的spirit
         if (index == 0)
         {
-            int skindIndex = GetHeadSkin();
+            int headSkinId = GetHeadSkin();
             // A result of 0 means every skin of the category is owned, and the box keeps its
             // current sprite.
-            if(skindIndex != 0)
+            if(headSkinId != 0)
             {
-                btn.GetComponent<Image>().sprite = GetHeadSkinSprite(skindIndex);
-                GlobalPersistanceData.UnLockSkin(skindIndex);
+                btn.GetComponent<Image>().sprite = GetHeadSkinSprite(headSkinId);
+                GlobalPersistanceData.UnLockSkin(headSkinId);
             }
         }
         else if (index == 1)
         {
-            int areaSkinIndex = GetAreaSkin();
-            if(areaSkinIndex != 0)
+            int areaSkinId = GetAreaSkin();
+            if(areaSkinId != 0)
             {
-                btn.GetComponent<Image>().sprite = GetAreaSkinsprite(areaSkinIndex);
-                GlobalPersistanceData.UnLockSkin(areaSkinIndex);
+                btn.GetComponent<Image>().sprite = GetAreaSkinsprite(areaSkinId);
+                GlobalPersistanceData.UnLockSkin(areaSkinId);
             }
         }
         else
         {
-            int pathSkinIndex = GetPathSkin();
-            if(pathSkinIndex != 0)
+            int pathSkinId = GetPathSkin();
+            if(pathSkinId != 0)
             {
-                btn.GetComponent<Image>().sprite = GetPathEffectSprite(pathSkinIndex);
-                GlobalPersistanceData.UnLockSkin(pathSkinIndex);
+                btn.GetComponent<Image>().sprite = GetPathEffectSprite(pathSkinId);
+                GlobalPersistanceData.UnLockSkin(pathSkinId);
             }
         }
 
         // The video button is offered only while at least one category is still unopened.
-        if (openedGift.Count > 0)
+        if (unopenedCategories.Count > 0)
         {
             videoBtn.gameObject.SetActive(true);
         }
@@ -190,22 +190,22 @@ public class GameOverGiftUICtrl : MonoBehaviour
     int GetHeadSkin()
     {
         // Holds list positions, not ids; the chosen position is mapped to its id on return.
-        List<int> notOwnedSkinBanks = new List<int>();
+        List<int> notOwnedSkinHeads = new List<int>();
 
         //遍历所有的皮肤,把未拥有的皮肤加入到列表中
         for (int j = 0; j < GlobalPersistanceData.Instance.AllHeadSkinList.Count; j++)
         {
             if (!GlobalPersistanceData.Instance.AllHeadSkinList[j].owned)
             {
-                notOwnedSkinBanks.Add(j);
+                notOwnedSkinHeads.Add(j);
             }
         }
 
         //从列表中随机取一个皮肤赠送
-        if (notOwnedSkinBanks.Count > 0)
+        if (notOwnedSkinHeads.Count > 0)
         {
             Random rd = new Random();
-            int index = notOwnedSkinBanks[rd.Next(notOwnedSkinBanks.Count)];
+            int index = notOwnedSkinHeads[rd.Next(notOwnedSkinHeads.Count)];
             return GlobalPersistanceData.Instance.AllHeadSkinList[index].id;
         }
 
@@ -267,10 +267,10 @@ public class GameOverGiftUICtrl : MonoBehaviour
         cg.blocksRaycasts = true;
 
         // Reset to all three categories and closed boxes each time the screen opens.
-        openedGift.Clear();
-        openedGift.Add(0);
-        openedGift.Add(1);
-        openedGift.Add(2);
+        unopenedCategories.Clear();
+        unopenedCategories.Add(0);
+        unopenedCategories.Add(1);
+        unopenedCategories.Add(2);
         openedBtns.Clear();
         ClickableBtn();
     }
