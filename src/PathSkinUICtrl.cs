@@ -102,7 +102,7 @@ public class PathSkinUICtrl : MonoBehaviour
     void init()
     {
         // Ends equal to the skin count. Rows from that index onward are hidden.
-        int allnow = 0;//记录当前展示了几个
+        int shownCount = 0;//记录当前展示了几个
         for (int i = 0; i < GlobalPersistanceData.Instance.AllPathSkinList.Count; ++i)
         {
             pathSkins[i].go.SetActive(true);
@@ -168,9 +168,9 @@ public class PathSkinUICtrl : MonoBehaviour
 
             }
 
-            allnow++;
+            shownCount++;
         }
-        for (int i = allnow; i < pathSkins.Count; i++)
+        for (int i = shownCount; i < pathSkins.Count; i++)
         {
             pathSkins[i].go.SetActive(false);
         }
@@ -190,8 +190,8 @@ public class PathSkinUICtrl : MonoBehaviour
     /// <summary>
     /// 购买按钮点击事件
     /// </summary>
-    /// <param name="ss"></param>
-    void BuyBtnClick(PathSkin ss, PriceType priceType)
+    /// <param name="pathSkin"></param>
+    void BuyBtnClick(PathSkin pathSkin, PriceType priceType)
     {
         switch (priceType)
         {
@@ -199,9 +199,9 @@ public class PathSkinUICtrl : MonoBehaviour
                 break;
             case PriceType.Coin:
                 //直接扣金币
-                if (GlobalPersistanceData.CostCoin((int)ss.priceValue))
+                if (GlobalPersistanceData.CostCoin((int)pathSkin.priceValue))
                 {
-                    GlobalPersistanceData.UnlockPath(ss.id);
+                    GlobalPersistanceData.UnlockPath(pathSkin.id);
                     init();
                 }
                 else
@@ -211,7 +211,7 @@ public class PathSkinUICtrl : MonoBehaviour
                 break;
             case PriceType.PayFor:
                 // This branch only logs an analytics event. No purchase or unlock happens here.
-                GA_Ctrl.GA_EVENT("TailBuy", ss.id.ToString(), true);
+                GA_Ctrl.GA_EVENT("TailBuy", pathSkin.id.ToString(), true);
                 break;
             default:
                 break;

@@ -178,13 +178,13 @@ public class ShopUICtrl : MonoBehaviour
     {
         // Taken before the loop so the tab that leaves slot 0 can go into the chosen tab's old
         // slot.
-        ToggleEnum temp = ToggleArray[0];
+        ToggleEnum firstToggle = ToggleArray[0];
         for (int i = 0; i < ToggleArray.Length; i++)
         {
             if (ToggleArray[i] == toggle)
             {
                 ToggleArray[0] = toggle;
-                ToggleArray[i] = temp;
+                ToggleArray[i] = firstToggle;
                 break;
             }
         }

@@ -78,8 +78,8 @@ public class SignAwardCtrl : MonoBehaviour {
                         // 200x200 becomes 100x100.
                         if (GlobalPersistanceData.GetSignAward(i).awardNum.ToString().Substring(0, 1) == "3")
                         {
-                            Vector2 temp = signList[i].GoodImage.rectTransform.sizeDelta;
-                            signList[i].GoodImage.rectTransform.sizeDelta = temp / 2;
+                            Vector2 size = signList[i].GoodImage.rectTransform.sizeDelta;
+                            signList[i].GoodImage.rectTransform.sizeDelta = size / 2;
                         }
                         signList[i].awardNum = GlobalPersistanceData.GetSignAward(i).awardNum;
                         signList[i].describText.GetComponent<TextViewCtrl>().enabled = true;
@@ -102,8 +102,8 @@ public class SignAwardCtrl : MonoBehaviour {
                     // keep one claim per click.
                     GetBtn.onClick.RemoveAllListeners();
                     // Copies the loop variable so the lambda keeps this slot's index.
-                    int temp = i;
-                    GetBtn.onClick.AddListener(() => { OnBtnClick(temp); });
+                    int slot = i;
+                    GetBtn.onClick.AddListener(() => { OnBtnClick(slot); });
                     pointImage.enabled = true;
                 }
             }
@@ -163,16 +163,16 @@ public class SignAwardCtrl : MonoBehaviour {
     /// </summary>
     void SetDateTime()
     {
-        bool isNotFinish = false;
+        bool hasTodaySlot = false;
         for (int i = 0; i < GlobalPersistanceData.Instance.SignAwardList.Count; i++)
         {
             if (GlobalPersistanceData.Instance.SignAwardList[i].datetime == DateTime.Today)
             {
-                isNotFinish = true;
+                hasTodaySlot = true;
                 break;
             }
         }
-        if (!isNotFinish)
+        if (!hasTodaySlot)
         {
             for (int i = 0; i < GlobalPersistanceData.Instance.SignAwardList.Count; i++)
             {

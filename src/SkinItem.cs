@@ -205,19 +205,19 @@ public class SkinItem : MonoBehaviour
         ps.gameObject.SetActive(false);
         isvip = false;
         // Default suits are indexed from 0, unlike the 1-based suit ids above.
-        DefaultSuitConfigure DefaultSuitConfigure = MyinfoData.gameData._DefaultSuitConfigure[defaultid];
-        UnityEngine.Debug.LogError("item defaultSuitConfigure.head = " + DefaultSuitConfigure.head); 
+        DefaultSuitConfigure defaultSuit = MyinfoData.gameData._DefaultSuitConfigure[defaultid];
+        UnityEngine.Debug.LogError("item defaultSuitConfigure.head = " + defaultSuit.head); 
         //head
-        int headid = int.Parse(DefaultSuitConfigure.head);
+        int headid = int.Parse(defaultSuit.head);
         head.sprite = MainMenuUICtrl.Instance.GetHeadSkinSprite(headid);
         //land
-        int landid = int.Parse(DefaultSuitConfigure.land);
+        int landid = int.Parse(defaultSuit.land);
         for(int i = 0; i < land.Count; i++)
         {
             land[i].sprite = MainMenuUICtrl.Instance.GetAreaSkinsprite(landid);
         }
         //path color
-        int pathcolorId = int.Parse(DefaultSuitConfigure.pathcolor);
+        int pathcolorId = int.Parse(defaultSuit.pathcolor);
         pathColorImage.sprite = MainMenuUICtrl.Instance.GetPathColorsprite(pathcolorId);
         
     }
