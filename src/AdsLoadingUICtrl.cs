@@ -83,8 +83,8 @@ public class AdsLoadingUICtrl : MonoBehaviour
         AndroidJavaClass intent = new AndroidJavaClass("android.content.Intent");
         AndroidJavaObject setting = new AndroidJavaObject("android.content.Intent");
         setting.Call<AndroidJavaObject>("setAction", "android.settings.SETTINGS");
-        AndroidJavaClass discharge = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
-        AndroidJavaObject activity = discharge.GetStatic<AndroidJavaObject>("currentActivity");
+        AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
+        AndroidJavaObject activity = unity.GetStatic<AndroidJavaObject>("currentActivity");
         activity.Call("startActivity", setting);   
     }
 

@@ -491,23 +491,23 @@ public class MissionUICtrl_Game : MonoBehaviour {
 	/// </summary>
 	GameModel GetGameModel(string s)
 	{
-		GameModel gameStatus = GameModel.None;
+		GameModel gameModel = GameModel.None;
 
 		switch (s)
 		{
 			case "无尽模式":
-				gameStatus = GameModel.Endless;
+				gameModel = GameModel.Endless;
 				break;
 			case "道具模式":
-				gameStatus = GameModel.Props;
+				gameModel = GameModel.Props;
 				break;
 			case "大逃杀模式":
-				gameStatus = GameModel.Battlegrounds;
+				gameModel = GameModel.Battlegrounds;
 				break;
 			default:
 				break;
 		}
-		return gameStatus;
+		return gameModel;
 	}
 	//使存活时长达到#
 	void UpdateAlive_7(IGroup<GameEntity> group, GameEntity entity, int index, IComponent previousComponent, IComponent newComponent)

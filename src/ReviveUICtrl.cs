@@ -28,7 +28,7 @@ public class ReviveUICtrl : MonoBehaviour {
     public Text reviveText;
     private GameContext gamectx;
 
-    private bool isNoAdsClicked = false;
+    private bool isNoBtnClicked = false;
     float time=5;
 
     /// <summary>
@@ -203,8 +203,8 @@ public class ReviveUICtrl : MonoBehaviour {
 
     private void NoBtnClick() {
         // Guards against double taps sending game over twice. The flag is reset in Show.
-        if (isNoAdsClicked) return;
-        isNoAdsClicked = true;
+        if (isNoBtnClicked) return;
+        isNoBtnClicked = true;
         GA_Ctrl.GA_EVENT_GAME_FLOW("GameFlow", "fuhuoye", "no");
         GameEvent.evtGameCtrl.Invoke(GameStatusType.gotoGameOverUI);
         GA_Ctrl.GA_EVENT("ReviveScreen", "NoBtn");
@@ -223,7 +223,7 @@ public class ReviveUICtrl : MonoBehaviour {
         cg.blocksRaycasts = true;
         cg.interactable = true;
 
-        isNoAdsClicked = false;
+        isNoBtnClicked = false;
         // The decline button stays hidden for the first 2 seconds of the offer (see ShowNoBtn).
         NoBtn.gameObject.SetActive(false);
         PlayHeartAnim();

@@ -350,19 +350,19 @@ public class SnapCharMgr : MonoBehaviour
                         Debug.LogError("unlock skin taskid = " + id);
                      
                         GA_Ctrl.GA_EVENT("UnlockSkin", id, "task");
-                        int index = -1;
+                        int selectedTaskId = -1;
                         // Remembers the task id of the selected suit so that after the unlock
                         // changes the list, both the view and CurSelSuit can follow that task. With
                         // the default suit selected (-1) nothing is refreshed.
                         if (GlobalPersistanceData.Instance.CurSelSuit.Value >= 0)
                         {
-                            index = GlobalPersistanceData.Instance.UnlockTaskList[GlobalPersistanceData.Instance.CurSelSuit.Value];
+                            selectedTaskId = GlobalPersistanceData.Instance.UnlockTaskList[GlobalPersistanceData.Instance.CurSelSuit.Value];
                         }
                            
                         GlobalPersistanceData.Instance.UnlockTask(id);
-                        if (index != -1)
+                        if (selectedTaskId != -1)
                         {
-                            curScrollIndex = GlobalPersistanceData.Instance.UnlockTaskList.IndexOf(index) + 1;
+                            curScrollIndex = GlobalPersistanceData.Instance.UnlockTaskList.IndexOf(selectedTaskId) + 1;
                             GlobalPersistanceData.SetCurSelSuit(curScrollIndex - 1);
                             UpdateScrollView();
                         }
