@@ -219,7 +219,7 @@ public class ChartCtrl : MonoBehaviour
     void UpdateChartUi()
     {
         int i = 0;
-        bool isFirst = true;
+        bool isMyPlayerOffList = true;
         PlayersChartInfo myPlayChart = null;
         // 20 is only a start value; it is overwritten when the local player is found.
         int realValueRank = 20;
@@ -230,7 +230,7 @@ public class ChartCtrl : MonoBehaviour
             {
                 if (item.Value.id == MyinfoData.ID)
                 {
-                    isFirst = false;
+                    isMyPlayerOffList = false;
                     myPlayChart = item.Value;
                     realValueRank = index;
                 }
@@ -302,8 +302,8 @@ public class ChartCtrl : MonoBehaviour
             index++;
         }
 
-        // isFirst stays true only when the local player is not among the visible rows.
-        if (isFirst && myPlayChart != null)
+        // isMyPlayerOffList stays true only when the local player is not among the visible rows.
+        if (isMyPlayerOffList && myPlayChart != null)
         {
             playerChart.canvasGroup.alpha = 1;
             playerChart.Rect.gameObject.SetActive(true);
@@ -345,44 +345,44 @@ public class ChartCtrl : MonoBehaviour
 
     }
 
-    public Sprite GetBodySprite(int name, bool isvip, int vipindex)
+    public Sprite GetBodySprite(int id, bool isvip, int vipindex)
     {
-        Sprite temp;
+        Sprite sprite;
 
         if (isvip)
         {
-            temp = vipBodySprits[vipindex];
+            sprite = vipBodySprits[vipindex];
         }
         else
         {
             // IDs pick a sprite by their last two digits minus one: 203 gives index 2.
-            int index = (name % 100) - 1;
+            int index = (id % 100) - 1;
             try
             {
-                temp = BodySprits[index];
+                sprite = BodySprits[index];
             }
             catch (Exception)
             {
                 Debug.LogError("index ------- " + index);
-                temp = null;
+                sprite = null;
             }
         }
-        return temp;
+        return sprite;
     }
 
-    public Sprite GetHeadSprite(int name, bool isvip, int vipindex)
+    public Sprite GetHeadSprite(int id, bool isvip, int vipindex)
     {
-        Sprite temp;
+        Sprite sprite;
         if (isvip)
         {
-            temp = vipHeadSprits[vipindex];
+            sprite = vipHeadSprits[vipindex];
         }
         else
         {
-            int index = (name % 100) - 1;
-            temp = HeadSprits[index];
+            int index = (id % 100) - 1;
+            sprite = HeadSprits[index];
         }
-        return temp;
+        return sprite;
     }
 
 

@@ -23,8 +23,8 @@ public class SmallMapUI : MonoBehaviour
     float gasimlength;
     float walllength;
     float wallheight;
-    string slength;
-    float flegth;
+    string mapLengthText;
+    float mapLength;
     float n;
     Vector3[] drawlist = new Vector3[6];
     Vector3[] offlist = new Vector3[6];
@@ -82,13 +82,13 @@ public class SmallMapUI : MonoBehaviour
           });
         // The map length comes from config as a string. float.Parse throws on a non-numeric value,
         // and parsing follows the current culture's decimal separator.
-        slength = MyinfoData.getMapInfoConfigure(GameCtrl.mapId).length;
-        flegth = float.Parse(slength, CultureInfo.InvariantCulture);
-        // The full map width and height in world units, for a hexagon of flegth tiles. For
-        // example, flegth 10 with hexagonLength 1 gives a width of 20 and a height of 10*sqrt(3),
+        mapLengthText = MyinfoData.getMapInfoConfigure(GameCtrl.mapId).length;
+        mapLength = float.Parse(mapLengthText, CultureInfo.InvariantCulture);
+        // The full map width and height in world units, for a hexagon of mapLength tiles. For
+        // example, mapLength 10 with hexagonLength 1 gives a width of 20 and a height of 10*sqrt(3),
         // about 17.32.
-        walllength = flegth * 2 * MapSetting.hexagonLength;
-        wallheight = flegth * Mathf.Sqrt(3) * MapSetting.hexagonLength;
+        walllength = mapLength * 2 * MapSetting.hexagonLength;
+        wallheight = mapLength * Mathf.Sqrt(3) * MapSetting.hexagonLength;
         // Each gas edge image is this long at full size, which is half the minimap width, and it
         // is scaled by n.
         gasimlength = smallmap.sizeDelta.x / 2;
@@ -176,7 +176,7 @@ public class SmallMapUI : MonoBehaviour
     {
         // For example, gas length 5 on a 10-length map gives n = 0.5. The hexagon then takes half
         // the minimap and is inset by a quarter on each axis.
-        n = entity.gasCurLength.gasCurLength / flegth;
+        n = entity.gasCurLength.gasCurLength / mapLength;
         standposition = gas.anchoredPosition3D + new Vector3((1 - n) / 2 * smallmap.sizeDelta.x, (1 - n) / 2 * smallmap.sizeDelta.y, 0);
         // These are the hexagon's six vertices, as fractions of the shrunk box. The x values are
         // 1/4, 3/4, 1, 3/4, 1/4 and 0. The y values are 0, 0, 1/2, 1, 1 and 1/2.
