@@ -207,11 +207,8 @@ public class ChartCtrl : MonoBehaviour
     {
 
         // entry : KeyValuePair<int,PlayersChartInfo>  sizepercent 
-        var dicSort = dic.OrderByDescending(entry => entry.Value.sizePercent)
+        playersInfoDic = dic.OrderByDescending(entry => entry.Value.sizePercent)
                          .ToDictionary(pair => pair.Key, pair => pair.Value);
-        dic = dicSort;
-
-        playersInfoDic = dic;
         UpdateChartUi();
         UpdateRank();
     }
@@ -268,7 +265,7 @@ public class ChartCtrl : MonoBehaviour
                     chartList[i].InfoImage.sprite = GetBodySprite(item.Value.bodyID, false, 0);
                     chartList[i].RankImage.sprite = GetHeadSprite(item.Value.headID, false, 0);
                 }
-                item.Value.targetLength = CaculeBodyWidth((float)item.Value.sizePercent, i);
+                item.Value.targetLength = CaculeBodyWidth(item.Value.sizePercent, i);
                 // Short bars cut other players' names to five characters; names under five
                 // characters make Substring throw, which is caught and leaves the full name.
                 if (item.Value.targetLength <= 1.8f * minBodyWidth)
@@ -321,7 +318,7 @@ public class ChartCtrl : MonoBehaviour
                 playerChart.RankImage.sprite = GetHeadSprite(myPlayChart.headID, false, 0);
             }
 
-            myPlayChart.targetLength = CaculeBodyWidth((float)myPlayChart.sizePercent, i);
+            myPlayChart.targetLength = CaculeBodyWidth(myPlayChart.sizePercent, i);
             if (myPlayChart.targetLength <= 1.8f * minBodyWidth)
             {
                 try

@@ -160,9 +160,9 @@ public class MyinfoUICtrl : MonoBehaviour {
             string percent = mySizePerText.text.Substring(0, mySizePerText.text.Length - 1);
             float percentF = float.Parse(percent);
             // Share of the map to two places: size 250 with maxCount 1000 gives 25.
-            float currentPercent = (float)Math.Round((double)(entity.holdSize.size / MapSetting.maxCount * 100.0f), 2);
+            float currentPercent = (float)Math.Round(entity.holdSize.size / MapSetting.maxCount * 100.0f, 2);
             mySizePerText.text =  currentPercent + "%";
-            double valueAdd = Math.Round((double)(currentPercent - percentF), 2);
+            double valueAdd = Math.Round(currentPercent - percentF, 2);
             // Gains are only popped once the old value is above 0.09, so the first jump from the
             // starting label shows no popup.
             if (percentF > 0.09 && valueAdd > 0)
@@ -187,7 +187,7 @@ public class MyinfoUICtrl : MonoBehaviour {
                     break;
                 case GameModel.Endless:
                 {
-                        if (Math.Round((double)(entity.holdSize.size / MapSetting.maxCount * 100.0f), 2) > GlobalPersistanceData.Instance.BestSizePercent_Endless.Value)
+                        if (Math.Round(entity.holdSize.size / MapSetting.maxCount * 100.0f, 2) > GlobalPersistanceData.Instance.BestSizePercent_Endless.Value)
                         {
                         }
                 }

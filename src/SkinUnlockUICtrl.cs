@@ -35,7 +35,7 @@ public class SkinUnlockUICtrl : MonoBehaviour
         cg.alpha = 1;
         cg.interactable = true;
         cg.blocksRaycasts = true;
-        Tween tween = bgTf.DOMove (endPos.position, 0.5f);
+        bgTf.DOMove (endPos.position, 0.5f);
         // The first skin is filled in shortly after the slide-in starts.
         Invoke("ShowSkinInfo",0.1f);
     }
