@@ -13,8 +13,7 @@ public class SnapCharMgr : MonoBehaviour
 {
     public static SnapCharMgr Instance;
     /// <summary>
-    /// Layout assumes a 720-wide screen and 350 per cell. SpawnSkins repeats 350 literally, so both
-    /// must change together.
+    /// Layout assumes a 720-wide screen and 350 per cell.
     /// </summary>
     public static int screenwidth = 720;
     public static int singleTaskWidth = 350;
@@ -284,7 +283,7 @@ public class SnapCharMgr : MonoBehaviour
             gotask.transform.localScale = Vector3.one;
             gotask.transform.localPosition = Vector3.zero;
             gotask.GetComponent<RectTransform>().anchoredPosition
-                =new Vector3(screenwidth / 2 + i * 350, -349, 0);
+                =new Vector3(screenwidth / 2 + i * singleTaskWidth, -349, 0);
             elements.Add(gotask.GetComponent<RectTransform>());
         }
     }
@@ -293,8 +292,7 @@ public class SnapCharMgr : MonoBehaviour
         if(taskType == TaskType.video)
         {
             // -1 stands for the default skin, so no task id is read.
-            int index = -1;
-            index = GlobalPersistanceData.Instance.CurSelSuit.Value;
+            int index = GlobalPersistanceData.Instance.CurSelSuit.Value;
             int taskid = -1;
             if (index >= 0)
             {
@@ -528,7 +526,7 @@ public class SnapCharMgr : MonoBehaviour
         if (entity.iD.id == MyinfoData.ID)
         {
             // Share of the map held, as a percentage with two decimals.
-            float curSizePercent = (float)System.Math.Round((((float)(entity.holdSize.size / MapSetting.maxCount)) * 100), 2);
+            float curSizePercent = (float)System.Math.Round(((entity.holdSize.size / MapSetting.maxCount) * 100), 2);
             int sizeInt = ToolsUtil.float2Int(curSizePercent);
             // Tasks are only told about a new best, so coverage tasks see rising values only.
             if (curSizePercent > GlobalPersistanceData.Instance.BestSizePercent_Endless.Value)
