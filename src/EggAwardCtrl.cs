@@ -357,7 +357,7 @@ public class EggAwardCtrl : MonoBehaviour
     string GetRandomEggID()
     {
         string id = string.Empty;
-        int r = UnityEngine.Random.Range(1, 101);
+        int roll = UnityEngine.Random.Range(1, 101);
         int generalPer = int.Parse(MyinfoData.getEggAwardPercentConfigure().generalAwardPer);
         int highPer = int.Parse(MyinfoData.getEggAwardPercentConfigure().highAwardPer);
         int rarePer = int.Parse(MyinfoData.getEggAwardPercentConfigure().rareAwardPer);
@@ -365,7 +365,7 @@ public class EggAwardCtrl : MonoBehaviour
 
         // When the rolled tier is empty the next non-empty tier in this branch's fallback order is
         // used instead.
-        if (r > 0 && r <= generalPer)
+        if (roll > 0 && roll <= generalPer)
         {
             Debug.LogError(1);
             if (GlobalPersistanceData.Instance.EggGeneralList.Count > 0)
@@ -386,7 +386,7 @@ public class EggAwardCtrl : MonoBehaviour
             }
 
         }
-        else if (r > generalPer && r <= generalPer + highPer)
+        else if (roll > generalPer && roll <= generalPer + highPer)
         {
             Debug.LogError(2);
             if (GlobalPersistanceData.Instance.EggHighList.Count > 0)
@@ -407,7 +407,7 @@ public class EggAwardCtrl : MonoBehaviour
             }
 
         }
-        else if (r > generalPer + highPer && r <= generalPer + highPer + rarePer)
+        else if (roll > generalPer + highPer && roll <= generalPer + highPer + rarePer)
         {
             Debug.LogError(3);
             if (GlobalPersistanceData.Instance.EggRareList.Count > 0)
@@ -428,7 +428,7 @@ public class EggAwardCtrl : MonoBehaviour
             }
 
         }
-        else if (r > generalPer + highPer + rarePer && r <= generalPer + highPer + rarePer + epicPer)
+        else if (roll > generalPer + highPer + rarePer && roll <= generalPer + highPer + rarePer + epicPer)
         {
             Debug.LogError(4);
             if (GlobalPersistanceData.Instance.EggEpicList.Count > 0)

@@ -20,7 +20,7 @@ public class LoadingCtrl : MonoBehaviour
     float time;
     bool getPositionTrue;
     WaitForSeconds waitForSeconds = new WaitForSeconds(0.1f);
-    Quaternion q = Quaternion.Euler(new Vector3(0, 0, 20));
+    Quaternion spinStep = Quaternion.Euler(new Vector3(0, 0, 20));
 
     void Awake()
     {
@@ -77,7 +77,7 @@ public class LoadingCtrl : MonoBehaviour
         GameEvent.evtGameCtrl.Invoke(gameType);//加载model
         while (time <= minTime || !getPositionTrue)
         {
-            loadingNow.rectTransform.rotation *= q;
+            loadingNow.rectTransform.rotation *= spinStep;
             yield return null;
             time += Time.deltaTime;
         }
