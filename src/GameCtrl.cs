@@ -120,7 +120,7 @@ public class GameCtrl : MonoBehaviour
     private static int minY = 0;
     private static int maxY = 0;
 
-    private static IGroup<GameEntity> cameraDic;
+    private static IGroup<GameEntity> cameraGroup;
 
     private static Vector2 rightPoint = Vector2.zero;
     private static Vector2 leftPoint = Vector2.right * 1000;
@@ -161,7 +161,7 @@ public class GameCtrl : MonoBehaviour
         propsGroup = ctx.game.GetGroup(GameMatcher.Prop);
         players = ctx.game.GetGroup(GameMatcher.Player);
         gasGroup = ctx.game.GetGroup(GameMatcher.Gas);
-        cameraDic = ctx.game.GetGroup(GameMatcher.Camera);
+        cameraGroup = ctx.game.GetGroup(GameMatcher.Camera);
 
         // Battlegrounds clears ready and the placement count, because waitStartGame sets ready
         // only after all spawns are done. Other modes are ready at once.
@@ -193,11 +193,11 @@ public class GameCtrl : MonoBehaviour
 
         // The prompt day is seeded on first launch, so the first rating check can only pass on a
         // later day.
-        string tempstring = PlayerPrefs.GetString("lastscoretime", string.Empty);
-        if (tempstring == string.Empty)
+        string lastScoreDay = PlayerPrefs.GetString("lastscoretime", string.Empty);
+        if (lastScoreDay == string.Empty)
         {
-            tempstring = System.DateTime.Today.ToString();
-            PlayerPrefs.SetString("lastscoretime", tempstring);
+            lastScoreDay = System.DateTime.Today.ToString();
+            PlayerPrefs.SetString("lastscoretime", lastScoreDay);
         }
     }
 
@@ -661,7 +661,7 @@ public class GameCtrl : MonoBehaviour
             playerEntity.AddPosition(map.worldPosition);
         }
 
-        GameObject go = Instantiate(playerCollider) as GameObject;
+        GameObject go = Instantiate(playerCollider);
         go.transform.position = map.worldPosition;
         go.transform.rotation = Quaternion.identity;
         go.LinkEntity(playerEntity);
@@ -965,24 +965,24 @@ public class GameCtrl : MonoBehaviour
                 GameEntity entity = ctx.game.CreateEntity();
                 addAIComponent(entity, allcount, aiId, MyinfoData.getAIConfigure1("AI_" + (j + 1)));
 
-                int headId = getHeadId();
-                int headID = int.Parse(TBSprits[headId].name);
-                int captureid = getCaptureId();
-                int captureID = int.Parse(captureSprite[captureid].name);
-                int pathColorId = getPathColorId();
-                int pathcolorId = int.Parse(PathColorSprits[pathColorId].name);
-                int pathid = getPathId();
-                int pathID = int.Parse(pathIDSprits[pathid].name);
+                int headIndex = getHeadId();
+                int headID = int.Parse(TBSprits[headIndex].name);
+                int captureIndex = getCaptureId();
+                int captureID = int.Parse(captureSprite[captureIndex].name);
+                int pathColorIndex = getPathColorId();
+                int pathColorID = int.Parse(PathColorSprits[pathColorIndex].name);
+                int pathIndex = getPathId();
+                int pathID = int.Parse(pathIDSprits[pathIndex].name);
 
                 if (aiId == randomIndexVip)
                 {
                     // randomIndexVip % 4 keeps the VIP suit inside the first four landSprite
                     // entries, matching the vipindex < 4 branch in CreatePlayers.
-                    CreatePlayers(entity, aiId, headID, captureID, pathcolorId, MyinfoData.getNameConfigure(), true, randomIndexVip % 4, true, pathID);
+                    CreatePlayers(entity, aiId, headID, captureID, pathColorID, MyinfoData.getNameConfigure(), true, randomIndexVip % 4, true, pathID);
                 }
                 else
                 {
-                    CreatePlayers(entity, aiId, headID, captureID, pathcolorId, MyinfoData.getNameConfigure(), false, 0, true, pathID);
+                    CreatePlayers(entity, aiId, headID, captureID, pathColorID, MyinfoData.getNameConfigure(), false, 0, true, pathID);
                 }
 
                 getRandomPosition(aiId + "_X_start", aiId);
@@ -1012,9 +1012,9 @@ public class GameCtrl : MonoBehaviour
         // revival. The first token must parse as an int or int.Parse throws.
         if (content.Contains("_"))
         {
-            int skinId;
+            int playerId;
             string[] tempArray = content.Split(new char[] { '_' });
-            skinId = int.Parse(tempArray[0]);
+            playerId = int.Parse(tempArray[0]);
 
             // "died" is tested before "start", so a string holding both is treated as a death.
             // Anything with an underscore but neither keyword falls through to the respawn branch.
@@ -1023,7 +1023,7 @@ public class GameCtrl : MonoBehaviour
                 // 被击杀的Player
                 foreach (GameEntity entity in players.GetEntities())
                 {
-                    if (entity.iD.id == skinId)
+                    if (entity.iD.id == playerId)
                     {
                         entity.ReplaceAIDied(true);
                         StartCoroutine("waitSetAiDied", entity);
@@ -1035,7 +1035,7 @@ public class GameCtrl : MonoBehaviour
                 // 需要重新生成位置的Player
                 foreach (GameEntity entity in players.GetEntities())
                 {
-                    if (skinId == entity.iD.id)
+                    if (playerId == entity.iD.id)
                     {
                         setPlayerMap(entity, map);
                         entity.ReplaceMove(true);
@@ -1053,7 +1053,7 @@ public class GameCtrl : MonoBehaviour
             {
                 foreach (GameEntity entity in players.GetEntities())
                 {
-                    if (entity.iD.id == skinId)
+                    if (entity.iD.id == playerId)
                     {
                         if (entity.isAI)
                         {
@@ -1174,26 +1174,26 @@ public class GameCtrl : MonoBehaviour
             ResetCapture(item, false, MapTools.instance.nullMap); //清除
             item.ReplaceHoldSize(0);
 
-            int respondLocation = PlayerPrefs.GetInt("scorestatu", 0);
-            string tempstring = PlayerPrefs.GetString("lastscoretime", string.Empty);
-            int tempseconds = ToolsUtil.GetSecondsByCurrentTime() - runTimeSec;
+            int scoreStatus = PlayerPrefs.GetInt("scorestatu", 0);
+            string lastScoreDay = PlayerPrefs.GetString("lastscoretime", string.Empty);
+            int secondsSinceStart = ToolsUtil.GetSecondsByCurrentTime() - runTimeSec;
 
             // The stored day is compared as DateTime.Today.ToString(), so the text depends on the
             // device culture.
-            if (tempstring == string.Empty)
+            if (lastScoreDay == string.Empty)
             {
-                tempstring = System.DateTime.Today.ToString();
-                PlayerPrefs.SetString("lastscoretime", tempstring);
+                lastScoreDay = System.DateTime.Today.ToString();
+                PlayerPrefs.SetString("lastscoretime", lastScoreDay);
             }
 
             // The rating prompt needs no earlier response, a stored day other than today, and at
             // least 300 seconds since Awake. The stored day is then set to today, so it shows at
             // most once per day.
-            if (respondLocation == 0 && tempstring != System.DateTime.Today.ToString() && tempseconds >= 300)
+            if (scoreStatus == 0 && lastScoreDay != System.DateTime.Today.ToString() && secondsSinceStart >= 300)
             {
                 type = GameStatusType.gotoScoreGuide;
-                tempstring = System.DateTime.Today.ToString();
-                PlayerPrefs.SetString("lastscoretime", tempstring);
+                lastScoreDay = System.DateTime.Today.ToString();
+                PlayerPrefs.SetString("lastscoretime", lastScoreDay);
             }
             else
             {
@@ -1273,11 +1273,11 @@ public class GameCtrl : MonoBehaviour
         else if (type == GameStatusType.gotoMainUI)
         {
             singleRoundTime = 0;
-            foreach (GameEntity ai in players.GetEntities())
+            foreach (GameEntity entity in players.GetEntities())
             {
-                if (ai.iD.id == MyinfoData.ID)
+                if (entity.iD.id == MyinfoData.ID)
                 {
-                    ai.isDestroy = true;
+                    entity.isDestroy = true;
                 }
             }
             StartCoroutine("waitStartGame", type);
@@ -1707,12 +1707,12 @@ public class GameCtrl : MonoBehaviour
         {
             // Uses the bounds of the last camera entity; cells inside them keep captureScale so
             // the territory can shrink visibly, while cells outside are cleared at once.
-            for (int k = 0; k < cameraDic.GetEntities().Length; k++)
+            for (int k = 0; k < cameraGroup.GetEntities().Length; k++)
             {
-                minX = (int)cameraDic.GetEntities()[k].cameraBoundary.minX.x;
-                maxX = (int)cameraDic.GetEntities()[k].cameraBoundary.maxX.x;
-                minY = (int)cameraDic.GetEntities()[k].cameraBoundary.minY.y;
-                maxY = (int)cameraDic.GetEntities()[k].cameraBoundary.maxY.y;
+                minX = (int)cameraGroup.GetEntities()[k].cameraBoundary.minX.x;
+                maxX = (int)cameraGroup.GetEntities()[k].cameraBoundary.maxX.x;
+                minY = (int)cameraGroup.GetEntities()[k].cameraBoundary.minY.y;
+                maxY = (int)cameraGroup.GetEntities()[k].cameraBoundary.maxY.y;
             }
             for (int i = (int)player.captureBoundary.minX.x - 4; i <= player.captureBoundary.maxX.x + 4f; i++)
             {
@@ -1770,56 +1770,56 @@ public class GameCtrl : MonoBehaviour
     /// Claims the spawn cell and its neighbours as type 2 for this player and grows the capture
     /// bounds to cover them. The isAI parameter is unused here.
     /// </summary>
-    public static void setBornCapture(GameEntity play, Vector2 v, bool isAI = false)
+    public static void setBornCapture(GameEntity player, Vector2 v, bool isAI = false)
     {
-        if (!play.hasCaptureBoundary)
+        if (!player.hasCaptureBoundary)
         {
-            play.AddCaptureBoundary(v, v, v, v);
+            player.AddCaptureBoundary(v, v, v, v);
         }
         else
         {
-            play.ReplaceCaptureBoundary(v, v, v, v);
+            player.ReplaceCaptureBoundary(v, v, v, v);
         }
 
-        if (!play.hasSignBoundary)
+        if (!player.hasSignBoundary)
         {
-            play.AddSignBoundary(v, v, v, v);
+            player.AddSignBoundary(v, v, v, v);
         }
         else
         {
-            play.ReplaceSignBoundary(v, v, v, v);
+            player.ReplaceSignBoundary(v, v, v, v);
         }
 
         // HoldSize 7 matches the seven cells claimed below.
-        if (play.hasHoldSize)
-            play.ReplaceHoldSize(7);
+        if (player.hasHoldSize)
+            player.ReplaceHoldSize(7);
 
         x = (int)v.x;
         y = (int)v.y;
 
         Map ma = MapTools.instance.getMapes(x, y);
         ma.mapType = 2;
-        ma.captureID = play.iD.id;
+        ma.captureID = player.iD.id;
         ma.targetCaptureScale = 1f;
         MapTools.instance.setMapsStatus(x, y, ma);
         ma = MapTools.instance.getMapes(x, y + 1);
         ma.mapType = 2;
-        ma.captureID = play.iD.id;
+        ma.captureID = player.iD.id;
         ma.targetCaptureScale = 1f;
         // This call passes only the map, unlike the others which also pass x and y.
         MapTools.instance.setMapsStatus(ma);
-        if (ma.mapPosition.y >= play.captureBoundary.maxY.y)
+        if (ma.mapPosition.y >= player.captureBoundary.maxY.y)
         {
-            play.captureBoundary.maxY = ma.mapPosition;
+            player.captureBoundary.maxY = ma.mapPosition;
         }
         ma = MapTools.instance.getMapes(x, y - 1);
         ma.mapType = 2;
-        ma.captureID = play.iD.id;
+        ma.captureID = player.iD.id;
         ma.targetCaptureScale = 1f;
         MapTools.instance.setMapsStatus(x, y - 1, ma);
-        if (ma.mapPosition.y <= play.captureBoundary.minY.y)
+        if (ma.mapPosition.y <= player.captureBoundary.minY.y)
         {
-            play.captureBoundary.minY = ma.mapPosition;
+            player.captureBoundary.minY = ma.mapPosition;
         }
         // Neighbour offsets depend on column parity: odd columns take the extra cells at y + 1,
         // even ones at y - 1, matching the staggered grid.
@@ -1827,78 +1827,78 @@ public class GameCtrl : MonoBehaviour
         {
             ma = MapTools.instance.getMapes(x + 1, y + 1);
             ma.mapType = 2;
-            ma.captureID = play.iD.id;
+            ma.captureID = player.iD.id;
             ma.targetCaptureScale = 1f;
             MapTools.instance.setMapsStatus(x + 1, y + 1, ma);
-            if (ma.mapPosition.x >= play.captureBoundary.maxX.x)
+            if (ma.mapPosition.x >= player.captureBoundary.maxX.x)
             {
-                play.captureBoundary.maxX = ma.mapPosition;
+                player.captureBoundary.maxX = ma.mapPosition;
             }
             ma = MapTools.instance.getMapes(x - 1, y + 1);
             ma.mapType = 2;
-            ma.captureID = play.iD.id;
+            ma.captureID = player.iD.id;
             ma.targetCaptureScale = 1f;
             MapTools.instance.setMapsStatus(x - 1, y + 1, ma);
-            if (ma.mapPosition.x <= play.captureBoundary.minX.x)
+            if (ma.mapPosition.x <= player.captureBoundary.minX.x)
             {
-                play.captureBoundary.minX = ma.mapPosition;
+                player.captureBoundary.minX = ma.mapPosition;
             }
             ma = MapTools.instance.getMapes(x + 1, y);
             ma.mapType = 2;
-            ma.captureID = play.iD.id;
+            ma.captureID = player.iD.id;
             ma.targetCaptureScale = 1f;
             MapTools.instance.setMapsStatus(x + 1, y, ma);
-            if (ma.mapPosition.x >= play.captureBoundary.maxX.x)
+            if (ma.mapPosition.x >= player.captureBoundary.maxX.x)
             {
-                play.captureBoundary.maxX = ma.mapPosition;
+                player.captureBoundary.maxX = ma.mapPosition;
             }
             ma = MapTools.instance.getMapes(x - 1, y);
             ma.mapType = 2;
-            ma.captureID = play.iD.id;
+            ma.captureID = player.iD.id;
             ma.targetCaptureScale = 1f;
             MapTools.instance.setMapsStatus(x - 1, y, ma);
-            if (ma.mapPosition.x <= play.captureBoundary.minX.x)
+            if (ma.mapPosition.x <= player.captureBoundary.minX.x)
             {
-                play.captureBoundary.minX = ma.mapPosition;
+                player.captureBoundary.minX = ma.mapPosition;
             }
         }
         else
         {
             ma = MapTools.instance.getMapes(x + 1, y);
             ma.mapType = 2;
-            ma.captureID = play.iD.id;
+            ma.captureID = player.iD.id;
             ma.targetCaptureScale = 1f;
             MapTools.instance.setMapsStatus(x + 1, y, ma);
-            if (ma.mapPosition.x >= play.captureBoundary.maxX.x)
+            if (ma.mapPosition.x >= player.captureBoundary.maxX.x)
             {
-                play.captureBoundary.maxX = ma.mapPosition;
+                player.captureBoundary.maxX = ma.mapPosition;
             }
             ma = MapTools.instance.getMapes(x - 1, y);
             ma.mapType = 2;
-            ma.captureID = play.iD.id;
+            ma.captureID = player.iD.id;
             ma.targetCaptureScale = 1f;
             MapTools.instance.setMapsStatus(x - 1, y, ma);
-            if (ma.mapPosition.x <= play.captureBoundary.minX.x)
+            if (ma.mapPosition.x <= player.captureBoundary.minX.x)
             {
-                play.captureBoundary.minX = ma.mapPosition;
+                player.captureBoundary.minX = ma.mapPosition;
             }
             ma = MapTools.instance.getMapes(x + 1, y - 1);
             ma.mapType = 2;
-            ma.captureID = play.iD.id;
+            ma.captureID = player.iD.id;
             ma.targetCaptureScale = 1f;
             MapTools.instance.setMapsStatus(x + 1, y - 1, ma);
-            if (ma.mapPosition.x >= play.captureBoundary.maxX.x)
+            if (ma.mapPosition.x >= player.captureBoundary.maxX.x)
             {
-                play.captureBoundary.maxX = ma.mapPosition;
+                player.captureBoundary.maxX = ma.mapPosition;
             }
             ma = MapTools.instance.getMapes(x - 1, y - 1);
             ma.mapType = 2;
-            ma.captureID = play.iD.id;
+            ma.captureID = player.iD.id;
             ma.targetCaptureScale = 1f;
             MapTools.instance.setMapsStatus(x - 1, y - 1, ma);
-            if (ma.mapPosition.x <= play.captureBoundary.minX.x)
+            if (ma.mapPosition.x <= player.captureBoundary.minX.x)
             {
-                play.captureBoundary.minX = ma.mapPosition;
+                player.captureBoundary.minX = ma.mapPosition;
             }
         }
     }
@@ -1915,8 +1915,8 @@ public class GameCtrl : MonoBehaviour
         {
             // Random.Range with int bounds excludes the upper bound, so x ranges from 0 to maxX -
             // 2 and the last column and row are never picked.
-            int x = UnityEngine.Random.Range(0, (int)MapTools.instance.maxX - 1);
-            int y = UnityEngine.Random.Range(0, (int)MapTools.instance.maxY - 1);
+            int x = UnityEngine.Random.Range(0, MapTools.instance.maxX - 1);
+            int y = UnityEngine.Random.Range(0, MapTools.instance.maxY - 1);
 
             map = MapTools.instance.getMapes(x, y);
             // The required free distance shrinks by one for every 50 failed tries, floored at 1.
