@@ -164,9 +164,9 @@ public class MapTools : MonoBehaviour
     {
         if (AIActionCtrl.instance.areaRenderer)
         {
-            Vector2 mousePos = (Vector2)camera.WorldToScreenPoint(position);
-            if (mousePos.x >= -Screen.width / 10 && mousePos.x <= Screen.width + Screen.width / 10
-                    && mousePos.y >= -Screen.height / 10 && mousePos.y <= Screen.height + Screen.height / 10)
+            Vector2 screenPos = camera.WorldToScreenPoint(position);
+            if (screenPos.x >= -Screen.width / 10 && screenPos.x <= Screen.width + Screen.width / 10
+                    && screenPos.y >= -Screen.height / 10 && screenPos.y <= Screen.height + Screen.height / 10)
             {
                 inScreen = true;
             }
@@ -191,9 +191,9 @@ public class MapTools : MonoBehaviour
     {
         if (AIActionCtrl.instance.areaRenderer)
         {
-            Vector2 mousePos = (Vector2)camera.WorldToScreenPoint(position);
-            if (mousePos.x >= -Screen.width *1 && mousePos.x <= Screen.width + Screen.width *1
-                    && mousePos.y >= -Screen.height *1 && mousePos.y <= Screen.height + Screen.height *1)
+            Vector2 screenPos = camera.WorldToScreenPoint(position);
+            if (screenPos.x >= -Screen.width *1 && screenPos.x <= Screen.width + Screen.width *1
+                    && screenPos.y >= -Screen.height *1 && screenPos.y <= Screen.height + Screen.height *1)
             {
                 inScreen = true;
             }
@@ -1031,12 +1031,12 @@ public class MapTools : MonoBehaviour
     //随机方向 
     public Vector3 getRandomDirection()
     {
-        Vector3 ramritem = Vector3.zero;
+        Vector3 direction = Vector3.zero;
         // A point inside the unit circle, normalized to length 1. A zero sample would give a zero
         // vector.
-        ramritem = Random.insideUnitCircle;
-        ramritem.z = 0;
-        return ramritem.normalized;
+        direction = Random.insideUnitCircle;
+        direction.z = 0;
+        return direction.normalized;
     }
     GameObject _directionDir;
     /// <summary>
@@ -1540,8 +1540,7 @@ public class MapTools : MonoBehaviour
         {
             num = -1;
         }
-        int result = num - 1;
-        return result;
+        return num - 1;
     }
 
 
@@ -1590,11 +1589,11 @@ public class MapTools : MonoBehaviour
     /// <summary>
     /// No bounds check. A position outside mapes throws. Fractions are truncated toward zero.
     /// </summary>
-    public Map getMapes(Vector2 map)
+    public Map getMapes(Vector2 mapPosition)
     {
-        int x = (int)map.x;
-        int y = (int)map.y;
-        return mapes[(int)map.x, (int)map.y];
+        int x = (int)mapPosition.x;
+        int y = (int)mapPosition.y;
+        return mapes[x, y];
     }
 
     public Map getMapes(int x, int y)
@@ -1627,7 +1626,7 @@ public class MapTools : MonoBehaviour
         get {
             if (_mapLength == -1)
             {
-                _mapLength = (int)(Int32.Parse(MyinfoData.getMapInfoConfigure(GameCtrl.mapId).length) * 2 / 3);
+                _mapLength = Int32.Parse(MyinfoData.getMapInfoConfigure(GameCtrl.mapId).length) * 2 / 3;
             }
             return _mapLength;
         }
@@ -1647,11 +1646,11 @@ public class MapTools : MonoBehaviour
     {
         propPositions.Clear();
         int length1 = Int32.Parse(MyinfoData.getMapInfoConfigure(GameCtrl.mapId).length);
-        int length = (int)(length1 * 2 / 3);
+        int length = length1 * 2 / 3;
         Vector2 c0 = mapCenter;
         Vector2 c1 = mapCenter;
-        c0.x += (int)(length / 2);
-        c1.x -= (int)(length / 2);
+        c0.x += length / 2;
+        c1.x -= length / 2;
         propPositions.Add(c0);
         propPositions.Add(c1);
         propPositions.Add(mapCenter);
@@ -1737,8 +1736,8 @@ public class MapTools : MonoBehaviour
         Vector3 position = Vector3.zero;
         // Integer division happens before the multiply. For example, bg_length 4 gives 6 and
         // bg_length 5 also gives 6.
-        int length = (int)(System.Int32.Parse(mapinfo.bg_length) / 2 * 3);
-        int width = (int)(System.Int32.Parse(mapinfo.bg_width) * 2);
+        int length = System.Int32.Parse(mapinfo.bg_length) / 2 * 3;
+        int width = System.Int32.Parse(mapinfo.bg_width) * 2;
 
         //这两循环的意义为将形状规整化之后确定基本位置是多少？？  个数
         maxX = 0;
@@ -1784,14 +1783,14 @@ public class MapTools : MonoBehaviour
 
         // The centre column is forced odd because setGasMapLength only works from an odd centre
         // column.
-        mapCenter = new Vector2((int)(maxX / 2), (int)(maxY / 2));
+        mapCenter = new Vector2(maxX / 2, maxY / 2);
         if(mapCenter.x % 2 == 0)
         {
             mapCenter.x++;
         }
 
-        length = (int)(System.Int32.Parse(mapinfo.bg_length) / 2 * 3);
-        width = (int)(System.Int32.Parse(mapinfo.bg_width) * 2);
+        length = System.Int32.Parse(mapinfo.bg_length) / 2 * 3;
+        width = System.Int32.Parse(mapinfo.bg_width) * 2;
 
         for (int i = 0; i < maxX; i++)
         {
