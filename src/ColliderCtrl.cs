@@ -1,4 +1,12 @@
-using System.Collections;using System.Collections.Generic;using UnityEngine;using Entitas;using System;using System.Linq;using System.Globalization;     public class ColliderCtrl : MonoBehaviour
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using Entitas;
+using System;
+using System.Linq;
+using System.Globalization;
+
+public class ColliderCtrl : MonoBehaviour
 {
     public LayerType layerType;
     private List<int> occupationList = new List<int>();
@@ -78,11 +86,11 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
         }
     }
 
-    GameEntity game;
+    GameEntity ownEntity;
     // Use this for initialization
     void Start()
     {
-        game = gameObject.GetEntity();
+        ownEntity = gameObject.GetEntity();
         id = gameObject.GetEntity().iD.id;
         AddName();
         AddRank();
@@ -112,11 +120,11 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
         }
         // The heading turns toward nextDirection by at most deltaTime * MinRotaRadius radians each
         // frame, so the turn rate depends on the configured value.
-        if (game.direction.dirc != game.nextDirection.nextDirc)
+        if (ownEntity.direction.dirc != ownEntity.nextDirection.nextDirc)
         {
             // 线性插值转
-            direction = Vector3.RotateTowards(game.direction.dirc, game.nextDirection.nextDirc, Time.deltaTime * MinRotaRadius, 0).normalized;
-            game.ReplaceDirection(direction);
+            direction = Vector3.RotateTowards(ownEntity.direction.dirc, ownEntity.nextDirection.nextDirc, Time.deltaTime * MinRotaRadius, 0).normalized;
+            ownEntity.ReplaceDirection(direction);
         }
     }
 
@@ -137,41 +145,41 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
 
     private void OnCollisionEnter(Collision collision)
     {
-        GameEntity game = gameObject.GetEntity();
-        GameEntity collisionGame = collision.gameObject.GetEntity();
+        GameEntity ownEntity = gameObject.GetEntity();
+        GameEntity collisionEntity = collision.gameObject.GetEntity();
         if (layerType == LayerType.Player)
         {
-            if (collisionGame != null && collisionGame.isProp)
+            if (collisionEntity != null && collisionEntity.isProp)
             {
-                switch (collisionGame.propType.type)
+                switch (collisionEntity.propType.type)
                 {
                     case PropType.Bigger:
-                        BigerPropConfigure cigerPropConfigure = MyinfoData.getBigerPropConfigure(1);
+                        BigerPropConfigure bigerPropConfigure = MyinfoData.getBigerPropConfigure(1);
                         // Picking up a power-up that is already active replaces it, which restarts
                         // its hold time instead of stacking it.
-                        if (game.hasPropBig)
+                        if (ownEntity.hasPropBig)
                         {
-                            game.ReplacePropBig(int.Parse(cigerPropConfigure.holdTime), float.Parse(cigerPropConfigure.headScale, CultureInfo.InvariantCulture), float.Parse(cigerPropConfigure.pathScale, CultureInfo.InvariantCulture));
+                            ownEntity.ReplacePropBig(int.Parse(bigerPropConfigure.holdTime), float.Parse(bigerPropConfigure.headScale, CultureInfo.InvariantCulture), float.Parse(bigerPropConfigure.pathScale, CultureInfo.InvariantCulture));
                         }
                         else
                         {
-                            game.AddPropBig(int.Parse(cigerPropConfigure.holdTime), float.Parse(cigerPropConfigure.headScale, CultureInfo.InvariantCulture), float.Parse(cigerPropConfigure.pathScale, CultureInfo.InvariantCulture));
+                            ownEntity.AddPropBig(int.Parse(bigerPropConfigure.holdTime), float.Parse(bigerPropConfigure.headScale, CultureInfo.InvariantCulture), float.Parse(bigerPropConfigure.pathScale, CultureInfo.InvariantCulture));
                         }
                         break;
                     case PropType.Shield:
                         ShieldPropConfigure shieldPropConfigure = MyinfoData.getShieldPropConfigure(1);
-                        if (!game.hasPropShield)
+                        if (!ownEntity.hasPropShield)
                         {
-                            game.AddPropShield(int.Parse(shieldPropConfigure.holdTime), true);
+                            ownEntity.AddPropShield(int.Parse(shieldPropConfigure.holdTime), true);
                         }
                         else
                         {
-                            game.ReplacePropShield(int.Parse(shieldPropConfigure.holdTime), true);
+                            ownEntity.ReplacePropShield(int.Parse(shieldPropConfigure.holdTime), true);
                         }
                         break;
                     case PropType.SpeedDown:
                         SpeedDownPropConfigure speedDownPropConfigure = MyinfoData.getSpeedDownPropConfigure(1);
-                        if (!game.hasPropSpeedDown)
+                        if (!ownEntity.hasPropSpeedDown)
                         {
                         }
                         else
@@ -182,13 +190,13 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
 
                     case PropType.SpeedUp:
                         SpeedUpPropConfigure speedUpPropConfigure = MyinfoData.getSpeedUpPropConfigure(1);
-                        if (!game.hasPropSpeedUp)
+                        if (!ownEntity.hasPropSpeedUp)
                         {
-                            game.AddPropSpeedUp(int.Parse(speedUpPropConfigure.holdTime), float.Parse(speedUpPropConfigure.speed, CultureInfo.InvariantCulture));
+                            ownEntity.AddPropSpeedUp(int.Parse(speedUpPropConfigure.holdTime), float.Parse(speedUpPropConfigure.speed, CultureInfo.InvariantCulture));
                         }
                         else
                         {
-                            game.ReplacePropSpeedUp(int.Parse(speedUpPropConfigure.holdTime), float.Parse(speedUpPropConfigure.speed, CultureInfo.InvariantCulture));
+                            ownEntity.ReplacePropSpeedUp(int.Parse(speedUpPropConfigure.holdTime), float.Parse(speedUpPropConfigure.speed, CultureInfo.InvariantCulture));
                         }
                         break;
                     default:
@@ -196,26 +204,26 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
                 }
                 // Any power-up that is touched is marked for destruction, including types with no
                 // effect.
-                collisionGame.isDestroy = true;
+                collisionEntity.isDestroy = true;
             }
-            else if (collisionGame != null && collisionGame.isPlayer)
+            else if (collisionEntity != null && collisionEntity.isPlayer)
             {
                 // Each side of a collision dies only if it is alive and outside its home, so both
                 // can kill each other in the same contact. The other side's kill count goes up for
                 // each kill.
-                if (!collisionGame.noHealth.noHealth && !collisionGame.playerInHome.value)
+                if (!collisionEntity.noHealth.noHealth && !collisionEntity.playerInHome.value)
                 {
-                    collisionGame.ReplaceKillByWho(game.iD.id, game.name.name);
-                    game.ReplaceKillCount(game.killCount.value + 1);
-                    if (game.iD.id == MyinfoData.ID)
+                    collisionEntity.ReplaceKillByWho(ownEntity.iD.id, ownEntity.name.name);
+                    ownEntity.ReplaceKillCount(ownEntity.killCount.value + 1);
+                    if (ownEntity.iD.id == MyinfoData.ID)
                     {
                     }
                 }
-                if (!game.noHealth.noHealth && !game.playerInHome.value)
+                if (!ownEntity.noHealth.noHealth && !ownEntity.playerInHome.value)
                 {
-                    game.ReplaceKillByWho(collisionGame.iD.id, collisionGame.name.name);
-                    collisionGame.ReplaceKillCount(collisionGame.killCount.value + 1);
-                    if (collisionGame.iD.id == MyinfoData.ID)
+                    ownEntity.ReplaceKillByWho(collisionEntity.iD.id, collisionEntity.name.name);
+                    collisionEntity.ReplaceKillCount(collisionEntity.killCount.value + 1);
+                    if (collisionEntity.iD.id == MyinfoData.ID)
                     {
                     }
 
@@ -230,11 +238,11 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
         }
         else if (layerType == LayerType.Wall)
         {
-            if (collisionGame != null && collisionGame.isPlayer)
+            if (collisionEntity != null && collisionEntity.isPlayer)
             {
                
             }
-            else if (collisionGame != null && collisionGame.isProp)
+            else if (collisionEntity != null && collisionEntity.isProp)
             {
               
             }
@@ -331,7 +339,7 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
 
     void lineUpdate(IGroup<GameEntity> group, GameEntity entity, int index, IComponent previousComponent, IComponent newComponent)
     {
-        if (entity.iD.id == game.iD.id)
+        if (entity.iD.id == ownEntity.iD.id)
         {
             if (entity.playerInHome.value)
             {
@@ -352,7 +360,7 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
     void moveUpdate(IGroup<GameEntity> group, GameEntity entity, int index, IComponent previousComponent, IComponent newComponent)
     {
         // Dead players are not moved, so the head stays where it died until health returns.
-        if (entity.iD.id == game.iD.id && !entity.noHealth.noHealth)
+        if (entity.iD.id == ownEntity.iD.id && !entity.noHealth.noHealth)
         {
             position = entity.position.value;
             // The head is held at z = 1.5 whatever z the position component carries.
@@ -363,7 +371,7 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
 
     void HealthUpdate(IGroup<GameEntity> group, GameEntity entity, int index, IComponent previousComponent, IComponent newComponent)
     {
-        if (entity.iD.id == game.iD.id)
+        if (entity.iD.id == ownEntity.iD.id)
         {
             if (entity.noHealth.noHealth)
             {
@@ -407,14 +415,14 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
 
     void DirectionUpdate(IGroup<GameEntity> group, GameEntity entity, int index, IComponent previousComponent, IComponent newComponent)
     {
-        if (layerType == LayerType.Player && entity.iD.id == game.iD.id)
+        if (layerType == LayerType.Player && entity.iD.id == ownEntity.iD.id)
         {
 
         }
     }
     void capture(IGroup<GameEntity> group, GameEntity entity, int index, IComponent previousComponent, IComponent newComponent)
     {
-        if (entity.iD.id == game.iD.id)
+        if (entity.iD.id == ownEntity.iD.id)
         {
 
         }
@@ -431,16 +439,16 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
             {
 
                 // 玩家不一定被赋值过来
-                if (game == null)
+                if (ownEntity == null)
                 {
-                    game = gameObject.GetEntity();
+                    ownEntity = gameObject.GetEntity();
                 }
 
                 // 计算画圈时间
                 time1 = Time.realtimeSinceStartup;
                 // If marking the fill takes longer than 1 ms, the flood fill is pushed to the next
                 // frame to spread the cost.
-                setWillCapture(game);
+                setWillCapture(ownEntity);
                 time1 = Time.realtimeSinceStartup - time1;
                 if (time1 > 0.001f)
                 {
@@ -450,7 +458,7 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
 
                 //捕获
                 time1 = Time.realtimeSinceStartup;
-                capture(game);
+                capture(ownEntity);
 
                 time1 = Time.realtimeSinceStartup - time1;
 
@@ -502,7 +510,7 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
     private int count;
     private Map _map;
 
-    private void setWillCapture(GameEntity game)
+    private void setWillCapture(GameEntity ownEntity)
     {
         // All working state is reset here because the fields are reused on every capture and
         // dic.Add below throws if an index is left over from the last run.
@@ -517,7 +525,7 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
         count = 0;
 
         // 设置分支使非玩家跳过
-        if (game.hasPlayerInHome && game.playerInHome.value)
+        if (ownEntity.hasPlayerInHome && ownEntity.playerInHome.value)
         {
 
 
@@ -525,31 +533,31 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
             // Every trail cell of this player (mapType 3, or 4 over someone's land) inside the
             // sign boundary, widened by one cell, is turned into captured land first. Then the
             // sign boundary is collapsed onto the end position for the next trail.
-            for (int x = (int)game.signBoundary.minX.x - 1; x <= game.signBoundary.maxX.x + 1; x++)
+            for (int x = (int)ownEntity.signBoundary.minX.x - 1; x <= ownEntity.signBoundary.maxX.x + 1; x++)
             {
-                for (int y = (int)game.signBoundary.minY.y - 1; y <= game.signBoundary.maxY.y + 1; y++)
+                for (int y = (int)ownEntity.signBoundary.minY.y - 1; y <= ownEntity.signBoundary.maxY.y + 1; y++)
                 {
                     point = Vector2.right * x + Vector2.up * y;
                     map = MapTools.instance.getMapes(point);
                     if (map.mapType == 3 || map.mapType == 4)
                     {
-                        if (map.signID == game.iD.id)
+                        if (map.signID == ownEntity.iD.id)
                         {
                             count += 1;
-                            setMyCapture(index, game, map);
+                            setMyCapture(index, ownEntity, map);
                         }
                     }
                 }
             }
-            game.ReplaceSignBoundary(game.playerStartEnd.endMapPosition, game.playerStartEnd.endMapPosition, game.playerStartEnd.endMapPosition, game.playerStartEnd.endMapPosition);
+            ownEntity.ReplaceSignBoundary(ownEntity.playerStartEnd.endMapPosition, ownEntity.playerStartEnd.endMapPosition, ownEntity.playerStartEnd.endMapPosition, ownEntity.playerStartEnd.endMapPosition);
 
 
 
-            for (int x = (int)game.captureBoundary.minX.x - 1; x <= game.captureBoundary.maxX.x + 1; x++)
+            for (int x = (int)ownEntity.captureBoundary.minX.x - 1; x <= ownEntity.captureBoundary.maxX.x + 1; x++)
             {
                 //min y
                 //填充入栈
-                for (int y = (int)game.captureBoundary.minY.y - 1; y <= game.captureBoundary.maxY.y + 1; y++)
+                for (int y = (int)ownEntity.captureBoundary.minY.y - 1; y <= ownEntity.captureBoundary.maxY.y + 1; y++)
                 {
                     point = Vector2.right * x + Vector2.up * y;
                     map = MapTools.instance.getMapes(point);
@@ -557,7 +565,7 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
                     // The columns one past each side of the capture boundary are seeded whole as
                     // outside cells (type 1) and pushed, so the flood fill always has a starting
                     // ring around the area.
-                    if (x == (int)game.captureBoundary.minX.x - 1 || x == (int)game.captureBoundary.maxX.x + 1)
+                    if (x == (int)ownEntity.captureBoundary.minX.x - 1 || x == (int)ownEntity.captureBoundary.maxX.x + 1)
                     {
                         map.type = 1;
                         stack.Push(map);
@@ -570,7 +578,7 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
                         // seed and its row is kept as minY for the middle pass.
                         if ((map.mapType == 2 || map.mapType == 4))
                         {
-                            if (map.captureID == game.iD.id)
+                            if (map.captureID == ownEntity.iD.id)
                             {
                                 point = Vector2.right * x + Vector2.up * (y - 1);
                                 map = MapTools.instance.getMapes(point);
@@ -587,9 +595,9 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
                 }
                 //max y
                 //填充入栈
-                for (int y = (int)game.captureBoundary.maxY.y + 1; y >= minY; y--)
+                for (int y = (int)ownEntity.captureBoundary.maxY.y + 1; y >= minY; y--)
                 {
-                    if (x == (int)game.captureBoundary.minX.x - 1 || x == (int)game.captureBoundary.maxX.x + 1)
+                    if (x == (int)ownEntity.captureBoundary.minX.x - 1 || x == (int)ownEntity.captureBoundary.maxX.x + 1)
                     {
                         break;
                     }
@@ -601,7 +609,7 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
                         // the scan; the cell just above it is pushed as a seed and its row is kept
                         // as maxY. For example, with owned cells at y=3 and y=8 in one column,
                         // rows 3..8 go to the middle pass.
-                        if (map.captureID == game.iD.id)
+                        if (map.captureID == ownEntity.iD.id)
                         {
                             point = Vector2.right * x + Vector2.up * (y + 1);
                             map = MapTools.instance.getMapes(point);
@@ -619,7 +627,7 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
                 //中间
                 for (int y = minY; y <= maxY; y++)
                 {
-                    if (x == (int)game.captureBoundary.minX.x - 1 || x == (int)game.captureBoundary.maxX.x + 1)
+                    if (x == (int)ownEntity.captureBoundary.minX.x - 1 || x == (int)ownEntity.captureBoundary.maxX.x + 1)
                     {
                         break;
                     }
@@ -627,7 +635,7 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
                     map = MapTools.instance.getMapes(point);
                     if ((map.mapType == 2 || map.mapType == 4))
                     {
-                        if (map.captureID == game.iD.id)
+                        if (map.captureID == ownEntity.iD.id)
                         {
                             map.type = 1;
                             MapTools.instance.setMapsStatus(map);
@@ -645,7 +653,7 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
             }
         }
     }
-    private void capture(GameEntity game)
+    private void capture(GameEntity ownEntity)
     {
         // The fill ends early once dic is empty, because then nothing is left that could be
         // enclosed. Every popped cell is marked type 1 so it is never pushed again.
@@ -658,35 +666,35 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
             // 上
             point = WillCaptureSystem.getNearPosition(map.mapPosition, Direction.up);
             index = MapTools.instance.getMapsIndex(point);
-            setDicAndStack(index, game);
+            setDicAndStack(index, ownEntity);
             // 右上
             point = WillCaptureSystem.getNearPosition(map.mapPosition, Direction.rightUp);
             index = MapTools.instance.getMapsIndex(point);
-            setDicAndStack(index, game);
+            setDicAndStack(index, ownEntity);
             // 右下
             point = WillCaptureSystem.getNearPosition(map.mapPosition, Direction.rightDown);
             index = MapTools.instance.getMapsIndex(point);
-            setDicAndStack(index, game);
+            setDicAndStack(index, ownEntity);
             // 左上
             point = WillCaptureSystem.getNearPosition(map.mapPosition, Direction.leftUp);
             index = MapTools.instance.getMapsIndex(point);
-            setDicAndStack(index, game);
+            setDicAndStack(index, ownEntity);
             // 左下
             point = WillCaptureSystem.getNearPosition(map.mapPosition, Direction.leftDown);
             index = MapTools.instance.getMapsIndex(point);
-            setDicAndStack(index, game);
+            setDicAndStack(index, ownEntity);
             // 下
             point = WillCaptureSystem.getNearPosition(map.mapPosition, Direction.down);
             index = MapTools.instance.getMapsIndex(point);
-            setDicAndStack(index, game);
+            setDicAndStack(index, ownEntity);
         }
         // count already holds the trail cells converted in setWillCapture, so the hold size grows
         // by trail cells plus enclosed cells.
         count += dic.Count;
-        game.ReplaceHoldSize(game.holdSize.size + count);
+        ownEntity.ReplaceHoldSize(ownEntity.holdSize.size + count);
         foreach (var item in dic)
         {
-            setMyCapture(item.Key, game, MapTools.instance.getMaps(item.Key));
+            setMyCapture(item.Key, ownEntity, MapTools.instance.getMaps(item.Key));
         }
     }
 
@@ -848,7 +856,7 @@ using System.Collections;using System.Collections.Generic;using UnityEngine;usin
                 }
             }
         }
-        else if (map.mapType == 4 && map.captureID != game.iD.id)
+        else if (map.mapType == 4 && map.captureID != ownEntity.iD.id)
         {
             foreach (var item in players.GetEntities())
             {

@@ -27,7 +27,7 @@ public class ColliderCtrl1 : MonoBehaviour
 
 	public int id;
 	private Contexts ctx;
-	private GameEntity game;
+	private GameEntity ownEntity;
 
 	int minX, maxX, minY, maxY; 
 	private Vector2 direction = Vector2.zero;
@@ -66,7 +66,7 @@ public class ColliderCtrl1 : MonoBehaviour
 	/// without its removal there stays referenced by the group after this component is destroyed.
 	/// </summary>
 	void Awake(){
-		game = gameObject.GetEntity();
+		ownEntity = gameObject.GetEntity();
 		ctx = Contexts.sharedInstance;
         ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.PlayerInHome)).OnEntityUpdated += lineUpdate;
         ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.NoHealth)).OnEntityUpdated += HealthUpdate;
@@ -90,7 +90,7 @@ public class ColliderCtrl1 : MonoBehaviour
 
 	void AddSpeedDown (IGroup<GameEntity> group, GameEntity entity, int index, IComponent component)
 	{
-		if (entity == game) {
+		if (entity == ownEntity) {
 			speedDownGo.SetActive (true);
 			speedDownPs.Play ();
 			speedDownGo.transform.localScale = Vector3.one * entity.propSpeedDown.radius;
@@ -99,7 +99,7 @@ public class ColliderCtrl1 : MonoBehaviour
 
 	void RemoveSpeedDown(IGroup<GameEntity> group, GameEntity entity, int index, IComponent component)
 	{
-		if (entity == game) {
+		if (entity == ownEntity) {
 			speedDownGo.SetActive (false);
 			speedDownPs.Stop ();
 		}
@@ -108,7 +108,7 @@ public class ColliderCtrl1 : MonoBehaviour
     void SignVoiceUpdate(IGroup<GameEntity> group, GameEntity entity, int index, IComponent previousComponent, IComponent newComponent)
     {
         // Plays only for the local player's own avatar, and only while the sign count is positive.
-        if (entity.iD.id == game.iD.id && entity.iD.id == MyinfoData.ID && entity.signCount.value>0) {
+        if (entity.iD.id == ownEntity.iD.id && entity.iD.id == MyinfoData.ID && entity.signCount.value>0) {
 
             MasterAudio.PlaySound3DAtVector3AndForget("Capturing", Vector3.zero,GlobalPersistanceData.Instance.AudioValue.Value);
         }
@@ -116,13 +116,13 @@ public class ColliderCtrl1 : MonoBehaviour
 
 	void RemoveInvincible(IGroup<GameEntity> group, GameEntity entity, int index, IComponent component)
 	{
-		if (entity == game) { 
+		if (entity == ownEntity) { 
 			ChangeToNormal (gameObject.GetEntity().pathColor.id, gameObject.GetEntity().isHeadTransform);
 		}
 	}
 	void UpdateInvincible(IGroup<GameEntity> group, GameEntity entity, int index, IComponent previousComponent, IComponent newComponent)
 	{
-		if (entity == game && entity.isInvincible) { 
+		if (entity == ownEntity && entity.isInvincible) { 
 			UpdateInvincibleTrailLine ();
 		}
 	}
@@ -149,8 +149,8 @@ public class ColliderCtrl1 : MonoBehaviour
 			}
 			transform.position = position;
 		} else {
-			if (game != null) {
-				position = game.position.value;
+			if (ownEntity != null) {
+				position = ownEntity.position.value;
 				position.z = 1.5f;
 				transform.position = position;
 			}
@@ -170,7 +170,7 @@ public class ColliderCtrl1 : MonoBehaviour
 		// to the entity.
 		if (direction != nextDirection) {
 			direction = Vector2.Lerp(direction, nextDirection, Time.deltaTime * MinRotaRadius).normalized;
-			game.ReplaceDirection (direction);
+			ownEntity.ReplaceDirection (direction);
 		}
         //因为死的特效附属在角色物体上向上超出视野范围 这里让这读取坐标
 		ps_death[0].transform.rotation = Quaternion.identity;
@@ -424,18 +424,18 @@ public class ColliderCtrl1 : MonoBehaviour
 
 	private void driectionUpdate (IGroup<GameEntity> group, GameEntity entity, int index, IComponent previousComponent, IComponent newComponent)
 	{
-		if (game == null) {
-			game = gameObject.GetEntity ();
+		if (ownEntity == null) {
+			ownEntity = gameObject.GetEntity ();
 		}
 		if (entity.hasID==false) { 
 			Debug.LogError("entity "+entity.hasID);
 			return;
 		}
-		if (game.hasID==false) { 
+		if (ownEntity.hasID==false) { 
 			return;
 		}
 
-		if (entity.iD.id == game.iD.id) {
+		if (entity.iD.id == ownEntity.iD.id) {
 			nextDirection = entity.nextDirection.nextDirc;
 			direction = entity.direction.dirc;
 		}
@@ -475,7 +475,7 @@ public class ColliderCtrl1 : MonoBehaviour
 		// Elapsed invincible frames = total frames (seconds × FPS) minus remaining CD. Example: 6
 		// s at 60 FPS is 360 frames; with 300 left and an effect period of 10, index = 6.
 		// invincibleColors needs at least 8 entries.
-		int time = MyinfoData.GetInvincibleTime () * (int)FPSCtrl.FPS - game.invicibleCD.value;
+		int time = MyinfoData.GetInvincibleTime () * (int)FPSCtrl.FPS - ownEntity.invicibleCD.value;
 		int index=(time / MyinfoData.GetInvincibleEffect ()) % 8; //自保时间*效果变幻频率
 		pathColor = invincibleColors [index];
 		mRenderer.material.SetColor ("_TintColor", pathColor);
@@ -485,17 +485,17 @@ public class ColliderCtrl1 : MonoBehaviour
 
 	void lineUpdate(IGroup<GameEntity> group, GameEntity entity, int index, IComponent previousComponent, IComponent newComponent)
 	{
-		if (game == null) {
-			game = gameObject.GetEntity ();
+		if (ownEntity == null) {
+			ownEntity = gameObject.GetEntity ();
 		}
 
-		if (entity.iD.id == game.iD.id) {
+		if (entity.iD.id == ownEntity.iD.id) {
 			// Entering home clears and hides the trail. Leaving home while alive starts a fresh,
 			// empty trail.
 			if (entity.playerInHome.value) {
 				line.Clear ();
 				line.gameObject.SetActive (false);
-			} else if (game.hasNoHealth && !game.noHealth.noHealth) {
+			} else if (ownEntity.hasNoHealth && !ownEntity.noHealth.noHealth) {
 				line.Clear ();
 				line.gameObject.SetActive (true);
 			}
@@ -504,13 +504,13 @@ public class ColliderCtrl1 : MonoBehaviour
 
 	void moveUpdate(IGroup<GameEntity> group, GameEntity entity, int index, IComponent previousComponent, IComponent newComponent)
 	{
-		if (game == null) {
-			game = gameObject.GetEntity ();
+		if (ownEntity == null) {
+			ownEntity = gameObject.GetEntity ();
 		}
 		
-		if (entity.hasID==false || game.hasID==false) { return;}
+		if (entity.hasID==false || ownEntity.hasID==false) { return;}
 		// Once knocked out, the cached position stops following the entity.
-		if (entity.iD.id == game.iD.id && !entity.noHealth.noHealth) {
+		if (entity.iD.id == ownEntity.iD.id && !entity.noHealth.noHealth) {
 			position = entity.position.value;
 			position.z = 1.5f;
 		}	
@@ -518,11 +518,11 @@ public class ColliderCtrl1 : MonoBehaviour
 
 	void HealthUpdate(IGroup<GameEntity> group, GameEntity entity, int index, IComponent previousComponent, IComponent newComponent)
 	{
-		if (game == null) {
-			game = gameObject.GetEntity ();
+		if (ownEntity == null) {
+			ownEntity = gameObject.GetEntity ();
 		}
-        if (entity.hasID==false || game.hasID==false){ return; }
-        if (entity.iD.id == game.iD.id) {
+        if (entity.hasID==false || ownEntity.hasID==false){ return; }
+        if (entity.iD.id == ownEntity.iD.id) {
 			if (entity.noHealth.noHealth) {
 				line.gameObject.SetActive (false);
 				ps.gameObject.SetActive (false);
