@@ -27,21 +27,21 @@ public class JoystickMoveCtrl : MonoBehaviour
         {
             if (_myPlayer == null)
             {
-                foreach (var para in players.GetEntities())
+                foreach (var entity in players.GetEntities())
                 {
-                    if (para.iD.id == MyinfoData.ID)
+                    if (entity.iD.id == MyinfoData.ID)
                     {
-                        _myPlayer = para;
+                        _myPlayer = entity;
                         break;
                     }
                 }
             } else if (_myPlayer.hasID && (_myPlayer.iD.id != MyinfoData.ID) || !_myPlayer.hasID)
             {
-                foreach (var para in players.GetEntities())
+                foreach (var entity in players.GetEntities())
                 {
-                    if (para.iD.id == MyinfoData.ID)
+                    if (entity.iD.id == MyinfoData.ID)
                     {
-                        _myPlayer = para;
+                        _myPlayer = entity;
                         break;
                     }
                 }
@@ -86,11 +86,11 @@ public class JoystickMoveCtrl : MonoBehaviour
 
         joystick = ETCInput.GetControlJoystick("Move");
 
-        foreach (var para in players.GetEntities())
+        foreach (var entity in players.GetEntities())
         {
-            if (para.iD.id == MyinfoData.ID)
+            if (entity.iD.id == MyinfoData.ID)
             {
-                myPlayer = para;
+                myPlayer = entity;
                 break;
             }
         }
@@ -244,7 +244,7 @@ public class JoystickMoveCtrl : MonoBehaviour
 
 
 
-    Vector3 v3;
+    Vector3 direction;
 
     Vector2 v2;
 
@@ -257,10 +257,10 @@ public class JoystickMoveCtrl : MonoBehaviour
         {
             if (myPlayer.hasMove && myPlayer.move.value)
             {
-                v3.x = v.x;
-                v3.y = v.y;
+                direction.x = v.x;
+                direction.y = v.y;
 
-                myPlayer.ReplaceNextDirection(v3.normalized);
+                myPlayer.ReplaceNextDirection(direction.normalized);
             }
         }
 
@@ -295,12 +295,12 @@ public class JoystickMoveCtrl : MonoBehaviour
             {
                 // The direction runs from the player's screen position to the swipe point, on the
                 // screen plane with z cleared.
-                v3 = Camera.main.WorldToScreenPoint(myPlayer.position.value);
+                direction = Camera.main.WorldToScreenPoint(myPlayer.position.value);
 
-                v3.z = 0;
-                v3.x = gesture.position.x - v3.x;
-                v3.y = gesture.position.y - v3.y;
-                myPlayer.ReplaceNextDirection(v3.normalized);
+                direction.z = 0;
+                direction.x = gesture.position.x - direction.x;
+                direction.y = gesture.position.y - direction.y;
+                myPlayer.ReplaceNextDirection(direction.normalized);
             }
         }
     }
@@ -335,8 +335,8 @@ public class JoystickMoveCtrl : MonoBehaviour
             .OnEntityUpdated -= this.SetJoystickStatu_Update;
     }
 
-    Vector3 v;
-    Vector3 mouseV;
+    Vector3 screenCenter;
+    Vector3 tapPosition;
 
     bool isSwipe;
 
@@ -361,17 +361,17 @@ public class JoystickMoveCtrl : MonoBehaviour
             // tap at (600,400) on a 1000x800 screen gives (100,0), normalised to (1,0).
             if (myPlayer != null && !myPlayer.isNovice && myPlayer.hasNextDirection && myPlayer.hasMove && myPlayer.move.value)
             {
-                mouseV.x = Input.mousePosition.x;
-                mouseV.y = Input.mousePosition.y;
+                tapPosition.x = Input.mousePosition.x;
+                tapPosition.y = Input.mousePosition.y;
                 // Integer division, so odd screen sizes round the centre down.
-                v.x = Screen.width / 2;
-                v.y = Screen.height / 2;
+                screenCenter.x = Screen.width / 2;
+                screenCenter.y = Screen.height / 2;
 
-                v3 = (mouseV - v).normalized;
+                direction = (tapPosition - screenCenter).normalized;
 
-                v3.z = 0;
+                direction.z = 0;
 
-                myPlayer.ReplaceNextDirection(v3.normalized);
+                myPlayer.ReplaceNextDirection(direction.normalized);
             }
         }
     }
