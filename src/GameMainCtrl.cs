@@ -31,7 +31,7 @@ public class GameMainCtrl : MonoBehaviour
     public string[] serialAudioName = new string[] { "liansha1", "liansha2", "liansha3", "liansha4", "liansha5", "liansha6", "liansha7", "liansha8" };
     void Awake()
     {
-        GameEvent.evtGameCtrl.AddListener(addlist);
+        GameEvent.evtGameCtrl.AddListener(GameCtrlEventListener);
         OpeniPhoneX();
         lianShaEffect = Resources.Load<GameObject>("LianSha");
         GameEvent.evtLianSha.AddListener(KillCountChange);
@@ -105,13 +105,13 @@ public class GameMainCtrl : MonoBehaviour
 
     void OnDestroy()
     {
-        GameEvent.evtGameCtrl.RemoveListener(addlist);
+        GameEvent.evtGameCtrl.RemoveListener(GameCtrlEventListener);
         GameEvent.evtLianSha.RemoveListener(KillCountChange);
     }
     /// <summary>
     /// Game-over keeps the overlay in its current state; only start and in-game show it.
     /// </summary>
-    void addlist(GameStatusType type)
+    void GameCtrlEventListener(GameStatusType type)
     {
         switch (type)
         {

@@ -76,15 +76,15 @@ public class NameCtrl : MonoBehaviour
     /// </summary>
     Sprite GetRankIcon(int rank)
     {
-        Sprite tempSprite = new Sprite();
+        Sprite rankIcon = new Sprite();
         for (int i = 0; i < RankUIList.Count; i++)
         {
             if (RankUIList[i].name == rank.ToString())
             {
-                tempSprite = RankUIList[i];
+                rankIcon = RankUIList[i];
             }
         }
-        return tempSprite;
+        return rankIcon;
     }
 
     /// <summary>

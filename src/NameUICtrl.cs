@@ -20,13 +20,13 @@ public class NameUICtrl : MonoBehaviour
     public static Dictionary<int, RectTransform> NameDic = new Dictionary<int, RectTransform>();//存储所有玩家血条和名称对象
     public static Dictionary<int, TextMesh> NameTextDic = new Dictionary<int, TextMesh>();//存储所有玩家血条和名称对象
     private GameContext gamectx;
-    private IGroup<GameEntity> snakes;//需要绘制血条和名称的实体
+    private IGroup<GameEntity> players;//需要绘制血条和名称的实体
 
         WaitForSeconds waitForSeconds = new WaitForSeconds(.1f);
     void Start()
     {
         gamectx = Contexts.sharedInstance.game;//获取比赛，生物，UI输入，血块，资料，特效，游戏局面的一个上下文
-        snakes = gamectx.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.Name, GameMatcher.Position));//通过实体的三个组件可以查询生物实体组
+        players = gamectx.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.Name, GameMatcher.Position));//通过实体的三个组件可以查询生物实体组
         gamectx.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.Name, GameMatcher.Position)).OnEntityAdded += AddName;//当绑定了组件时生成血条和名称
         gamectx.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.Name, GameMatcher.Position)).OnEntityUpdated += UpdateNamePos;
         gamectx.GetGroup(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.AIDied)).OnEntityUpdated += aiDied;
@@ -92,12 +92,12 @@ public class NameUICtrl : MonoBehaviour
         if (!entity.hasPosition)
         yield break;
 
-        float pox = Camera.main.WorldToScreenPoint(entity.position.value).x;
-        float poy = Camera.main.WorldToScreenPoint(entity.position.value).y;
+        float screenX = Camera.main.WorldToScreenPoint(entity.position.value).x;
+        float screenY = Camera.main.WorldToScreenPoint(entity.position.value).y;
 
         if (!NameDic.ContainsKey(entity.iD.id))
                         yield break;
-        NameDic[entity.iD.id].anchoredPosition = new Vector2(pox, poy + 80*AdjustUI_Y(Screen.height)/GetCameraSizeOffset());
+        NameDic[entity.iD.id].anchoredPosition = new Vector2(screenX, screenY + 80*AdjustUI_Y(Screen.height)/GetCameraSizeOffset());
     }
     IEnumerator SetNameTextPos(GameEntity entity, float time)
     {
@@ -139,12 +139,12 @@ public class NameUICtrl : MonoBehaviour
         if (!entity.hasPosition)
             return;
 
-        float pox = Camera.main.WorldToScreenPoint(entity.position.value).x;
-        float poy = Camera.main.WorldToScreenPoint(entity.position.value).y;
+        float screenX = Camera.main.WorldToScreenPoint(entity.position.value).x;
+        float screenY = Camera.main.WorldToScreenPoint(entity.position.value).y;
 
         if (!NameDic.ContainsKey(entity.iD.id))
             return;
-        NameDic[entity.iD.id].anchoredPosition = new Vector2(pox, poy + 80*AdjustUI_Y(Screen.height)/GetCameraSizeOffset());
+        NameDic[entity.iD.id].anchoredPosition = new Vector2(screenX, screenY + 80*AdjustUI_Y(Screen.height)/GetCameraSizeOffset());
     }
 
     /// <summary>
