@@ -43,13 +43,13 @@ public class CreateMap : MonoBehaviour {
         // Works on a copy so that DrawBlock's colour changes do not touch the sprite's shared
         // material.
         drawMat = new Material (mat);
-        drawMat.mainTexture  = matOb.GetComponent<SpriteRenderer>().sprite.texture as Texture;
+        drawMat.mainTexture  = matOb.GetComponent<SpriteRenderer>().sprite.texture;
 
         mat2 = matObMap2.GetComponent<SpriteRenderer> ().sharedMaterial;
         matObMap2.SetActive (false);
 
         drawMat2 = new Material (mat2);
-        drawMat2.mainTexture = matObMap2.GetComponent<SpriteRenderer> ().sprite.texture as Texture;
+        drawMat2.mainTexture = matObMap2.GetComponent<SpriteRenderer> ().sprite.texture;
 
     }
     void Draw(){

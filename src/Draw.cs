@@ -19,7 +19,7 @@ public class Draw
         }
     }
 
-    Quaternion q = Quaternion.identity;
+    Quaternion rotation = Quaternion.identity;
 
     public void draw(Mesh mesh, Vector3 position, Material mat, int depth, int angle,
         float alpha, float scaleX = 1f, float scaleY = 1f)
@@ -30,10 +30,10 @@ public class Draw
         {
             mat.SetColor("_Color", new Color(mat.color.r, mat.color.g, mat.color.b, alpha));
         }
-        q = Quaternion.identity;
+        rotation = Quaternion.identity;
         if (angle != 0)
         {
-            q = Quaternion.Euler(0, 0, angle);
+            rotation = Quaternion.Euler(0, 0, angle);
         }
         // A depth of 0 keeps the position's own z. Any other value replaces z, so smaller
         // DrawDepth values sit nearer a camera looking along +z.
@@ -45,13 +45,13 @@ public class Draw
         // overload is used otherwise.
         if (scaleX != 1f || scaleY != 1f)
         {
-            Vector3 s = new Vector3(scaleX, scaleY, 1f);
-            Matrix4x4 r = Matrix4x4.TRS(position, q, s);
-            Graphics.DrawMesh(mesh, r, mat, 0);
+            Vector3 scale = new Vector3(scaleX, scaleY, 1f);
+            Matrix4x4 matrix = Matrix4x4.TRS(position, rotation, scale);
+            Graphics.DrawMesh(mesh, matrix, mat, 0);
         }
         else
         {
-            Graphics.DrawMesh(mesh, position, q, mat, 0);
+            Graphics.DrawMesh(mesh, position, rotation, mat, 0);
         }
     }
 }

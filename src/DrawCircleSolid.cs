@@ -29,9 +29,9 @@ public class DrawCircleSolid : MonoBehaviour {
 		Mesh mesh = new Mesh ();
 		// Builds a triangle fan from vertex 0, which is a rim point, not the centre: n vertices
 		// give n-2 triangles.
-		int num = vertices.Count-2;
-		int[] indices = new int[3*num];
-		for (int i = 0; i < num; i++) {
+		int triangleCount = vertices.Count-2;
+		int[] indices = new int[3*triangleCount];
+		for (int i = 0; i < triangleCount; i++) {
 			indices [3 * i] = 0;
 			indices [3 * i + 1] = i+1;
 			indices [3 * i + 2] = i + 2;
@@ -62,13 +62,13 @@ public class DrawCircleSolid : MonoBehaviour {
 		float per = 360f / segments;//每份角度
 
 		//构造圆点
-		Vector3 temp = t.forward;
+		Vector3 forward = t.forward;
 
 		List<Vector3> vertices = new List<Vector3> ();
 		// Makes segments+1 points, with the last repeating the first so the fan closes: 101 points
 		// at 3.6° steps.
 		for (int i = 0; i <= segments; i++) {
-			Vector3 v = Quaternion.Euler (0, per * i, 0) *temp* radius +center;
+			Vector3 v = Quaternion.Euler (0, per * i, 0) *forward* radius +center;
 
 			vertices.Add (v);
 		}

@@ -19,7 +19,7 @@ public class FPS : MonoBehaviour
         {
             // Frames counted since the last sample divided by the real time elapsed, e.g. 30
             // frames over 0.5 s gives 60.
-            f_Fps = i_Frames / (float)(Time.realtimeSinceStartup - f_LastInterval);
+            f_Fps = i_Frames / (Time.realtimeSinceStartup - f_LastInterval);
             i_Frames = 0;
             f_LastInterval = Time.realtimeSinceStartup;
         }

@@ -60,8 +60,7 @@ public class PropCtrl : MonoBehaviour {
 	/// </summary>
 	private Vector2 GetRandomDirt(Vector2 inDirt, int randomAngle = 10)
 	{
-		Vector2 result = -inDirt;
-		return result;
+		return -inDirt;
 	}
 
 	void OnDestroy()
