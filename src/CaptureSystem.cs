@@ -19,7 +19,7 @@ public class CaptureSystem : ReactiveSystem<GameEntity>
     /// capturing player, 0 means owned or already visited.
     /// </summary>
     private int[,] mapStatus;
-    private Stack1 stack1;
+    private PointStack stack1;
     private int x;
     private int y;
     private Map map;
@@ -43,7 +43,7 @@ public class CaptureSystem : ReactiveSystem<GameEntity>
     {
         if (stack1 == null)
         {
-            stack1 = new Stack1();
+            stack1 = new PointStack();
         }
         // Length is the total element count of the 2D array, so it equals maxX only when maxY is
         // 1; otherwise the array is rebuilt on every run.

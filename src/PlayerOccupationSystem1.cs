@@ -22,7 +22,7 @@ public class PlayerOccupationSystem1 : ReactiveSystem<GameEntity> {
 	private float time1;
 
 	private Stack stack;
-	private Stack1 stack1;
+	private PointStack stack1;
 
 	private int MinXCamera;
 	private int MaxXCamera;
@@ -63,7 +63,7 @@ public class PlayerOccupationSystem1 : ReactiveSystem<GameEntity> {
 		}
 
         if (stack1 == null) {
-            stack1 = new Stack1();
+            stack1 = new PointStack();
         }
 
         // With several camera entities, the bounds of the last one enumerated are used.

@@ -76,12 +76,12 @@ public class Stack {
   }
 }
 
-public class Stack1 {
+public class PointStack {
 
   public Point[] stack;
   public int i = 0;
   Point point;
-  public Stack1()
+  public PointStack()
   {
     stack = new Point[MapTools.instance.maxX * MapTools.instance.maxY];
   }
