@@ -539,7 +539,7 @@ public class ColliderCtrl : MonoBehaviour
                 {
                     point = Vector2.right * x + Vector2.up * y;
                     map = MapTools.instance.getMapes(point);
-                    if (map.mapType == 3 || map.mapType == 4)
+                    if (map.mapType == MapType.sign || map.mapType == MapType.signPath)
                     {
                         if (map.signID == ownEntity.iD.id)
                         {
@@ -576,7 +576,7 @@ public class ColliderCtrl : MonoBehaviour
                         // Scanning upward from below the boundary, the first cell owned by this
                         // player stops the scan; the cell just beneath it is pushed as an outside
                         // seed and its row is kept as minY for the middle pass.
-                        if ((map.mapType == 2 || map.mapType == 4))
+                        if ((map.mapType == MapType.capture || map.mapType == MapType.signPath))
                         {
                             if (map.captureID == ownEntity.iD.id)
                             {
@@ -603,7 +603,7 @@ public class ColliderCtrl : MonoBehaviour
                     }
                     point = Vector2.right * x + Vector2.up * y;
                     map = MapTools.instance.getMapes(point);
-                    if ((map.mapType == 2 || map.mapType == 4))
+                    if ((map.mapType == MapType.capture || map.mapType == MapType.signPath))
                     {
                         // Scanning downward from above the boundary, the first owned cell stops
                         // the scan; the cell just above it is pushed as a seed and its row is kept
@@ -633,7 +633,7 @@ public class ColliderCtrl : MonoBehaviour
                     }
                     point = Vector2.right * x + Vector2.up * y;
                     map = MapTools.instance.getMapes(point);
-                    if ((map.mapType == 2 || map.mapType == 4))
+                    if ((map.mapType == MapType.capture || map.mapType == MapType.signPath))
                     {
                         if (map.captureID == ownEntity.iD.id)
                         {
@@ -724,7 +724,7 @@ public class ColliderCtrl : MonoBehaviour
         // 上
         p = WillCaptureSystem.getNearPosition(point, Direction.up);
         _map = MapTools.instance.getMapes(p);
-        if (_map.mapType == 2 || _map.mapType == 4)
+        if (_map.mapType == MapType.capture || _map.mapType == MapType.signPath)
         {
             if (_map.captureID == player.iD.id)
             {
@@ -735,7 +735,7 @@ public class ColliderCtrl : MonoBehaviour
         // 右上
         p = WillCaptureSystem.getNearPosition(point, Direction.rightUp);
         _map = MapTools.instance.getMapes(p);
-        if (_map.mapType == 2 || _map.mapType == 4)
+        if (_map.mapType == MapType.capture || _map.mapType == MapType.signPath)
         {
             if (_map.captureID == player.iD.id)
             {
@@ -746,7 +746,7 @@ public class ColliderCtrl : MonoBehaviour
         // 右下
         p = WillCaptureSystem.getNearPosition(point, Direction.rightDown);
         _map = MapTools.instance.getMapes(p);
-        if (_map.mapType == 2 || _map.mapType == 4)
+        if (_map.mapType == MapType.capture || _map.mapType == MapType.signPath)
         {
             if (_map.captureID == player.iD.id)
             {
@@ -759,7 +759,7 @@ public class ColliderCtrl : MonoBehaviour
         // 下
         p = WillCaptureSystem.getNearPosition(point, Direction.down);
         _map = MapTools.instance.getMapes(p);
-        if (_map.mapType == 2 || _map.mapType == 4)
+        if (_map.mapType == MapType.capture || _map.mapType == MapType.signPath)
         {
             if (_map.captureID == player.iD.id)
             {
@@ -772,7 +772,7 @@ public class ColliderCtrl : MonoBehaviour
         // 左上
         p = WillCaptureSystem.getNearPosition(point, Direction.leftUp);
         _map = MapTools.instance.getMapes(p);
-        if (_map.mapType == 2 || _map.mapType == 4)
+        if (_map.mapType == MapType.capture || _map.mapType == MapType.signPath)
         {
             if (_map.captureID == player.iD.id)
             {
@@ -784,7 +784,7 @@ public class ColliderCtrl : MonoBehaviour
         // 左下
         p = WillCaptureSystem.getNearPosition(point, Direction.leftDown);
         _map = MapTools.instance.getMapes(p);
-        if (_map.mapType == 2 || _map.mapType == 4)
+        if (_map.mapType == MapType.capture || _map.mapType == MapType.signPath)
         {
             if (_map.captureID == player.iD.id)
             {
@@ -799,38 +799,14 @@ public class ColliderCtrl : MonoBehaviour
         // mapType 3 appears to be a trail on open ground and 4 a trail over claimed land; 2 is
         // claimed land and 1 is converted without an owner check. Any cell taken from another
         // owner adds that owner to occupationList.
-        if (map.mapType == 3 && map.signID == player.iD.id)
+        if (map.mapType == MapType.sign && map.signID == player.iD.id)
         {
-            map.mapType = 2;
+            map.mapType = MapType.capture;
             map.captureID = player.iD.id;
             map.signID = 0;
             MapTools.instance.setMapsStatus(map);
         }
-        else if (map.mapType == 4 && map.signID == player.iD.id)
-        {
-            foreach (var item in players.GetEntities())
-            {
-                if (item.iD.id == map.captureID)
-                {
-                    if (!occupationList.Contains(item.iD.id))
-                    {
-                        occupationList.Add(item.iD.id);
-                    }
-                }
-            }
-            map.mapType = 2;
-            map.captureID = player.iD.id;
-            map.signID = 0;
-            MapTools.instance.setMapsStatus(map);
-        }
-        else if (map.mapType == 1)
-        {
-            map.mapType = 2;
-            map.captureID = player.iD.id;
-            map.signID = 0;
-            MapTools.instance.setMapsStatus(map);
-        }
-        else if (map.mapType == 2 && map.captureID != player.iD.id)
+        else if (map.mapType == MapType.signPath && map.signID == player.iD.id)
         {
             foreach (var item in players.GetEntities())
             {
@@ -842,12 +818,36 @@ public class ColliderCtrl : MonoBehaviour
                     }
                 }
             }
-            map.mapType = 2;
+            map.mapType = MapType.capture;
             map.captureID = player.iD.id;
             map.signID = 0;
             MapTools.instance.setMapsStatus(map);
         }
-        else if (map.mapType == 3)
+        else if (map.mapType == MapType.baseMap)
+        {
+            map.mapType = MapType.capture;
+            map.captureID = player.iD.id;
+            map.signID = 0;
+            MapTools.instance.setMapsStatus(map);
+        }
+        else if (map.mapType == MapType.capture && map.captureID != player.iD.id)
+        {
+            foreach (var item in players.GetEntities())
+            {
+                if (item.iD.id == map.captureID)
+                {
+                    if (!occupationList.Contains(item.iD.id))
+                    {
+                        occupationList.Add(item.iD.id);
+                    }
+                }
+            }
+            map.mapType = MapType.capture;
+            map.captureID = player.iD.id;
+            map.signID = 0;
+            MapTools.instance.setMapsStatus(map);
+        }
+        else if (map.mapType == MapType.sign)
         {
             foreach (var item in players.GetEntities())
             {
@@ -856,7 +856,7 @@ public class ColliderCtrl : MonoBehaviour
                 }
             }
         }
-        else if (map.mapType == 4 && map.captureID != ownEntity.iD.id)
+        else if (map.mapType == MapType.signPath && map.captureID != ownEntity.iD.id)
         {
             foreach (var item in players.GetEntities())
             {

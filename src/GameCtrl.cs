@@ -1397,7 +1397,7 @@ public class GameCtrl : MonoBehaviour
 
             _map = MapTools.instance.getMapes(x, y);
         }
-        while (_map.mapType != 2 || _map.captureID != MyinfoData.ID);
+        while (_map.mapType != MapType.capture || _map.captureID != MyinfoData.ID);
 
         return _map;
     }
@@ -1672,17 +1672,17 @@ public class GameCtrl : MonoBehaviour
                     Map map = MapTools.instance.getMapes(i, j);
                     // Type 3 cells turn back to 1 and type 4 back to 2 when this player's sign
                     // mark is cleared; other players' marks are left alone.
-                    if (map.mapType == 3 && map.signID == player.iD.id)
+                    if (map.mapType == MapType.sign && map.signID == player.iD.id)
                     {
-                        map.mapType = 1;
+                        map.mapType = MapType.baseMap;
                         map.signID = 0;
                         map.targetSignScale = 0;
                         map.signScale = 0;
                         MapTools.instance.setMapsStatus(i, j, map);
                     }
-                    else if (map.mapType == 4 && map.signID == player.iD.id)
+                    else if (map.mapType == MapType.signPath && map.signID == player.iD.id)
                     {
-                        map.mapType = 2;
+                        map.mapType = MapType.capture;
                         map.signID = 0;
                         map.targetSignScale = 0;
                         map.signScale = 0;
@@ -1724,9 +1724,9 @@ public class GameCtrl : MonoBehaviour
                         continue;
                     }
                     _map = MapTools.instance.getMapes(i, j);
-                    if (_map.mapType == 2 && _map.captureID == player.iD.id)
+                    if (_map.mapType == MapType.capture && _map.captureID == player.iD.id)
                     {
-                        _map.mapType = 1;
+                        _map.mapType = MapType.baseMap;
                         _map.captureID = 0;
                         if (_map.mapPosition.x >= minX && _map.mapPosition.x <= maxX &&
                         _map.mapPosition.y >= minY && _map.mapPosition.y <= maxY)
@@ -1742,9 +1742,9 @@ public class GameCtrl : MonoBehaviour
                         }
                         MapTools.instance.setMapsStatus(i, j, _map);
                     }
-                    else if (_map.mapType == 4 && _map.captureID == player.iD.id)
+                    else if (_map.mapType == MapType.signPath && _map.captureID == player.iD.id)
                     {
-                        _map.mapType = 3;
+                        _map.mapType = MapType.sign;
                         _map.captureID = 0;
                         _map.targetCaptureScale = 0;
                         _map.captureScale = 0;
@@ -1798,12 +1798,12 @@ public class GameCtrl : MonoBehaviour
         y = (int)v.y;
 
         Map ma = MapTools.instance.getMapes(x, y);
-        ma.mapType = 2;
+        ma.mapType = MapType.capture;
         ma.captureID = player.iD.id;
         ma.targetCaptureScale = 1f;
         MapTools.instance.setMapsStatus(x, y, ma);
         ma = MapTools.instance.getMapes(x, y + 1);
-        ma.mapType = 2;
+        ma.mapType = MapType.capture;
         ma.captureID = player.iD.id;
         ma.targetCaptureScale = 1f;
         // This call passes only the map, unlike the others which also pass x and y.
@@ -1813,7 +1813,7 @@ public class GameCtrl : MonoBehaviour
             player.captureBoundary.maxY = ma.mapPosition;
         }
         ma = MapTools.instance.getMapes(x, y - 1);
-        ma.mapType = 2;
+        ma.mapType = MapType.capture;
         ma.captureID = player.iD.id;
         ma.targetCaptureScale = 1f;
         MapTools.instance.setMapsStatus(x, y - 1, ma);
@@ -1826,7 +1826,7 @@ public class GameCtrl : MonoBehaviour
         if (x % 2 == 1)
         {
             ma = MapTools.instance.getMapes(x + 1, y + 1);
-            ma.mapType = 2;
+            ma.mapType = MapType.capture;
             ma.captureID = player.iD.id;
             ma.targetCaptureScale = 1f;
             MapTools.instance.setMapsStatus(x + 1, y + 1, ma);
@@ -1835,7 +1835,7 @@ public class GameCtrl : MonoBehaviour
                 player.captureBoundary.maxX = ma.mapPosition;
             }
             ma = MapTools.instance.getMapes(x - 1, y + 1);
-            ma.mapType = 2;
+            ma.mapType = MapType.capture;
             ma.captureID = player.iD.id;
             ma.targetCaptureScale = 1f;
             MapTools.instance.setMapsStatus(x - 1, y + 1, ma);
@@ -1844,7 +1844,7 @@ public class GameCtrl : MonoBehaviour
                 player.captureBoundary.minX = ma.mapPosition;
             }
             ma = MapTools.instance.getMapes(x + 1, y);
-            ma.mapType = 2;
+            ma.mapType = MapType.capture;
             ma.captureID = player.iD.id;
             ma.targetCaptureScale = 1f;
             MapTools.instance.setMapsStatus(x + 1, y, ma);
@@ -1853,7 +1853,7 @@ public class GameCtrl : MonoBehaviour
                 player.captureBoundary.maxX = ma.mapPosition;
             }
             ma = MapTools.instance.getMapes(x - 1, y);
-            ma.mapType = 2;
+            ma.mapType = MapType.capture;
             ma.captureID = player.iD.id;
             ma.targetCaptureScale = 1f;
             MapTools.instance.setMapsStatus(x - 1, y, ma);
@@ -1865,7 +1865,7 @@ public class GameCtrl : MonoBehaviour
         else
         {
             ma = MapTools.instance.getMapes(x + 1, y);
-            ma.mapType = 2;
+            ma.mapType = MapType.capture;
             ma.captureID = player.iD.id;
             ma.targetCaptureScale = 1f;
             MapTools.instance.setMapsStatus(x + 1, y, ma);
@@ -1874,7 +1874,7 @@ public class GameCtrl : MonoBehaviour
                 player.captureBoundary.maxX = ma.mapPosition;
             }
             ma = MapTools.instance.getMapes(x - 1, y);
-            ma.mapType = 2;
+            ma.mapType = MapType.capture;
             ma.captureID = player.iD.id;
             ma.targetCaptureScale = 1f;
             MapTools.instance.setMapsStatus(x - 1, y, ma);
@@ -1883,7 +1883,7 @@ public class GameCtrl : MonoBehaviour
                 player.captureBoundary.minX = ma.mapPosition;
             }
             ma = MapTools.instance.getMapes(x + 1, y - 1);
-            ma.mapType = 2;
+            ma.mapType = MapType.capture;
             ma.captureID = player.iD.id;
             ma.targetCaptureScale = 1f;
             MapTools.instance.setMapsStatus(x + 1, y - 1, ma);
@@ -1892,7 +1892,7 @@ public class GameCtrl : MonoBehaviour
                 player.captureBoundary.maxX = ma.mapPosition;
             }
             ma = MapTools.instance.getMapes(x - 1, y - 1);
-            ma.mapType = 2;
+            ma.mapType = MapType.capture;
             ma.captureID = player.iD.id;
             ma.targetCaptureScale = 1f;
             MapTools.instance.setMapsStatus(x - 1, y - 1, ma);

@@ -286,7 +286,7 @@ public class MapTools : MonoBehaviour
             Map m1 = instance.getMapes(c0);
             // A type 5 tile at the right corner stops the whole pass before anything is marked,
             // and both outputs are returned empty.
-            if(m1.mapType == 5)
+            if(m1.mapType == MapType.wall)
             {
                 return;
             }
@@ -325,14 +325,14 @@ public class MapTools : MonoBehaviour
             while (true)
             {
                 map2 = instance.getMapes(dir);
-                if (map2.mapType == 3 || map2.mapType == 4)
+                if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                 {
                     if (!list.Contains(map2.signID))
                     {
                         list.Add(map2.signID);
                     }
                 }
-                if (map2.mapType == 2 || map2.mapType == 4)
+                if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                 {
                     if (!gasMinus.ContainsKey(map2.captureID))
                     {
@@ -343,18 +343,18 @@ public class MapTools : MonoBehaviour
                         gasMinus[map2.captureID]++;
                     }
                 }
-                map2.mapType = 6;
+                map2.mapType = MapType.Gas;
                 instance.setMapsStatus(map2);
                 dir.y -= 1;
                 map2 = instance.getMapes(dir);
-                if (map2.mapType == 3 || map2.mapType == 4)
+                if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                 {
                     if (!list.Contains(map2.signID))
                     {
                         list.Add(map2.signID);
                     }
                 }
-                if (map2.mapType == 2 || map2.mapType == 4)
+                if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                 {
                     if (!gasMinus.ContainsKey(map2.captureID))
                     {
@@ -365,7 +365,7 @@ public class MapTools : MonoBehaviour
                         gasMinus[map2.captureID]++;
                     }
                 }
-                map2.mapType = 6;
+                map2.mapType = MapType.Gas;
                 instance.setMapsStatus(map2);
                 // The loop ends only when dir lands exactly on c2. The step pattern must reach
                 // that cell, or the walk runs on.
@@ -377,14 +377,14 @@ public class MapTools : MonoBehaviour
                 {
                     dir.y -= 1;
                     map2 = instance.getMapes(dir);
-                    if (map2.mapType == 3 || map2.mapType == 4)
+                    if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                     {
                         if (!list.Contains(map2.signID))
                         {
                             list.Add(map2.signID);
                         }
                     }
-                    if (map2.mapType == 2 || map2.mapType == 4)
+                    if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                     {
                         if (!gasMinus.ContainsKey(map2.captureID))
                         {
@@ -395,7 +395,7 @@ public class MapTools : MonoBehaviour
                             gasMinus[map2.captureID]++;
                         }
                     }
-                    map2.mapType = 6;
+                    map2.mapType = MapType.Gas;
                     instance.setMapsStatus(map2);
                 }
                 if (dir.x % 2 == 1)
@@ -419,14 +419,14 @@ public class MapTools : MonoBehaviour
                     {
 
                         map2 = instance.getMapes(dir);
-                        if (map2.mapType == 3 || map2.mapType == 4)
+                        if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                         {
                             if (!list.Contains(map2.signID))
                             {
                                 list.Add(map2.signID);
                             }
                         }
-                        if (map2.mapType == 2 || map2.mapType == 4)
+                        if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                         {
                             if (!gasMinus.ContainsKey(map2.captureID))
                             {
@@ -437,7 +437,7 @@ public class MapTools : MonoBehaviour
                                 gasMinus[map2.captureID]++;
                             }
                         }
-                        map2.mapType = 6;
+                        map2.mapType = MapType.Gas;
                         instance.setMapsStatus(map2);
                         if (dir == c3)
                         {
@@ -449,14 +449,14 @@ public class MapTools : MonoBehaviour
                     else
                     {
                         map2 = instance.getMapes(dir);
-                        if (map2.mapType == 3 || map2.mapType == 4)
+                        if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                         {
                             if (!list.Contains(map2.signID))
                             {
                                 list.Add(map2.signID);
                             }
                         }
-                        if (map2.mapType == 2 || map2.mapType == 4)
+                        if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                         {
                             if (!gasMinus.ContainsKey(map2.captureID))
                             {
@@ -467,18 +467,18 @@ public class MapTools : MonoBehaviour
                                 gasMinus[map2.captureID]++;
                             }
                         }
-                        map2.mapType = 6;
+                        map2.mapType = MapType.Gas;
                         instance.setMapsStatus(map2);
                         dir.y += 1;
                         map2 = instance.getMapes(dir);
-                        if (map2.mapType == 3 || map2.mapType == 4)
+                        if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                         {
                             if (!list.Contains(map2.signID))
                             {
                                 list.Add(map2.signID);
                             }
                         }
-                        if (map2.mapType == 2 || map2.mapType == 4)
+                        if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                         {
                             if (!gasMinus.ContainsKey(map2.captureID))
                             {
@@ -489,7 +489,7 @@ public class MapTools : MonoBehaviour
                                 gasMinus[map2.captureID]++;
                             }
                         }
-                        map2.mapType = 6;
+                        map2.mapType = MapType.Gas;
                         instance.setMapsStatus(map2);
                         dir.y -= 1;
                         dir.x = dir.x - 1;
@@ -500,14 +500,14 @@ public class MapTools : MonoBehaviour
                     if (dir.x % 2 == 1)
                     {
                         map2 = instance.getMapes(dir);
-                        if (map2.mapType == 3 || map2.mapType == 4)
+                        if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                         {
                             if (!list.Contains(map2.signID))
                             {
                                 list.Add(map2.signID);
                             }
                         }
-                        if (map2.mapType == 2 || map2.mapType == 4)
+                        if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                         {
                             if (!gasMinus.ContainsKey(map2.captureID))
                             {
@@ -518,18 +518,18 @@ public class MapTools : MonoBehaviour
                                 gasMinus[map2.captureID]++;
                             }
                         }
-                        map2.mapType = 6;
+                        map2.mapType = MapType.Gas;
                         instance.setMapsStatus(map2);
                         dir.y -= 1;
                         map2 = instance.getMapes(dir);
-                        if (map2.mapType == 3 || map2.mapType == 4)
+                        if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                         {
                             if (!list.Contains(map2.signID))
                             {
                                 list.Add(map2.signID);
                             }
                         }
-                        if (map2.mapType == 2 || map2.mapType == 4)
+                        if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                         {
                             if (!gasMinus.ContainsKey(map2.captureID))
                             {
@@ -540,7 +540,7 @@ public class MapTools : MonoBehaviour
                                 gasMinus[map2.captureID]++;
                             }
                         }
-                        map2.mapType = 6;
+                        map2.mapType = MapType.Gas;
                         instance.setMapsStatus(map2);
                         dir.y += 1;
                         dir.x -= 1.0f;
@@ -548,14 +548,14 @@ public class MapTools : MonoBehaviour
                     else
                     {
                         map2 = instance.getMapes(dir);
-                        if (map2.mapType == 3 || map2.mapType == 4)
+                        if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                         {
                             if (!list.Contains(map2.signID))
                             {
                                 list.Add(map2.signID);
                             }
                         }
-                        if (map2.mapType == 2 || map2.mapType == 4)
+                        if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                         {
                             if (!gasMinus.ContainsKey(map2.captureID))
                             {
@@ -566,7 +566,7 @@ public class MapTools : MonoBehaviour
                                 gasMinus[map2.captureID]++;
                             }
                         }
-                        map2.mapType = 6;
+                        map2.mapType = MapType.Gas;
                         instance.setMapsStatus(map2);
                         if (dir == c3)
                         {
@@ -585,14 +585,14 @@ public class MapTools : MonoBehaviour
             while (true)
             {
                 map2 = instance.getMapes(dir);
-                if (map2.mapType == 3 || map2.mapType == 4)
+                if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                 {
                     if (!list.Contains(map2.signID))
                     {
                         list.Add(map2.signID);
                     }
                 }
-                if (map2.mapType == 2 || map2.mapType == 4)
+                if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                 {
                     if (!gasMinus.ContainsKey(map2.captureID))
                     {
@@ -603,18 +603,18 @@ public class MapTools : MonoBehaviour
                         gasMinus[map2.captureID]++;
                     }
                 }
-                map2.mapType = 6;
+                map2.mapType = MapType.Gas;
                 instance.setMapsStatus(map2);
                 dir.y -= 1;
                 map2 = instance.getMapes(dir);
-                if (map2.mapType == 3 || map2.mapType == 4)
+                if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                 {
                     if (!list.Contains(map2.signID))
                     {
                         list.Add(map2.signID);
                     }
                 }
-                if (map2.mapType == 2 || map2.mapType == 4)
+                if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                 {
                     if (!gasMinus.ContainsKey(map2.captureID))
                     {
@@ -625,7 +625,7 @@ public class MapTools : MonoBehaviour
                         gasMinus[map2.captureID]++;
                     }
                 }
-                map2.mapType = 6;
+                map2.mapType = MapType.Gas;
                 instance.setMapsStatus(map2);
                 if (dir == c3)
                 {
@@ -635,14 +635,14 @@ public class MapTools : MonoBehaviour
                 {
                     dir.y -= 1;
                     map2 = instance.getMapes(dir);
-                    if (map2.mapType == 3 || map2.mapType == 4)
+                    if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                     {
                         if (!list.Contains(map2.signID))
                         {
                             list.Add(map2.signID);
                         }
                     }
-                    if (map2.mapType == 2 || map2.mapType == 4)
+                    if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                     {
                         if (!gasMinus.ContainsKey(map2.captureID))
                         {
@@ -653,7 +653,7 @@ public class MapTools : MonoBehaviour
                             gasMinus[map2.captureID]++;
                         }
                     }
-                    map2.mapType = 6;
+                    map2.mapType = MapType.Gas;
                     instance.setMapsStatus(map2);
                 }
                 if (dir.x % 2 == 1)
@@ -673,14 +673,14 @@ public class MapTools : MonoBehaviour
             while (true)
             {
                 map2 = instance.getMapes(dir);
-                if (map2.mapType == 3 || map2.mapType == 4)
+                if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                 {
                     if (!list.Contains(map2.signID))
                     {
                         list.Add(map2.signID);
                     }
                 }
-                if (map2.mapType == 2 || map2.mapType == 4)
+                if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                 {
                     if (!gasMinus.ContainsKey(map2.captureID))
                     {
@@ -691,18 +691,18 @@ public class MapTools : MonoBehaviour
                         gasMinus[map2.captureID]++;
                     }
                 }
-                map2.mapType = 6;
+                map2.mapType = MapType.Gas;
                 instance.setMapsStatus(map2);
                 dir.y += 1;
                 map2 = instance.getMapes(dir);
-                if (map2.mapType == 3 || map2.mapType == 4)
+                if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                 {
                     if (!list.Contains(map2.signID))
                     {
                         list.Add(map2.signID);
                     }
                 }
-                if (map2.mapType == 2 || map2.mapType == 4)
+                if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                 {
                     if (!gasMinus.ContainsKey(map2.captureID))
                     {
@@ -713,7 +713,7 @@ public class MapTools : MonoBehaviour
                         gasMinus[map2.captureID]++;
                     }
                 }
-                map2.mapType = 6;
+                map2.mapType = MapType.Gas;
                 instance.setMapsStatus(map2);
                 if (dir == c4)
                 {
@@ -723,14 +723,14 @@ public class MapTools : MonoBehaviour
                 {
                     dir.y += 1;
                     map2 = instance.getMapes(dir);
-                    if (map2.mapType == 3 || map2.mapType == 4)
+                    if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                     {
                         if (!list.Contains(map2.signID))
                         {
                             list.Add(map2.signID);
                         }
                     }
-                    if (map2.mapType == 2 || map2.mapType == 4)
+                    if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                     {
                         if (!gasMinus.ContainsKey(map2.captureID))
                         {
@@ -741,7 +741,7 @@ public class MapTools : MonoBehaviour
                             gasMinus[map2.captureID]++;
                         }
                     }
-                    map2.mapType = 6;
+                    map2.mapType = MapType.Gas;
                     instance.setMapsStatus(map2);
                 }
                 if (dir.x % 2 == 1)
@@ -761,14 +761,14 @@ public class MapTools : MonoBehaviour
             while (true)
             {
                 map2 = instance.getMapes(dir);
-                if (map2.mapType == 3 || map2.mapType == 4)
+                if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                 {
                     if (!list.Contains(map2.signID))
                     {
                         list.Add(map2.signID);
                     }
                 }
-                if (map2.mapType == 2 || map2.mapType == 4)
+                if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                 {
                     if (!gasMinus.ContainsKey(map2.captureID))
                     {
@@ -779,18 +779,18 @@ public class MapTools : MonoBehaviour
                         gasMinus[map2.captureID]++;
                     }
                 }
-                map2.mapType = 6;
+                map2.mapType = MapType.Gas;
                 instance.setMapsStatus(map2);
                 dir.y += 1;
                 map2 = instance.getMapes(dir);
-                if (map2.mapType == 3 || map2.mapType == 4)
+                if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                 {
                     if (!list.Contains(map2.signID))
                     {
                         list.Add(map2.signID);
                     }
                 }
-                if (map2.mapType == 2 || map2.mapType == 4)
+                if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                 {
                     if (!gasMinus.ContainsKey(map2.captureID))
                     {
@@ -801,7 +801,7 @@ public class MapTools : MonoBehaviour
                         gasMinus[map2.captureID]++;
                     }
                 }
-                map2.mapType = 6;
+                map2.mapType = MapType.Gas;
                 instance.setMapsStatus(map2);
                 if (dir == c5)
                 {
@@ -811,14 +811,14 @@ public class MapTools : MonoBehaviour
                 {
                     dir.y += 1;
                     map2 = instance.getMapes(dir);
-                    if (map2.mapType == 3 || map2.mapType == 4)
+                    if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                     {
                         if (!list.Contains(map2.signID))
                         {
                             list.Add(map2.signID);
                         }
                     }
-                    if (map2.mapType == 2 || map2.mapType == 4)
+                    if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                     {
                         if (!gasMinus.ContainsKey(map2.captureID))
                         {
@@ -829,7 +829,7 @@ public class MapTools : MonoBehaviour
                             gasMinus[map2.captureID]++;
                         }
                     }
-                    map2.mapType = 6;
+                    map2.mapType = MapType.Gas;
                     instance.setMapsStatus(map2);
                 }
                 if (dir.x % 2 == 1)
@@ -856,14 +856,14 @@ public class MapTools : MonoBehaviour
                     {
 
                         map2 = instance.getMapes(dir);
-                        if (map2.mapType == 3 || map2.mapType == 4)
+                        if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                         {
                             if (!list.Contains(map2.signID))
                             {
                                 list.Add(map2.signID);
                             }
                         }
-                        if (map2.mapType == 2 || map2.mapType == 4)
+                        if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                         {
                             if (!gasMinus.ContainsKey(map2.captureID))
                             {
@@ -874,7 +874,7 @@ public class MapTools : MonoBehaviour
                                 gasMinus[map2.captureID]++;
                             }
                         }
-                        map2.mapType = 6;
+                        map2.mapType = MapType.Gas;
                         instance.setMapsStatus(map2);
                         if (dir == c4)
                         {
@@ -886,14 +886,14 @@ public class MapTools : MonoBehaviour
                     else
                     {
                         map2 = instance.getMapes(dir);
-                        if (map2.mapType == 3 || map2.mapType == 4)
+                        if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                         {
                             if (!list.Contains(map2.signID))
                             {
                                 list.Add(map2.signID);
                             }
                         }
-                        if (map2.mapType == 2 || map2.mapType == 4)
+                        if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                         {
                             if (!gasMinus.ContainsKey(map2.captureID))
                             {
@@ -904,18 +904,18 @@ public class MapTools : MonoBehaviour
                                 gasMinus[map2.captureID]++;
                             }
                         }
-                        map2.mapType = 6;
+                        map2.mapType = MapType.Gas;
                         instance.setMapsStatus(map2);
                         dir.y += 1.0f;
                         map2 = instance.getMapes(dir);
-                        if (map2.mapType == 3 || map2.mapType == 4)
+                        if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                         {
                             if (!list.Contains(map2.signID))
                             {
                                 list.Add(map2.signID);
                             }
                         }
-                        if (map2.mapType == 2 || map2.mapType == 4)
+                        if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                         {
                             if (!gasMinus.ContainsKey(map2.captureID))
                             {
@@ -926,7 +926,7 @@ public class MapTools : MonoBehaviour
                                 gasMinus[map2.captureID]++;
                             }
                         }
-                        map2.mapType = 6;
+                        map2.mapType = MapType.Gas;
                         instance.setMapsStatus(map2);
                         dir.y = dir.y - 1.0f;
                         dir.x = dir.x - 1.0f;
@@ -937,14 +937,14 @@ public class MapTools : MonoBehaviour
                     if (dir.x % 2 == 1.0f)
                     {
                         map2 = instance.getMapes(dir);
-                        if (map2.mapType == 3 || map2.mapType == 4)
+                        if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                         {
                             if (!list.Contains(map2.signID))
                             {
                                 list.Add(map2.signID);
                             }
                         }
-                        if (map2.mapType == 2 || map2.mapType == 4)
+                        if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                         {
                             if (!gasMinus.ContainsKey(map2.captureID))
                             {
@@ -955,18 +955,18 @@ public class MapTools : MonoBehaviour
                                 gasMinus[map2.captureID]++;
                             }
                         }
-                        map2.mapType = 6;
+                        map2.mapType = MapType.Gas;
                         instance.setMapsStatus(map2);
                         dir.y -= 1.0f;
                         map2 = instance.getMapes(dir);
-                        if (map2.mapType == 3 || map2.mapType == 4)
+                        if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                         {
                             if (!list.Contains(map2.signID))
                             {
                                 list.Add(map2.signID);
                             }
                         }
-                        if (map2.mapType == 2 || map2.mapType == 4)
+                        if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                         {
                             if (!gasMinus.ContainsKey(map2.captureID))
                             {
@@ -977,7 +977,7 @@ public class MapTools : MonoBehaviour
                                 gasMinus[map2.captureID]++;
                             }
                         }
-                        map2.mapType = 6;
+                        map2.mapType = MapType.Gas;
                         instance.setMapsStatus(map2);
                         dir.y += 1.0f;
                         dir.x -= 1.0f;
@@ -985,14 +985,14 @@ public class MapTools : MonoBehaviour
                     else
                     {
                         map2 = instance.getMapes(dir);
-                        if (map2.mapType == 3 || map2.mapType == 4)
+                        if (map2.mapType == MapType.sign || map2.mapType == MapType.signPath)
                         {
                             if (!list.Contains(map2.signID))
                             {
                                 list.Add(map2.signID);
                             }
                         }
-                        if (map2.mapType == 2 || map2.mapType == 4)
+                        if (map2.mapType == MapType.capture || map2.mapType == MapType.signPath)
                         {
                             if (!gasMinus.ContainsKey(map2.captureID))
                             {
@@ -1003,7 +1003,7 @@ public class MapTools : MonoBehaviour
                                 gasMinus[map2.captureID]++;
                             }
                         }
-                        map2.mapType = 6;
+                        map2.mapType = MapType.Gas;
                         instance.setMapsStatus(map2);
                         if (dir == c4)
                         {
@@ -1151,7 +1151,7 @@ public class MapTools : MonoBehaviour
 
         for (int i = 0; i < maps.Count; i++)
         {
-            if (maps[i].mapType != (int)MapType.baseMap)
+            if (maps[i].mapType != MapType.baseMap)
             {
                 return false;
             }
@@ -1168,14 +1168,14 @@ public class MapTools : MonoBehaviour
     {
         bool isThis = true;
         Map m = nullMap;
-        if (map.mapType != 1)
+        if (map.mapType != MapType.baseMap)
         {
             isThis = false;
         }
         m = getMapes(WillCaptureSystem.getNearPosition(map.mapPosition, Direction.up));
         if (m.mapType != nullMap.mapType)
         {
-            if (m.mapType != 1)
+            if (m.mapType != MapType.baseMap)
             {
                 isThis = false;
             }
@@ -1187,7 +1187,7 @@ public class MapTools : MonoBehaviour
         m = getMapes(WillCaptureSystem.getNearPosition(map.mapPosition, Direction.rightUp));
         if (m.mapType != nullMap.mapType)
         {
-            if (m.mapType != 1)
+            if (m.mapType != MapType.baseMap)
             {
                 isThis = false;
             }
@@ -1199,7 +1199,7 @@ public class MapTools : MonoBehaviour
         m = getMapes(WillCaptureSystem.getNearPosition(map.mapPosition, Direction.rightDown));
         if (m.mapType != nullMap.mapType)
         {
-            if (m.mapType != 1)
+            if (m.mapType != MapType.baseMap)
             {
                 isThis = false;
             }
@@ -1211,7 +1211,7 @@ public class MapTools : MonoBehaviour
         m = getMapes(WillCaptureSystem.getNearPosition(map.mapPosition, Direction.down));
         if (m.mapType != nullMap.mapType)
         {
-            if (m.mapType != 1)
+            if (m.mapType != MapType.baseMap)
             {
                 isThis = false;
             }
@@ -1223,7 +1223,7 @@ public class MapTools : MonoBehaviour
         m = getMapes(WillCaptureSystem.getNearPosition(map.mapPosition, Direction.leftUp));
         if (m.mapType != nullMap.mapType)
         {
-            if (m.mapType != 1)
+            if (m.mapType != MapType.baseMap)
             {
                 isThis = false;
             }
@@ -1235,7 +1235,7 @@ public class MapTools : MonoBehaviour
         m = getMapes(WillCaptureSystem.getNearPosition(map.mapPosition, Direction.leftDown));
         if (m.mapType != nullMap.mapType)
         {
-            if (m.mapType != 1)
+            if (m.mapType != MapType.baseMap)
             {
                 isThis = false;
             }
@@ -1253,9 +1253,9 @@ public class MapTools : MonoBehaviour
         {
             for(int j = 0;j<maxY;j++)
             {
-                if(mapes[i,j].mapType != (int)MapType.wall)
+                if(mapes[i,j].mapType != MapType.wall)
                 {
-                    mapes[i, j].mapType = (int)MapType.baseMap;
+                    mapes[i, j].mapType = MapType.baseMap;
                     mapes[i, j].signID = 0;                            //该变量在加载之后保留
 
                     mapes[i, j].captureID =0;
@@ -1658,7 +1658,7 @@ public class MapTools : MonoBehaviour
         
 
         Map m1 = instance.getMapes(c0);
-        if (m1.mapType == 5)
+        if (m1.mapType == MapType.wall)
         {
             return ;
         }
@@ -1810,7 +1810,7 @@ public class MapTools : MonoBehaviour
                     map.worldPosition = Vector3.right * i * 1.5f * MapSetting.hexagonLength + Vector3.up * (j * 2 + 1) * MapSetting.sine60 * MapSetting.hexagonLength;
                 }
 
-                map.mapType = (int)MapType.baseMap;
+                map.mapType = MapType.baseMap;
                 
                 map.signScale = 0;
                 map.targetSignScale = 0;
