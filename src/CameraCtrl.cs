@@ -156,8 +156,8 @@ public class CameraCtrl : MonoBehaviour {
 		{
 			// Each of the two pulses moves 0.3 units along the local player's direction, then
 			// back, over 0.04 s.
-			Vector3 pos1 = transform.position + JoystickMoveCtrl.instance.myPlayer.direction.dirc * 0.3f;
-			transform.DOMove(pos1, 0.02f);
+			Vector3 shakeTarget = transform.position + JoystickMoveCtrl.instance.myPlayer.direction.dirc * 0.3f;
+			transform.DOMove(shakeTarget, 0.02f);
 
 			yield return new WaitForSeconds(0.02f);
 
