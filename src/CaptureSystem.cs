@@ -256,7 +256,7 @@ public class CaptureSystem : ReactiveSystem<GameEntity>
                     map = MapTools.instance.getMapes(i, j);
                     // Types 3 and 4 carry a sign; type 4 also has an owner, so it is trail laid
                     // over someone's captured tile.
-                    if (map.mapType == 3 || map.mapType == 4)
+                    if (map.mapType == MapType.sign || map.mapType == MapType.signPath)
                     {
                         if (map.signID == game.iD.id)
                         {
@@ -272,7 +272,7 @@ public class CaptureSystem : ReactiveSystem<GameEntity>
                 for (int j = (int)game.captureBoundary.minY.y; j <= game.captureBoundary.maxY.y; j++)
                 {
                     map = MapTools.instance.getMapes(i, j);
-                    if (map.mapType == 2 || map.mapType == 4)
+                    if (map.mapType == MapType.capture || map.mapType == MapType.signPath)
                     {
                         if (map.captureID == game.iD.id)
                         {
@@ -295,9 +295,9 @@ public class CaptureSystem : ReactiveSystem<GameEntity>
         {
             return;
         }
-        if (map.mapType == 3 && map.signID == player.iD.id)
+        if (map.mapType == MapType.sign && map.signID == player.iD.id)
         {
-            map.mapType = 2;
+            map.mapType = MapType.capture;
             map.captureID = player.iD.id;
             map.signID = 0;
             if (map.mapPosition.x >= minX && map.mapPosition.x <= maxX && map.mapPosition.y >= minY && map.mapPosition.y <= maxY)
@@ -312,7 +312,7 @@ public class CaptureSystem : ReactiveSystem<GameEntity>
             }
             MapTools.instance.setMapsStatus(x, y, map);
         }
-        else if (map.mapType == 4 && map.signID == player.iD.id)
+        else if (map.mapType == MapType.signPath && map.signID == player.iD.id)
         {
             // The previous owner is recorded so that Execute can notify them once that they lost
             // ground.
@@ -323,7 +323,7 @@ public class CaptureSystem : ReactiveSystem<GameEntity>
                     occupationList.Add(item.iD.id);
                 }
             }
-            map.mapType = 2;
+            map.mapType = MapType.capture;
             map.captureID = player.iD.id;
             map.signID = 0;
             if (map.mapPosition.x >= minX && map.mapPosition.x <= maxX && map.mapPosition.y >= minY && map.mapPosition.y <= maxY)
@@ -338,9 +338,9 @@ public class CaptureSystem : ReactiveSystem<GameEntity>
             }
             MapTools.instance.setMapsStatus(x, y, map);
         }
-        else if (map.mapType == 1)
+        else if (map.mapType == MapType.baseMap)
         {
-            map.mapType = 2;
+            map.mapType = MapType.capture;
             map.captureID = player.iD.id;
             map.signID = 0;
 
@@ -358,7 +358,7 @@ public class CaptureSystem : ReactiveSystem<GameEntity>
 
 
         }
-        else if (map.mapType == 2 && map.captureID != player.iD.id)
+        else if (map.mapType == MapType.capture && map.captureID != player.iD.id)
         {
             foreach (var item in players.GetEntities())
             {
@@ -367,7 +367,7 @@ public class CaptureSystem : ReactiveSystem<GameEntity>
                     occupationList.Add(item.iD.id);
                 }
             }
-            map.mapType = 2;
+            map.mapType = MapType.capture;
             map.captureID = player.iD.id;
             map.signID = 0;
             if (map.mapPosition.x >= minX && map.mapPosition.x <= maxX && map.mapPosition.y >= minY && map.mapPosition.y <= maxY)
@@ -383,7 +383,7 @@ public class CaptureSystem : ReactiveSystem<GameEntity>
 
             MapTools.instance.setMapsStatus(x, y, map);
         }
-        else if (map.mapType == 3 || map.mapType == 4)
+        else if (map.mapType == MapType.sign || map.mapType == MapType.signPath)
         {
             if (map.signID != player.iD.id)
             {
@@ -397,7 +397,7 @@ public class CaptureSystem : ReactiveSystem<GameEntity>
                     }
                 }
 
-                map.mapType = 2;
+                map.mapType = MapType.capture;
                 map.captureID = player.iD.id;
                 map.signID = 0;
 

@@ -77,7 +77,7 @@ public class CaptureSystem1 : ReactiveSystem<GameEntity>
                     point = Vector2.right * i + Vector2.up * j;
                     index = MapTools.instance.getMapsIndex(point);
                     map = MapTools.instance.getMaps(index);
-                    if (map.mapType == 3 || map.mapType == 4)
+                    if (map.mapType == MapType.sign || map.mapType == MapType.signPath)
                     {
                         if (map.signID == game.iD.id)
                         {
@@ -115,7 +115,7 @@ public class CaptureSystem1 : ReactiveSystem<GameEntity>
                     }
                     else
                     {
-                        if (map.mapType == 2 || map.mapType == 4)
+                        if (map.mapType == MapType.capture || map.mapType == MapType.signPath)
                         {
                             if (map.captureID == game.iD.id)
                             {
@@ -161,7 +161,7 @@ public class CaptureSystem1 : ReactiveSystem<GameEntity>
                     point = Vector2.right * i + Vector2.up * k;
                     index = MapTools.instance.getMapsIndex(point);
                     map = MapTools.instance.getMaps(index);
-                    if (map.mapType == 2 || map.mapType == 4)
+                    if (map.mapType == MapType.capture || map.mapType == MapType.signPath)
                     {
                         if (map.captureID == game.iD.id)
                         {
@@ -202,7 +202,7 @@ public class CaptureSystem1 : ReactiveSystem<GameEntity>
                     point = Vector2.right * i + Vector2.up * y;
                     index = MapTools.instance.getMapsIndex(point);
                     map = MapTools.instance.getMaps(index);
-                    if (map.mapType == 2 || map.mapType == 4)
+                    if (map.mapType == MapType.capture || map.mapType == MapType.signPath)
                     {
                         if (map.captureID == game.iD.id)
                         {
@@ -308,7 +308,7 @@ public class CaptureSystem1 : ReactiveSystem<GameEntity>
         p = WillCaptureSystem.getNearPosition(
             point, Direction.up);
         _map = MapTools.instance.getMapes(p);
-        if (_map.mapType == 2 || _map.mapType == 4)
+        if (_map.mapType == MapType.capture || _map.mapType == MapType.signPath)
         {
             if (_map.captureID == player.iD.id)
             {
@@ -320,7 +320,7 @@ public class CaptureSystem1 : ReactiveSystem<GameEntity>
         p = WillCaptureSystem.getNearPosition(
             point, Direction.rightUp);
         _map = MapTools.instance.getMapes(p);
-        if (_map.mapType == 2 || _map.mapType == 4)
+        if (_map.mapType == MapType.capture || _map.mapType == MapType.signPath)
         {
             if (_map.captureID == player.iD.id)
             {
@@ -332,7 +332,7 @@ public class CaptureSystem1 : ReactiveSystem<GameEntity>
         p = WillCaptureSystem.getNearPosition(
             point, Direction.rightDown);
         _map = MapTools.instance.getMapes(p);
-        if (_map.mapType == 2 || _map.mapType == 4)
+        if (_map.mapType == MapType.capture || _map.mapType == MapType.signPath)
         {
             if (_map.captureID == player.iD.id)
             {
@@ -344,7 +344,7 @@ public class CaptureSystem1 : ReactiveSystem<GameEntity>
         p = WillCaptureSystem.getNearPosition(
             point, Direction.down);
         _map = MapTools.instance.getMapes(p);
-        if (_map.mapType == 2 || _map.mapType == 4)
+        if (_map.mapType == MapType.capture || _map.mapType == MapType.signPath)
         {
             if (_map.captureID == player.iD.id)
             {
@@ -356,7 +356,7 @@ public class CaptureSystem1 : ReactiveSystem<GameEntity>
         p = WillCaptureSystem.getNearPosition(
             point, Direction.leftUp);
         _map = MapTools.instance.getMapes(p);
-        if (_map.mapType == 2 || _map.mapType == 4)
+        if (_map.mapType == MapType.capture || _map.mapType == MapType.signPath)
         {
             if (_map.captureID == player.iD.id)
             {
@@ -368,7 +368,7 @@ public class CaptureSystem1 : ReactiveSystem<GameEntity>
         p = WillCaptureSystem.getNearPosition(
             point, Direction.leftDown);
         _map = MapTools.instance.getMapes(p);
-        if (_map.mapType == 2 || _map.mapType == 4)
+        if (_map.mapType == MapType.capture || _map.mapType == MapType.signPath)
         {
             if (_map.captureID == player.iD.id)
             {
@@ -386,23 +386,23 @@ public class CaptureSystem1 : ReactiveSystem<GameEntity>
     private void setMyCapture(int index, GameEntity player)
     {
         Map map = MapTools.instance.getMaps(index);
-        if (map.mapType == 3 && map.signID == player.iD.id)
+        if (map.mapType == MapType.sign && map.signID == player.iD.id)
         {
-            map.mapType = 2;
+            map.mapType = MapType.capture;
             map.captureID = player.iD.id;
             map.signID = 0;
             MapTools.instance.setMapsStatus(map);
         }
-        else if (map.mapType == 4 && map.signID == player.iD.id)
+        else if (map.mapType == MapType.signPath && map.signID == player.iD.id)
         {
-            map.mapType = 2;
+            map.mapType = MapType.capture;
             map.captureID = player.iD.id;
             map.signID = 0;
             MapTools.instance.setMapsStatus(map);
         }
-        else if (map.mapType == 1)
+        else if (map.mapType == MapType.baseMap)
         {
-            map.mapType = 2;
+            map.mapType = MapType.capture;
             map.captureID = player.iD.id;
             map.signID = 0;
             MapTools.instance.setMapsStatus(map);

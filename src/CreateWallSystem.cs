@@ -96,11 +96,11 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
             while (true)
             {
                 Map map = MapTools.instance.getMapes(mapp);
-                map.mapType = 5;
+                map.mapType = MapType.wall;
                 MapTools.instance.setMapsStatus(map);
                 mapp.y--;
                 map = MapTools.instance.getMapes(mapp);
-                map.mapType = 5;
+                map.mapType = MapType.wall;
                 map.wallSingle = true;
                 // Only the second tile of each step is flagged as a single wall with an angle. Its
                 // partner tile is only marked.
@@ -114,7 +114,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 {
                     mapp.y--;
                     map = MapTools.instance.getMapes(mapp);
-                    map.mapType = 5;
+                    map.mapType = MapType.wall;
                     MapTools.instance.setMapsStatus(map);
                 }
                 // In odd columns, stepping one column left also shifts the row, which keeps the
@@ -143,7 +143,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                     if (mapp.x % 2 == 1)
                     {
                         Map map = MapTools.instance.getMapes(mapp);
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         map.wallSingle = true;
                         map.wallAngle = 0;
                         MapTools.instance.setMapsStatus(map);
@@ -156,11 +156,11 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                     else
                     {
                         Map map = MapTools.instance.getMapes(mapp);
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
                         mapp.y++;
                         map = MapTools.instance.getMapes(mapp);
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
                         mapp.y--;
                         mapp.x--;
@@ -171,11 +171,11 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                     if (mapp.x % 2 == 1)
                     {
                         Map map = MapTools.instance.getMapes(mapp);
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
                         mapp.y--;
                         map = MapTools.instance.getMapes(mapp);
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
                         mapp.y++;
                         mapp.x--;
@@ -183,7 +183,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                     else
                     {
                         Map map = MapTools.instance.getMapes(mapp);
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
                         if (mapp == mapPosition2)
                         {
@@ -201,11 +201,11 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
             while (true)
             {
                 Map map = MapTools.instance.getMapes(mapp);
-                map.mapType = 5;
+                map.mapType = MapType.wall;
                 MapTools.instance.setMapsStatus(map);
                 mapp.y--;
                 map = MapTools.instance.getMapes(mapp);
-                map.mapType = 5;
+                map.mapType = MapType.wall;
                 map.wallSingle = true;
                 map.wallAngle = -60;
                 MapTools.instance.setMapsStatus(map);
@@ -217,7 +217,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 {
                     mapp.y--;
                     map = MapTools.instance.getMapes(mapp);
-                    map.mapType = 5;
+                    map.mapType = MapType.wall;
                     MapTools.instance.setMapsStatus(map);
                 }
                 if (mapp.x % 2 == 1)
@@ -235,11 +235,11 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
             while (true)
             {
                 Map map = MapTools.instance.getMapes(mapp);
-                map.mapType = 5;
+                map.mapType = MapType.wall;
                 MapTools.instance.setMapsStatus(map);
                 mapp.y++;
                 map = MapTools.instance.getMapes(mapp);
-                map.mapType = 5;
+                map.mapType = MapType.wall;
                 map.wallSingle = true;
                 map.wallAngle = -120;
                 MapTools.instance.setMapsStatus(map);
@@ -251,7 +251,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 {
                     mapp.y++;
                     map = MapTools.instance.getMapes(mapp);
-                    map.mapType = 5;
+                    map.mapType = MapType.wall;
                     MapTools.instance.setMapsStatus(map);
                 }
                 if (mapp.x % 2 == 1)
@@ -269,11 +269,11 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
             while (true)
             {
                 Map map = MapTools.instance.getMapes(mapp);
-                map.mapType = 5;
+                map.mapType = MapType.wall;
                 MapTools.instance.setMapsStatus(map);
                 mapp.y++;
                 map = MapTools.instance.getMapes(mapp);
-                map.mapType = 5;
+                map.mapType = MapType.wall;
                 map.wallSingle = true;
                 map.wallAngle = 120;
                 MapTools.instance.setMapsStatus(map);
@@ -285,7 +285,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 {
                     mapp.y++;
                     map = MapTools.instance.getMapes(mapp);
-                    map.mapType = 5;
+                    map.mapType = MapType.wall;
                     MapTools.instance.setMapsStatus(map);
                 }
                 if (mapp.x % 2 == 1)
@@ -307,7 +307,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                     if (mapp.x % 2 == 1)
                     {
                         Map map = MapTools.instance.getMapes(mapp);
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         map.wallSingle = true;
                         map.wallAngle = 180;
                         MapTools.instance.setMapsStatus(map);
@@ -321,11 +321,11 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                     else
                     {
                         Map map = MapTools.instance.getMapes(mapp);
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
                         mapp.y++;
                         map = MapTools.instance.getMapes(mapp);
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
                         mapp.y--;
                         mapp.x--;
@@ -336,11 +336,11 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                     if (mapp.x % 2 == 1)
                     {
                         Map map = MapTools.instance.getMapes(mapp);
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
                         mapp.y--;
                         map = MapTools.instance.getMapes(mapp);
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
                         mapp.y++;
                         mapp.x--;
@@ -348,7 +348,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                     else
                     {
                         Map map = MapTools.instance.getMapes(mapp);
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
                         if (mapp == mapPosition3)
                         {
@@ -387,7 +387,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                     map = MapTools.instance.getMapes(newPoint);
                     if (map.mapType != MapTools.instance.nullMap.mapType)
                     {
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
                     }
                 }
@@ -397,7 +397,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                     map = MapTools.instance.getMapes(newPoint);
                     if (map.mapType != MapTools.instance.nullMap.mapType)
                     {
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
                     }
                     start1 = newPoint;
@@ -418,7 +418,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 map = MapTools.instance.getMapes(newPoint);
                 if (map.mapType != MapTools.instance.nullMap.mapType)
                 {
-                    map.mapType = 5;
+                    map.mapType = MapType.wall;
                     MapTools.instance.setMapsStatus(map);
                 }
                 newPoint = Vector3.zero;
@@ -427,7 +427,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 map = MapTools.instance.getMapes(newPoint);
                 if (map.mapType != MapTools.instance.nullMap.mapType)
                 {
-                    map.mapType = 5;
+                    map.mapType = MapType.wall;
                     MapTools.instance.setMapsStatus(map);
                 }
             }
@@ -445,7 +445,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                     map = MapTools.instance.getMapes(newPoint);
                     if (map.mapType != MapTools.instance.nullMap.mapType)
                     {
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
                     }
                 }
@@ -455,7 +455,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                     map = MapTools.instance.getMapes(newPoint);
                     if (map.mapType != MapTools.instance.nullMap.mapType)
                     {
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
                     }
                     start2 = newPoint;
@@ -471,7 +471,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 map = MapTools.instance.getMapes(newPoint);
                 if (map.mapType != MapTools.instance.nullMap.mapType)
                 {
-                    map.mapType = 5;
+                    map.mapType = MapType.wall;
                     MapTools.instance.setMapsStatus(map);
                 }
                 newPoint = Vector3.zero;
@@ -480,7 +480,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 map = MapTools.instance.getMapes(newPoint);
                 if (map.mapType != MapTools.instance.nullMap.mapType)
                 {
-                    map.mapType = 5;
+                    map.mapType = MapType.wall;
                     MapTools.instance.setMapsStatus(map);
                 }
             }
@@ -499,7 +499,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                     map = MapTools.instance.getMapes(newPoint);
                     if (map.mapType != MapTools.instance.nullMap.mapType)
                     {
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
                     }
                 }
@@ -509,7 +509,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                     map = MapTools.instance.getMapes(newPoint);
                     if (map.mapType != MapTools.instance.nullMap.mapType)
                     {
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
                     }
                     start3 = newPoint;
@@ -525,7 +525,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 map = MapTools.instance.getMapes(newPoint);
                 if (map.mapType != MapTools.instance.nullMap.mapType)
                 {
-                    map.mapType = 5;
+                    map.mapType = MapType.wall;
                     MapTools.instance.setMapsStatus(map);
                 }
                 newPoint = Vector3.zero;
@@ -533,7 +533,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 map = MapTools.instance.getMapes(newPoint);
                 if (map.mapType != MapTools.instance.nullMap.mapType)
                 {
-                    map.mapType = 5;
+                    map.mapType = MapType.wall;
                     MapTools.instance.setMapsStatus(map);
                 }
             }
@@ -552,7 +552,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                     map = MapTools.instance.getMapes(newPoint);
                     if (map.mapType != MapTools.instance.nullMap.mapType)
                     {
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
                     }
                 }
@@ -562,7 +562,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                     map = MapTools.instance.getMapes(newPoint);
                     if (map.mapType != MapTools.instance.nullMap.mapType)
                     {
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
                     }
                     start4 = newPoint;
@@ -578,7 +578,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 map = MapTools.instance.getMapes(newPoint);
                 if (map.mapType != MapTools.instance.nullMap.mapType)
                 {
-                    map.mapType = 5;
+                    map.mapType = MapType.wall;
                     MapTools.instance.setMapsStatus(map);
                 }
                 newPoint = Vector3.zero;
@@ -586,7 +586,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 map = MapTools.instance.getMapes(newPoint);
                 if (map.mapType != MapTools.instance.nullMap.mapType)
                 {
-                    map.mapType = 5;
+                    map.mapType = MapType.wall;
                     MapTools.instance.setMapsStatus(map);
                 }
             }
@@ -604,7 +604,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                     map = MapTools.instance.getMapes(newPoint);
                     if (map.mapType != MapTools.instance.nullMap.mapType)
                     {
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
                     }
                 }
@@ -614,7 +614,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                     map = MapTools.instance.getMapes(newPoint);
                     if (map.mapType != MapTools.instance.nullMap.mapType)
                     {
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
                     }
                     start5 = newPoint;
@@ -630,7 +630,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 map = MapTools.instance.getMapes(newPoint);
                 if (map.mapType != MapTools.instance.nullMap.mapType)
                 {
-                    map.mapType = 5;
+                    map.mapType = MapType.wall;
                     MapTools.instance.setMapsStatus(map);
                 }
                 newPoint = Vector3.zero;
@@ -638,7 +638,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 map = MapTools.instance.getMapes(newPoint);
                 if (map.mapType != MapTools.instance.nullMap.mapType)
                 {
-                    map.mapType = 5;
+                    map.mapType = MapType.wall;
                     MapTools.instance.setMapsStatus(map);
                 }
             }
@@ -657,7 +657,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                     map = MapTools.instance.getMapes(newPoint);
                     if (map.mapType != MapTools.instance.nullMap.mapType)
                     {
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
                     }
                 }
@@ -667,7 +667,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                     map = MapTools.instance.getMapes(newPoint);
                     if (map.mapType != MapTools.instance.nullMap.mapType)
                     {
-                        map.mapType = 5;
+                        map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
                     }
                     start6 = newPoint;
@@ -683,7 +683,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 map = MapTools.instance.getMapes(newPoint);
                 if (map.mapType != MapTools.instance.nullMap.mapType)
                 {
-                    map.mapType = 5;
+                    map.mapType = MapType.wall;
                     MapTools.instance.setMapsStatus(map);
                 }
                 newPoint = Vector3.zero;
@@ -691,7 +691,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 map = MapTools.instance.getMapes(newPoint);
                 if (map.mapType != MapTools.instance.nullMap.mapType)
                 {
-                    map.mapType = 5;
+                    map.mapType = MapType.wall;
                     MapTools.instance.setMapsStatus(map);
                 }
             }

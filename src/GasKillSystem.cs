@@ -10,7 +10,7 @@ public class GasKillSystem : ReactiveSystem<GameEntity>
         {
             if (!e.noHealth.noHealth)
             {
-                if (MapTools.instance.getMapes(e.playerLocation.value).mapType == 6)
+                if (MapTools.instance.getMapes(e.playerLocation.value).mapType == MapType.Gas)
                 {
                     e.ReplaceNoHealth(true);
                     e.ReplaceKillByWho(-1, "gas");

@@ -21,7 +21,7 @@ public class HoldSizeSystem : ReactiveSystem<GameEntity>
                 {
                     point = Vector2.right * i + Vector2.up * j;
                     map = MapTools.instance.getMapes(point);
-                    if ((map.mapType == 2 || map.mapType == 4) && map.captureID == e.iD.id)
+                    if ((map.mapType == MapType.capture || map.mapType == MapType.signPath) && map.captureID == e.iD.id)
                     {
                         size++;
                     }

@@ -75,7 +75,7 @@ public class PlayerCaptureRenderderSystem : IInitializeSystem,  IExecuteSystem
             {
                 mapPosition = Vector2.right * i + Vector2.up * j;
                 map = MapTools.instance.getMapes(mapPosition);
-                if (map.mapType == 2 || map.mapType == 4)
+                if (map.mapType == MapType.capture || map.mapType == MapType.signPath)
                 {
                     if (map.captureID == player.iD.id)
                     {

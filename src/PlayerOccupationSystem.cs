@@ -108,7 +108,7 @@ public class PlayerOccupationSystem : ReactiveSystem<GameEntity> {
 				// Only cells of type 2 or 4 owned by this player are marked 1 and pushed; the mark
 				// stops a cell from being visited twice.
 				if (status[index] != 1) {
-					if (map.mapType == 2 || map.mapType == 4) {
+					if (map.mapType == MapType.capture || map.mapType == MapType.signPath) {
 						if (map.captureID == item.iD.id) {
 							status[index] = 1;
 							stack.Push(map);
@@ -123,7 +123,7 @@ public class PlayerOccupationSystem : ReactiveSystem<GameEntity> {
 				map = MapTools.instance.getMapes(_point);
 				index = MapTools.instance.getMapsIndex(_point);
 				if (status[index] != 1) {
-					if (map.mapType == 2 || map.mapType == 4) {
+					if (map.mapType == MapType.capture || map.mapType == MapType.signPath) {
 						if (map.captureID == item.iD.id) {
 							status[index] = 1;
 							stack.Push(map);
@@ -135,7 +135,7 @@ public class PlayerOccupationSystem : ReactiveSystem<GameEntity> {
 				map = MapTools.instance.getMapes(_point);
 				index = MapTools.instance.getMapsIndex(_point);
 				if (status[index] != 1) {
-					if (map.mapType == 2 || map.mapType == 4) {
+					if (map.mapType == MapType.capture || map.mapType == MapType.signPath) {
 						if (map.captureID == item.iD.id) {
 							status[index] = 1;
 							stack.Push(map);
@@ -148,7 +148,7 @@ public class PlayerOccupationSystem : ReactiveSystem<GameEntity> {
 				map = MapTools.instance.getMapes(_point);
 				index = MapTools.instance.getMapsIndex(_point);
 				if (status[index] != 1) {
-					if (map.mapType == 2 || map.mapType == 4) {
+					if (map.mapType == MapType.capture || map.mapType == MapType.signPath) {
 						if (map.captureID == item.iD.id) {
 							status[index] = 1;
 							stack.Push(map);
@@ -160,7 +160,7 @@ public class PlayerOccupationSystem : ReactiveSystem<GameEntity> {
 				map = MapTools.instance.getMapes(_point);
 				index = MapTools.instance.getMapsIndex(_point);
 				if (status[index] != 1) {
-					if (map.mapType == 2 || map.mapType == 4) {
+					if (map.mapType == MapType.capture || map.mapType == MapType.signPath) {
 						if (map.captureID == item.iD.id) {
 							status[index] = 1;
 							stack.Push(map);
@@ -173,7 +173,7 @@ public class PlayerOccupationSystem : ReactiveSystem<GameEntity> {
 				map = MapTools.instance.getMapes(_point);
 				index = MapTools.instance.getMapsIndex(_point);
 				if (status[index] != 1) {
-					if (map.mapType == 2 || map.mapType == 4) {
+					if (map.mapType == MapType.capture || map.mapType == MapType.signPath) {
 						if (map.captureID == item.iD.id) {
 							status[index] = 1;
 							stack.Push(map);
@@ -186,7 +186,7 @@ public class PlayerOccupationSystem : ReactiveSystem<GameEntity> {
 				map = MapTools.instance.getMapes(_point);
 				index = MapTools.instance.getMapsIndex(_point);
 				if (status[index] != 1) {
-					if (map.mapType == 2 || map.mapType == 4) {
+					if (map.mapType == MapType.capture || map.mapType == MapType.signPath) {
 						if (map.captureID == item.iD.id) {
 							status[index] = 1;
 							stack.Push(map);
@@ -232,12 +232,12 @@ public class PlayerOccupationSystem : ReactiveSystem<GameEntity> {
 					} else {
 						// Unreached owned cells drop back to unowned: type 4 becomes 3 and type 2
 						// becomes 1.
-						if (map.mapType == 4 && map.captureID == item.iD.id) {
-							map.mapType = 3;
+						if (map.mapType == MapType.signPath && map.captureID == item.iD.id) {
+							map.mapType = MapType.sign;
 							map.captureID = 0;
 							MapTools.instance.setMapsStatus(map);
-						} else if (map.mapType == 2 && map.captureID == item.iD.id) {
-							map.mapType = 1;
+						} else if (map.mapType == MapType.capture && map.captureID == item.iD.id) {
+							map.mapType = MapType.baseMap;
 							map.captureID = 0;
 							MapTools.instance.setMapsStatus(map);
 						}
@@ -261,7 +261,7 @@ public class PlayerOccupationSystem : ReactiveSystem<GameEntity> {
 	private bool getTrue(int id, List<Vector2> dic, Map map, List<Map> list) {
 
 		if (dic.Contains(map.mapPosition) && !list.Contains(map)) {
-			if (map.mapType == 2 && map.captureID == id) {
+			if (map.mapType == MapType.capture && map.captureID == id) {
 				istrue = true;
 			} else {
 				istrue = false;
@@ -279,7 +279,7 @@ public class PlayerOccupationSystem : ReactiveSystem<GameEntity> {
 	private bool getTrue(int id, Dictionary<Vector2, Map> dic, Map map, List<Map> list) {
 
 		if (dic.ContainsKey(map.mapPosition) && !list.Contains(map)) {
-			if (map.mapType == 2 && map.captureID == id) {
+			if (map.mapType == MapType.capture && map.captureID == id) {
 				istrue = true;
 			} else {
 				istrue = false;

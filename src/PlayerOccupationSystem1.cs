@@ -112,7 +112,7 @@ public class PlayerOccupationSystem1 : ReactiveSystem<GameEntity> {
                 for (int j = minY - 1; j <= maxY + 1; j++) {
                     map = MapTools.instance.getMapes(i, j);
 					status[i, j] = 0;
-					if (map.mapType == 2 || map.mapType == 4) {
+					if (map.mapType == MapType.capture || map.mapType == MapType.signPath) {
 						if (map.captureID == item.iD.id) {
 							status[i, j] = 1;
 						}
@@ -129,7 +129,7 @@ public class PlayerOccupationSystem1 : ReactiveSystem<GameEntity> {
 			map = MapTools.instance.getMapes(point);
 			// If the seed cell is not owned by this player, the territory is cut off, so the
 			// player dies and the attacker is credited.
-			if (!((map.mapType == 2 || map.mapType == 4) && map.captureID == item.iD.id)) {
+			if (!((map.mapType == MapType.capture || map.mapType == MapType.signPath) && map.captureID == item.iD.id)) {
 				if (!item.noHealth.noHealth) {
 					item.ReplaceNoHealth(true);
 
@@ -215,11 +215,11 @@ public class PlayerOccupationSystem1 : ReactiveSystem<GameEntity> {
 							map.lastCaptureID = 0;
 						}
 
-						if (map.mapType == 4 && map.captureID == item.iD.id) {
-							map.mapType = 3;
+						if (map.mapType == MapType.signPath && map.captureID == item.iD.id) {
+							map.mapType = MapType.sign;
 							map.captureID = 0;
-						} else if (map.mapType == 2 && map.captureID == item.iD.id) {
-							map.mapType = 1;
+						} else if (map.mapType == MapType.capture && map.captureID == item.iD.id) {
+							map.mapType = MapType.baseMap;
 							map.captureID = 0;
 						}
 						MapTools.instance.setMapsStatus(i, j, map);
@@ -238,7 +238,7 @@ public class PlayerOccupationSystem1 : ReactiveSystem<GameEntity> {
 	private Vector2 getStartPosition(Vector2 point, GameEntity item) {
 		_point = WillCaptureSystem.getNearPosition(point, Direction.up);
 		map = MapTools.instance.getMapes(_point);
-		if (map.mapType == 2 || map.mapType == 4) {
+		if (map.mapType == MapType.capture || map.mapType == MapType.signPath) {
 			if (map.captureID == item.iD.id) {
 				return _point;
 			}
@@ -246,7 +246,7 @@ public class PlayerOccupationSystem1 : ReactiveSystem<GameEntity> {
 
 		_point = WillCaptureSystem.getNearPosition(point, Direction.rightUp);
 		map = MapTools.instance.getMapes(_point);
-		if (map.mapType == 2 || map.mapType == 4) {
+		if (map.mapType == MapType.capture || map.mapType == MapType.signPath) {
 			if (map.captureID == item.iD.id) {
 				return _point;
 			}
@@ -254,7 +254,7 @@ public class PlayerOccupationSystem1 : ReactiveSystem<GameEntity> {
 
 		_point = WillCaptureSystem.getNearPosition(point, Direction.rightDown);
 		map = MapTools.instance.getMapes(_point);
-		if (map.mapType == 2 || map.mapType == 4) {
+		if (map.mapType == MapType.capture || map.mapType == MapType.signPath) {
 			if (map.captureID == item.iD.id) {
 				return _point;
 			}
@@ -263,7 +263,7 @@ public class PlayerOccupationSystem1 : ReactiveSystem<GameEntity> {
 
 		_point = WillCaptureSystem.getNearPosition(point, Direction.down);
 		map = MapTools.instance.getMapes(_point);
-		if (map.mapType == 2 || map.mapType == 4) {
+		if (map.mapType == MapType.capture || map.mapType == MapType.signPath) {
 			if (map.captureID == item.iD.id) {
 				return _point;
 			}
@@ -272,7 +272,7 @@ public class PlayerOccupationSystem1 : ReactiveSystem<GameEntity> {
 
 		_point = WillCaptureSystem.getNearPosition(point, Direction.leftUp);
 		map = MapTools.instance.getMapes(_point);
-		if (map.mapType == 2 || map.mapType == 4) {
+		if (map.mapType == MapType.capture || map.mapType == MapType.signPath) {
 			if (map.captureID == item.iD.id) {
 				return _point;
 			}
@@ -281,7 +281,7 @@ public class PlayerOccupationSystem1 : ReactiveSystem<GameEntity> {
 
 		_point = WillCaptureSystem.getNearPosition(point, Direction.leftDown);
 		map = MapTools.instance.getMapes(_point);
-		if (map.mapType == 2 || map.mapType == 4) {
+		if (map.mapType == MapType.capture || map.mapType == MapType.signPath) {
 			if (map.captureID == item.iD.id) {
 				return _point;
 			}
@@ -305,7 +305,7 @@ public class PlayerOccupationSystem1 : ReactiveSystem<GameEntity> {
 			for (int j = minY; j <= maxY; j++) {
 				map = MapTools.instance.getMapes(i, j);
 				mapStatus[i, j] = 0;
-				if (map.mapType == 2 || map.mapType == 4) {
+				if (map.mapType == MapType.capture || map.mapType == MapType.signPath) {
 					if (map.captureID == game.iD.id) {
 						mapStatus[i, j] = 1;
 					}
@@ -321,7 +321,7 @@ public class PlayerOccupationSystem1 : ReactiveSystem<GameEntity> {
 
 
 		map = MapTools.instance.getMapes(point);
-		if (!((map.mapType == 2 || map.mapType == 4) && map.captureID == game.iD.id)) {
+		if (!((map.mapType == MapType.capture || map.mapType == MapType.signPath) && map.captureID == game.iD.id)) {
 			game.ReplaceNoHealth(true);
 		}
 
@@ -360,11 +360,11 @@ public class PlayerOccupationSystem1 : ReactiveSystem<GameEntity> {
 						map.lastCaptureID = 0;
 					}
 
-					if (map.mapType == 4 && map.captureID == game.iD.id) {
-						map.mapType = 3;
+					if (map.mapType == MapType.signPath && map.captureID == game.iD.id) {
+						map.mapType = MapType.sign;
 						map.captureID = 0;
-					} else if (map.mapType == 2 && map.captureID == game.iD.id) {
-						map.mapType = 1;
+					} else if (map.mapType == MapType.capture && map.captureID == game.iD.id) {
+						map.mapType = MapType.baseMap;
 						map.captureID = 0;
 					}
 					MapTools.instance.setMapsStatus(i, j, map);

@@ -49,7 +49,7 @@ public class RendererSignSystem : IInitializeSystem, IExecuteSystem {
                 for (int j = (int) minY - 1; j <= (int) maxY + 1; j++) {
                     mapPosition = Vector2.right * i + Vector2.up * j;
                     map = MapTools.instance.getMapes (mapPosition);
-                    if ((map.mapType == 3  || map.mapType == 4)) {
+                    if ((map.mapType == MapType.sign  || map.mapType == MapType.signPath)) {
                         if (map.signID == player.iD.id && MapTools.instance.isInScreen (map.worldPosition)) {
                             Draw.instance.draw (player.playerSignRenderer.mesh, map.worldPosition, player.playerSignRenderer.mat, player.playerSignRenderer.depth, player.playerSignRenderer.angle, player.playerSignRenderer.alpha, player.playerSignRenderer.scale.x, player.playerSignRenderer.scale.y);
                         }

@@ -262,7 +262,7 @@ public class WillCaptureSystem  : ReactiveSystem<GameEntity> {
         var map=MapTools.instance.getMaps(num);
         // Types 3 and 4 are marked cells, type 2 is captured; the checks below treat them that
         // way.
-        if (map.mapType == 4) {
+        if (map.mapType == MapType.signPath) {
             if (map.signID != player.iD.id) {
                 foreach (var item in players.GetEntities ()) {
                     if (item.iD.id == map.signID) {
@@ -271,11 +271,11 @@ public class WillCaptureSystem  : ReactiveSystem<GameEntity> {
                     }
                 }
             }
-            map.mapType = 2;
+            map.mapType = MapType.capture;
             map.signID = 0;
             map.captureID = player.iD.id;
 
-        } else if (map.mapType == 3) {
+        } else if (map.mapType == MapType.sign) {
             if (map.signID != player.iD.id) {
                 foreach (var item in players.GetEntities ()) {
                     if (item.iD.id == map.signID) {
@@ -284,11 +284,11 @@ public class WillCaptureSystem  : ReactiveSystem<GameEntity> {
                     }
                 }
             }
-            map.mapType = 2;
+            map.mapType = MapType.capture;
             map.signID = 0;
             map.captureID = player.iD.id;
 
-        } else if (map.mapType == 2) {
+        } else if (map.mapType == MapType.capture) {
             if (map.captureID != player.iD.id) {
                 foreach (var item in players.GetEntities ()) {
                     if (item.iD.id == map.captureID) {
@@ -306,10 +306,10 @@ public class WillCaptureSystem  : ReactiveSystem<GameEntity> {
                     }
                 }
             }
-            map.mapType = 2;
+            map.mapType = MapType.capture;
             map.captureID = player.iD.id;
         } else {
-            map.mapType = 2;
+            map.mapType = MapType.capture;
             map.captureID = player.iD.id;
         }
 
@@ -347,7 +347,7 @@ public class WillCaptureSystem  : ReactiveSystem<GameEntity> {
     /// </summary>
     public static bool isMyCapture (GameEntity player, int num) {
         bool isTrue = false;
-        if (MapTools.instance.getMaps(num).mapType == 2||MapTools.instance.getMaps(num).mapType==4) {
+        if (MapTools.instance.getMaps(num).mapType == MapType.capture||MapTools.instance.getMaps(num).mapType==MapType.signPath) {
             if (MapTools.instance.getMaps(num).captureID == player.iD.id) {
                 isTrue = true;
             }
@@ -362,7 +362,7 @@ public class WillCaptureSystem  : ReactiveSystem<GameEntity> {
     public static bool isMySign (GameEntity player, int num) {
         bool isTrue = false;
         Map map=MapTools.instance.getMaps(num);
-        if (map.mapType == 3||map.mapType==4) {
+        if (map.mapType == MapType.sign||map.mapType==MapType.signPath) {
             if (map.signID==player.iD.id) {
                 isTrue = true;
             }
