@@ -58,10 +58,10 @@ public class CameraDrawSystem : IInitializeSystem, IExecuteSystem
                     // 绘制上次遮罩
                     if (map.lastCaptureID != 0)
                     {
-                        // A fading overlay from the last capturer only draws on Player cells. On
+                        // A fading overlay from the last capturer only draws on baseMap cells. On
                         // any other cell type the previous owner is cleared at once without
                         // drawing.
-                        if (map.mapType == MapType.Player)
+                        if (map.mapType == MapType.baseMap)
                         {
                             foreach (GameEntity playerEntity in playerGroup.GetEntities())
                             {
@@ -109,7 +109,7 @@ public class CameraDrawSystem : IInitializeSystem, IExecuteSystem
                     #endregion
 
                     #region 墙体和方块绘制
-                    if (map.mapType == MapType.Wall)
+                    if (map.mapType == MapType.wall)
                     {
                         #region 超级晶石绘制
                         if (map.wallSingle && GameCtrl.wallSingleMat != null && GameCtrl.wallSingleMesh != null)
@@ -166,7 +166,7 @@ public class CameraDrawSystem : IInitializeSystem, IExecuteSystem
                     #endregion
 
                     #region 绘制场外玩家遮罩
-                    if (map.mapType == MapType.OutOfBoundary)
+                    if (map.mapType == MapType.capture)
                     {
                         foreach (GameEntity playerEntity in playerGroup.GetEntities())
                         {
@@ -228,10 +228,10 @@ public class CameraDrawSystem : IInitializeSystem, IExecuteSystem
                     #endregion
 
                     #region 绘制场外玩家警示
-                    // Sign and OutOfCamera cells both draw a warning marker for the player in
+                    // sign and signPath cells both draw a warning marker for the player in
                     // signID. The warning uses its own scale pair, separate from the capture
                     // overlay.
-                    if (map.mapType == MapType.Sign || map.mapType == MapType.OutOfCamera)
+                    if (map.mapType == MapType.sign || map.mapType == MapType.signPath)
                     {
                         foreach (GameEntity playerEntity in playerGroup.GetEntities())
                         {
