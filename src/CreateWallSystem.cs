@@ -60,77 +60,77 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
             // This is the corner distance in tile widths. A value within 0.1 of a whole number
             // counts as an exact fit (istriangle), and the top and bottom edges then end on even
             // rows.
-            float val2 = distance / (MapSetting.hexagonLength * 2);
+            float edgeRowsExact = distance / (MapSetting.hexagonLength * 2);
             // Subtracting 0.1 before rounding keeps a value just above x.5 from rounding up. For
             // example, 7.55 gives 7, not 8.
-            int val1 = Mathf.RoundToInt(val2 - 0.1f);
+            int edgeRows = Mathf.RoundToInt(edgeRowsExact - 0.1f);
             Vector2 mapPosition1 = Vector2.zero;
             Vector2 mapPosition2 = Vector2.zero;
             Vector2 mapPosition3 = Vector2.zero;
             Vector2 mapPosition4 = Vector2.zero;
 
-            if (Mathf.Abs(val2 - val1) <= 0.1f)
+            if (Mathf.Abs(edgeRowsExact - edgeRows) <= 0.1f)
             {
                 // These are the four inner corners of the top and bottom edges, each half an
                 // offset from the centre column. When the fit is not exact, the bottom corners sit
                 // one row further out.
-                mapPosition1 = centerMapPosition + Vector2.right * (off / 2) - Vector2.up * val1;
-                mapPosition2 = centerMapPosition - Vector2.right * (off / 2) - Vector2.up * val1;
-                mapPosition3 = centerMapPosition - Vector2.right * (off / 2) + Vector2.up * val1;
-                mapPosition4 = centerMapPosition + Vector2.right * (off / 2) + Vector2.up * val1;
+                mapPosition1 = centerMapPosition + Vector2.right * (off / 2) - Vector2.up * edgeRows;
+                mapPosition2 = centerMapPosition - Vector2.right * (off / 2) - Vector2.up * edgeRows;
+                mapPosition3 = centerMapPosition - Vector2.right * (off / 2) + Vector2.up * edgeRows;
+                mapPosition4 = centerMapPosition + Vector2.right * (off / 2) + Vector2.up * edgeRows;
                 istriangle = true;
             }
             else
             {
                 istriangle = false;
-                mapPosition1 = centerMapPosition + Vector2.right * (off / 2) - Vector2.up * val1;
-                mapPosition2 = centerMapPosition - Vector2.right * (off / 2) - Vector2.up * val1;
-                mapPosition3 = centerMapPosition - Vector2.right * (off / 2) + Vector2.up * (val1 + 1);
-                mapPosition4 = centerMapPosition + Vector2.right * (off / 2) + Vector2.up * (val1 + 1);
+                mapPosition1 = centerMapPosition + Vector2.right * (off / 2) - Vector2.up * edgeRows;
+                mapPosition2 = centerMapPosition - Vector2.right * (off / 2) - Vector2.up * edgeRows;
+                mapPosition3 = centerMapPosition - Vector2.right * (off / 2) + Vector2.up * (edgeRows + 1);
+                mapPosition4 = centerMapPosition + Vector2.right * (off / 2) + Vector2.up * (edgeRows + 1);
             }
 
-            Vector2 mapp = center1;
+            Vector2 walkPosition = center1;
             // Walks from the right corner up and to the left until it reaches mapPosition1. The
             // walk never stops unless it lands exactly on that tile, so wrong corner math makes it
             // loop forever.
             while (true)
             {
-                Map map = MapTools.instance.getMapes(mapp);
+                Map map = MapTools.instance.getMapes(walkPosition);
                 map.mapType = MapType.wall;
                 MapTools.instance.setMapsStatus(map);
-                mapp.y--;
-                map = MapTools.instance.getMapes(mapp);
+                walkPosition.y--;
+                map = MapTools.instance.getMapes(walkPosition);
                 map.mapType = MapType.wall;
                 map.wallSingle = true;
                 // Only the second tile of each step is flagged as a single wall with an angle. Its
                 // partner tile is only marked.
                 map.wallAngle = 60;
                 MapTools.instance.setMapsStatus(map);
-                if (mapp == mapPosition1)
+                if (walkPosition == mapPosition1)
                 {
                     break;
                 }
-                if (mapp.x != center1.x)
+                if (walkPosition.x != center1.x)
                 {
-                    mapp.y--;
-                    map = MapTools.instance.getMapes(mapp);
+                    walkPosition.y--;
+                    map = MapTools.instance.getMapes(walkPosition);
                     map.mapType = MapType.wall;
                     MapTools.instance.setMapsStatus(map);
                 }
                 // In odd columns, stepping one column left also shifts the row, which keeps the
                 // diagonal straight on the offset grid.
-                if (mapp.x % 2 == 1)
+                if (walkPosition.x % 2 == 1)
                 {
-                    mapp.x--;
-                    mapp.y++;
+                    walkPosition.x--;
+                    walkPosition.y++;
                 }
                 else
                 {
-                    mapp.x--;
+                    walkPosition.x--;
                 }
             }
 
-            mapp = mapPosition1;
+            walkPosition = mapPosition1;
             // Walks the flat top edge from mapPosition1 to mapPosition2, one column at a time.
             // Columns of one parity mark two stacked tiles so the edge stays continuous across the
             // column offset. The loop can stop only on a column of the other parity.
@@ -140,56 +140,56 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 if (istriangle)
                 {
                   
-                    if (mapp.x % 2 == 1)
+                    if (walkPosition.x % 2 == 1)
                     {
-                        Map map = MapTools.instance.getMapes(mapp);
+                        Map map = MapTools.instance.getMapes(walkPosition);
                         map.mapType = MapType.wall;
                         map.wallSingle = true;
                         map.wallAngle = 0;
                         MapTools.instance.setMapsStatus(map);
-                        if (mapp == mapPosition2)
+                        if (walkPosition == mapPosition2)
                         {
                             break;
                         }
-                        mapp.x--;
+                        walkPosition.x--;
                     }
                     else
                     {
-                        Map map = MapTools.instance.getMapes(mapp);
+                        Map map = MapTools.instance.getMapes(walkPosition);
                         map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
-                        mapp.y++;
-                        map = MapTools.instance.getMapes(mapp);
+                        walkPosition.y++;
+                        map = MapTools.instance.getMapes(walkPosition);
                         map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
-                        mapp.y--;
-                        mapp.x--;
+                        walkPosition.y--;
+                        walkPosition.x--;
                     }
                 }
                 else
                 {
-                    if (mapp.x % 2 == 1)
+                    if (walkPosition.x % 2 == 1)
                     {
-                        Map map = MapTools.instance.getMapes(mapp);
+                        Map map = MapTools.instance.getMapes(walkPosition);
                         map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
-                        mapp.y--;
-                        map = MapTools.instance.getMapes(mapp);
+                        walkPosition.y--;
+                        map = MapTools.instance.getMapes(walkPosition);
                         map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
-                        mapp.y++;
-                        mapp.x--;
+                        walkPosition.y++;
+                        walkPosition.x--;
                     }
                     else
                     {
-                        Map map = MapTools.instance.getMapes(mapp);
+                        Map map = MapTools.instance.getMapes(walkPosition);
                         map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
-                        if (mapp == mapPosition2)
+                        if (walkPosition == mapPosition2)
                         {
                             break;
                         }
-                        mapp.x--;
+                        walkPosition.x--;
                     }
                 }
             }
@@ -197,164 +197,164 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
             // This diagonal and the three walks below it mirror the first walk. Each uses its own
             // corner, direction and angle, so the six sides carry the angles 60, 0, -60, -120, 120
             // and 180.
-            mapp = center2;
+            walkPosition = center2;
             while (true)
             {
-                Map map = MapTools.instance.getMapes(mapp);
+                Map map = MapTools.instance.getMapes(walkPosition);
                 map.mapType = MapType.wall;
                 MapTools.instance.setMapsStatus(map);
-                mapp.y--;
-                map = MapTools.instance.getMapes(mapp);
+                walkPosition.y--;
+                map = MapTools.instance.getMapes(walkPosition);
                 map.mapType = MapType.wall;
                 map.wallSingle = true;
                 map.wallAngle = -60;
                 MapTools.instance.setMapsStatus(map);
-                if (mapp == mapPosition2)
+                if (walkPosition == mapPosition2)
                 {
                     break;
                 }
-                if (mapp.x != center2.x)
+                if (walkPosition.x != center2.x)
                 {
-                    mapp.y--;
-                    map = MapTools.instance.getMapes(mapp);
+                    walkPosition.y--;
+                    map = MapTools.instance.getMapes(walkPosition);
                     map.mapType = MapType.wall;
                     MapTools.instance.setMapsStatus(map);
                 }
-                if (mapp.x % 2 == 1)
+                if (walkPosition.x % 2 == 1)
                 {
-                    mapp.x++;
-                    mapp.y++;
+                    walkPosition.x++;
+                    walkPosition.y++;
                 }
                 else
                 {
-                    mapp.x++;
+                    walkPosition.x++;
                 }
             }
 
-            mapp = center2;
+            walkPosition = center2;
             while (true)
             {
-                Map map = MapTools.instance.getMapes(mapp);
+                Map map = MapTools.instance.getMapes(walkPosition);
                 map.mapType = MapType.wall;
                 MapTools.instance.setMapsStatus(map);
-                mapp.y++;
-                map = MapTools.instance.getMapes(mapp);
+                walkPosition.y++;
+                map = MapTools.instance.getMapes(walkPosition);
                 map.mapType = MapType.wall;
                 map.wallSingle = true;
                 map.wallAngle = -120;
                 MapTools.instance.setMapsStatus(map);
-                if (mapp == mapPosition3)
+                if (walkPosition == mapPosition3)
                 {
                     break;
                 }
-                if (mapp.x != center2.x)
+                if (walkPosition.x != center2.x)
                 {
-                    mapp.y++;
-                    map = MapTools.instance.getMapes(mapp);
+                    walkPosition.y++;
+                    map = MapTools.instance.getMapes(walkPosition);
                     map.mapType = MapType.wall;
                     MapTools.instance.setMapsStatus(map);
                 }
-                if (mapp.x % 2 == 1)
+                if (walkPosition.x % 2 == 1)
                 {
-                    mapp.x++;
+                    walkPosition.x++;
                 }
                 else
                 {
-                    mapp.x++;
-                    mapp.y--;
+                    walkPosition.x++;
+                    walkPosition.y--;
                 }
             }
 
-            mapp = center1;
+            walkPosition = center1;
             while (true)
             {
-                Map map = MapTools.instance.getMapes(mapp);
+                Map map = MapTools.instance.getMapes(walkPosition);
                 map.mapType = MapType.wall;
                 MapTools.instance.setMapsStatus(map);
-                mapp.y++;
-                map = MapTools.instance.getMapes(mapp);
+                walkPosition.y++;
+                map = MapTools.instance.getMapes(walkPosition);
                 map.mapType = MapType.wall;
                 map.wallSingle = true;
                 map.wallAngle = 120;
                 MapTools.instance.setMapsStatus(map);
-                if (mapp == mapPosition4)
+                if (walkPosition == mapPosition4)
                 {
                     break;
                 }
-                if (mapp.x != center1.x)
+                if (walkPosition.x != center1.x)
                 {
-                    mapp.y++;
-                    map = MapTools.instance.getMapes(mapp);
+                    walkPosition.y++;
+                    map = MapTools.instance.getMapes(walkPosition);
                     map.mapType = MapType.wall;
                     MapTools.instance.setMapsStatus(map);
                 }
-                if (mapp.x % 2 == 1)
+                if (walkPosition.x % 2 == 1)
                 {
-                    mapp.x--;
+                    walkPosition.x--;
                 }
                 else
                 {
-                    mapp.x--;
-                    mapp.y--;
+                    walkPosition.x--;
+                    walkPosition.y--;
                 }
             }
 
-            mapp = mapPosition4;
+            walkPosition = mapPosition4;
             while (true)
             {
                 if (istriangle)
                 {
-                    if (mapp.x % 2 == 1)
+                    if (walkPosition.x % 2 == 1)
                     {
-                        Map map = MapTools.instance.getMapes(mapp);
+                        Map map = MapTools.instance.getMapes(walkPosition);
                         map.mapType = MapType.wall;
                         map.wallSingle = true;
                         map.wallAngle = 180;
                         MapTools.instance.setMapsStatus(map);
-                        if (mapp == mapPosition3)
+                        if (walkPosition == mapPosition3)
                         {
                             break;
                         }
-                        mapp.x--;
+                        walkPosition.x--;
 
                     }
                     else
                     {
-                        Map map = MapTools.instance.getMapes(mapp);
+                        Map map = MapTools.instance.getMapes(walkPosition);
                         map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
-                        mapp.y++;
-                        map = MapTools.instance.getMapes(mapp);
+                        walkPosition.y++;
+                        map = MapTools.instance.getMapes(walkPosition);
                         map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
-                        mapp.y--;
-                        mapp.x--;
+                        walkPosition.y--;
+                        walkPosition.x--;
                     }
                 }
                 else
                 {
-                    if (mapp.x % 2 == 1)
+                    if (walkPosition.x % 2 == 1)
                     {
-                        Map map = MapTools.instance.getMapes(mapp);
+                        Map map = MapTools.instance.getMapes(walkPosition);
                         map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
-                        mapp.y--;
-                        map = MapTools.instance.getMapes(mapp);
+                        walkPosition.y--;
+                        map = MapTools.instance.getMapes(walkPosition);
                         map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
-                        mapp.y++;
-                        mapp.x--;
+                        walkPosition.y++;
+                        walkPosition.x--;
                     }
                     else
                     {
-                        Map map = MapTools.instance.getMapes(mapp);
+                        Map map = MapTools.instance.getMapes(walkPosition);
                         map.mapType = MapType.wall;
                         MapTools.instance.setMapsStatus(map);
-                        if (mapp == mapPosition3)
+                        if (walkPosition == mapPosition3)
                         {
                             break;
                         }
-                        mapp.x--;
+                        walkPosition.x--;
                     }
                 }
             }
@@ -367,13 +367,13 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
     /// </summary>
     void drawWall(Vector3 center, float length, int count, Mesh mesh, Material mat, int depth, int angle, float alpha, Vector2 scale, GameEntity game)
     {
-        Vector3 fff = new Vector3(-0.5f, MapSetting.sine60, 0);
-        Vector3 ggg = new Vector3(0.5f, MapSetting.sine60, 0);
-        Vector3 hhh = new Vector3(1, 0, 0);
-        Vector3 iii = new Vector3(0.5f, -MapSetting.sine60, 0);
-        Vector3 jjj = new Vector3(-0.5f, -MapSetting.sine60, 0);
-        Vector3 kkk = new Vector3(-1, 0, 0);
-        Vector3 start1 = center + length * count * kkk;
+        Vector3 upLeftDir = new Vector3(-0.5f, MapSetting.sine60, 0);
+        Vector3 upRightDir = new Vector3(0.5f, MapSetting.sine60, 0);
+        Vector3 rightDir = new Vector3(1, 0, 0);
+        Vector3 downRightDir = new Vector3(0.5f, -MapSetting.sine60, 0);
+        Vector3 downLeftDir = new Vector3(-0.5f, -MapSetting.sine60, 0);
+        Vector3 leftDir = new Vector3(-1, 0, 0);
+        Vector3 start1 = center + length * count * leftDir;
         Vector3 newPoint = Vector3.zero;
         int p = count;
         for (int i = 1; i <= p; i++)
@@ -393,7 +393,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 }
                 else if (i == 3)
                 {
-                    newPoint = start1 + i * length * ggg;
+                    newPoint = start1 + i * length * upRightDir;
                     map = MapTools.instance.getMapes(newPoint);
                     if (map.mapType != MapTools.instance.nullMap.mapType)
                     {
@@ -412,7 +412,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
             {
                 // Even steps mark the two tiles on either side of the midpoint between two
                 // odd-step tiles, offset perpendicular to the side.
-                Vector3 halfStart = start1 + (i - 0.5f) * length * ggg;
+                Vector3 halfStart = start1 + (i - 0.5f) * length * upRightDir;
                 Vector3 left = new Vector3(-MapSetting.sine60, 0.5f, 0);
                 newPoint = halfStart + length * MapSetting.sine60 * left;
                 map = MapTools.instance.getMapes(newPoint);
@@ -432,7 +432,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 }
             }
         }
-        Vector3 start2 = center + length * count * fff;
+        Vector3 start2 = center + length * count * upLeftDir;
         p = count;
         for (int i = 1; i <= p; i++)
         {
@@ -451,7 +451,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 }
                 else if (i == 3)
                 {
-                    newPoint = start2 + i * length * hhh;
+                    newPoint = start2 + i * length * rightDir;
                     map = MapTools.instance.getMapes(newPoint);
                     if (map.mapType != MapTools.instance.nullMap.mapType)
                     {
@@ -465,7 +465,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
             }
             else
             {
-                Vector3 halfStart = start2 + (i - 0.5f) * length * hhh;
+                Vector3 halfStart = start2 + (i - 0.5f) * length * rightDir;
                 Vector3 top = new Vector3(0, MapSetting.sine60, 0);
                 newPoint = halfStart + length * top;
                 map = MapTools.instance.getMapes(newPoint);
@@ -486,7 +486,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
             }
         }
 
-        Vector3 start3 = center + length * count * ggg;
+        Vector3 start3 = center + length * count * upRightDir;
         p = count;
         for (int i = 1; i <= p; i++)
         {
@@ -505,7 +505,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 }
                 else if (i == 3)
                 {
-                    newPoint = start3 + i * length * iii;
+                    newPoint = start3 + i * length * downRightDir;
                     map = MapTools.instance.getMapes(newPoint);
                     if (map.mapType != MapTools.instance.nullMap.mapType)
                     {
@@ -519,7 +519,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
             }
             else
             {
-                Vector3 halfStart = start3 + (i - 0.5f) * length * iii;
+                Vector3 halfStart = start3 + (i - 0.5f) * length * downRightDir;
                 Vector3 left = new Vector3(-MapSetting.sine60, -0.5f, 0);
                 newPoint = halfStart + length * MapSetting.sine60 * left;
                 map = MapTools.instance.getMapes(newPoint);
@@ -539,7 +539,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
             }
         }
         // start4 begins from the same corner as start1.
-        Vector3 start4 = center + length * count * kkk;
+        Vector3 start4 = center + length * count * leftDir;
         p = count;
         for (int i = 1; i <= p; i++)
         {
@@ -558,7 +558,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 }
                 else if (i == 3)
                 {
-                    newPoint = start4 + i * length * iii;
+                    newPoint = start4 + i * length * downRightDir;
                     map = MapTools.instance.getMapes(newPoint);
                     if (map.mapType != MapTools.instance.nullMap.mapType)
                     {
@@ -572,7 +572,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
             }
             else
             {
-                Vector3 halfStart = start4 + (i - 0.5f) * length * iii;
+                Vector3 halfStart = start4 + (i - 0.5f) * length * downRightDir;
                 Vector3 left = new Vector3(-MapSetting.sine60, -0.5f, 0);
                 newPoint = halfStart + length * MapSetting.sine60 * left;
                 map = MapTools.instance.getMapes(newPoint);
@@ -591,7 +591,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 }
             }
         }
-        Vector3 start5 = center + length * count * jjj;
+        Vector3 start5 = center + length * count * downLeftDir;
         p = count;
         for (int i = 1; i <= p; i++)
         {
@@ -610,7 +610,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 }
                 else if (i == 3)
                 {
-                    newPoint = start5 + i * length * hhh;
+                    newPoint = start5 + i * length * rightDir;
                     map = MapTools.instance.getMapes(newPoint);
                     if (map.mapType != MapTools.instance.nullMap.mapType)
                     {
@@ -624,7 +624,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
             }
             else
             {
-                Vector3 halfStart = start5 + (i - 0.5f) * length * hhh;
+                Vector3 halfStart = start5 + (i - 0.5f) * length * rightDir;
                 Vector3 left = new Vector3(0, MapSetting.sine60, 0);
                 newPoint = halfStart + length * left;
                 map = MapTools.instance.getMapes(newPoint);
@@ -644,7 +644,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
             }
         }
 
-        Vector3 start6 = center + length * count * iii;
+        Vector3 start6 = center + length * count * downRightDir;
         p = count;
         for (int i = 1; i <= p; i++)
         {
@@ -663,7 +663,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
                 }
                 else if (i == 3)
                 {
-                    newPoint = start6 + i * length * ggg;
+                    newPoint = start6 + i * length * upRightDir;
                     map = MapTools.instance.getMapes(newPoint);
                     if (map.mapType != MapTools.instance.nullMap.mapType)
                     {
@@ -677,7 +677,7 @@ public class CreateWallSystem : ReactiveSystem<GameEntity>
             }
             else
             {
-                Vector3 halfStart = start6 + (i - 0.5f) * length * ggg;
+                Vector3 halfStart = start6 + (i - 0.5f) * length * upRightDir;
                 Vector3 left = new Vector3(-MapSetting.sine60, 0.5f, 0);
                 newPoint = halfStart + length * MapSetting.sine60 * left;
                 map = MapTools.instance.getMapes(newPoint);
