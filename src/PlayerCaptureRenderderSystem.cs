@@ -19,7 +19,7 @@ public class PlayerCaptureRenderderSystem : IInitializeSystem,  IExecuteSystem
     private Map minMap;
     private Map maxMap;
     private bool istrue = true;
-    private bool istrue1;
+    private bool overlaps;
     private float targetValue;
     private float value;
     private float minX;
@@ -57,12 +57,12 @@ public class PlayerCaptureRenderderSystem : IInitializeSystem,  IExecuteSystem
             return;
         }
 
-        // istrue1 comes back false when RendererSignSystem.getBoundary yields no usable area, and
+        // overlaps comes back false when RendererSignSystem.getBoundary yields no usable area, and
         // then nothing is drawn for this player.
         RendererSignSystem.getBoundary(player, camera, true, out minX, out maxX, 
-            out minY, out maxY, out istrue1);
+            out minY, out maxY, out overlaps);
 
-        if (!istrue1)
+        if (!overlaps)
         {
             return;
         }

@@ -20,7 +20,7 @@ public class RendererSignSystem : IInitializeSystem, IExecuteSystem {
     int num;
     Vector3 maxPosition, minPosition;
     Map minMap, maxMap;
-    bool istrue;
+    bool overlaps;
     float targetValue, value, minX, maxX, minY, maxY;
     static Vector3 minX3, maxX3, minY3, maxY3;
     public void Execute () {
@@ -37,8 +37,8 @@ public class RendererSignSystem : IInitializeSystem, IExecuteSystem {
     /// </summary>
     void DrawSign (GameEntity player, GameEntity camera) {
 
-        getBoundary (player, camera, false, out minX, out maxX, out minY, out maxY, out istrue);
-        if (!istrue) {
+        getBoundary (player, camera, false, out minX, out maxX, out minY, out maxY, out overlaps);
+        if (!overlaps) {
             return;
         }
 
@@ -62,9 +62,9 @@ public class RendererSignSystem : IInitializeSystem, IExecuteSystem {
     
     /// <summary>
     /// Clips the player's capture box when the flag is set, or their sign box otherwise, to the
-    /// camera box. istrue is false when they do not overlap; touching edges count as no overlap.
+    /// camera box. overlaps is false when they do not overlap; touching edges count as no overlap.
     /// </summary>
-    public static void getBoundary (GameEntity player, GameEntity cameraEntity, bool caputre, out float _minX, out float _maxX, out float _minY, out float _maxY, out bool istrue) {
+    public static void getBoundary (GameEntity player, GameEntity cameraEntity, bool caputre, out float _minX, out float _maxX, out float _minY, out float _maxY, out bool overlaps) {
 
         if (caputre) {
             // Boundaries hold whole cell positions, but only the relevant axis of each one is
@@ -73,14 +73,14 @@ public class RendererSignSystem : IInitializeSystem, IExecuteSystem {
                 player.captureBoundary.maxY.y <= cameraEntity.cameraBoundary.minY.y ||
                 player.captureBoundary.minX.x >= cameraEntity.cameraBoundary.maxX.x ||
                 player.captureBoundary.minY.y >= cameraEntity.cameraBoundary.maxY.y) {
-                istrue = false;
+                overlaps = false;
                 _minX = 0;
                 _maxX = 0;
                 _minY = 0;
                 _maxY = 0;
                 return;
             }
-            istrue = true;
+            overlaps = true;
             if (player.captureBoundary.minX.x >= cameraEntity.cameraBoundary.minX.x) {
                 _minX = player.captureBoundary.minX.x;
             } else {
@@ -107,14 +107,14 @@ public class RendererSignSystem : IInitializeSystem, IExecuteSystem {
                 player.signBoundary.maxY.y <= cameraEntity.cameraBoundary.minY.y ||
                 player.signBoundary.minX.x >= cameraEntity.cameraBoundary.maxX.x ||
                 player.signBoundary.minY.y >= cameraEntity.cameraBoundary.maxY.y) {
-                istrue = false;
+                overlaps = false;
                 _minX = 0;
                 _maxX = 0;
                 _minY = 0;
                 _maxY = 0;
                 return;
             }
-            istrue = true;
+            overlaps = true;
             if (player.signBoundary.minX.x >= cameraEntity.cameraBoundary.minX.x) {
                 _minX = player.signBoundary.minX.x;
             } else {
