@@ -138,7 +138,7 @@ public class CaptureSystem : ReactiveSystem<GameEntity>
         }
         // count includes both trail tiles and enclosed tiles converted during this call.
         game.ReplaceHoldSize(game.holdSize.size + count);
-        // These four fields are never assigned in the shown code, so the sign boundary is reset to
+        // These four fields are never changed, so the sign boundary is reset to
         // the same constants on every capture.
         game.ReplaceSignBoundary(rightPoint, leftPoint, upPoint, downPoint);
     }

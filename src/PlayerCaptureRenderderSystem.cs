@@ -80,7 +80,7 @@ public class PlayerCaptureRenderderSystem : IInitializeSystem,  IExecuteSystem
                     if (map.captureID == player.iD.id)
                     {
                         num = MapTools.instance.getMapsIndex(mapPosition);
-                        // targetValue is never assigned in the shown code, so value stays at its
+                        // targetValue is never assigned, so value stays at its
                         // default of 0.
                         value = targetValue;
 
