@@ -12,10 +12,10 @@ public class GasActionSystem : IExecuteSystem
     int curMoveFps;
     List<int> deadID;
     Dictionary<int, int> gasMinus;
-    int i;
-    int j;
-    bool m = true;
-    bool n = true;
+    int staticFrames;
+    int moveFrames;
+    bool initStatic = true;
+    bool initMove = true;
     bool run;
     public GasActionSystem(Contexts ctx)
     {
@@ -51,10 +51,10 @@ public class GasActionSystem : IExecuteSystem
 
                     if (gas.gasRestart.restart)
                     {
-                        i = 0;
-                        j = 0;
-                        m = true;
-                        n = true;
+                        staticFrames = 0;
+                        moveFrames = 0;
+                        initStatic = true;
+                        initMove = true;
                         gas.ReplaceGasRestart(false);
                     }
 
@@ -81,7 +81,7 @@ public class GasActionSystem : IExecuteSystem
     //毒气
     void GasCtrl(GameEntity gas, int index)
     {
-        if (m)
+        if (initStatic)
         {
             //初始化静止时间
             cuiStaticFps = StaticTime(index);
@@ -90,13 +90,13 @@ public class GasActionSystem : IExecuteSystem
 
             gas.ReplaceGasState(false);
 
-            m = false;
+            initStatic = false;
         }
 
 
         if (cuiStaticFps == 0)
         {
-            if (n)
+            if (initMove)
             {
                 //初始化移动时间
                 curMoveFps = MoveTime(index);
@@ -105,7 +105,7 @@ public class GasActionSystem : IExecuteSystem
 
                 gas.ReplaceGasState(true);
 
-                n = false;
+                initMove = false;
             }
 
             if (curMoveFps == 0)
@@ -119,18 +119,18 @@ public class GasActionSystem : IExecuteSystem
 
                 index += 1;
 
-                m = true;
-                n = true;
+                initStatic = true;
+                initMove = true;
             }
             else
             {
                 curMoveFps -= 1;
-                j++;
+                moveFrames++;
 
-                if (j == FPSCtrl.FPS)
+                if (moveFrames == FPSCtrl.FPS)
                 {
                     gas.ReplaceGasMoveTime(gas.gasMoveTime.moveTimeComponent - 1);
-                    j = 0;
+                    moveFrames = 0;
                 }
 
                 gas.ReplaceGasCurLength(gas.gasCurLength.gasCurLength -= Speed(index, CurTotalLength(index, gas), gas));
@@ -146,12 +146,12 @@ public class GasActionSystem : IExecuteSystem
         else
         {
             cuiStaticFps--;
-            i++;
+            staticFrames++;
 
-            if (i == FPSCtrl.FPS)
+            if (staticFrames == FPSCtrl.FPS)
             {
                 gas.ReplaceGasStaticTime(gas.gasStaticTime.staticTimeComponent - 1);
-                i = 0;
+                staticFrames = 0;
             }
         }
     }
