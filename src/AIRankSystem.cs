@@ -99,31 +99,31 @@ public class AIRankSystem : ReactiveSystem<GameEntity>
 
         // AI entities take profiles in group order; the summed counts must be at least the number
         // of AI entities, or the index goes out of range.
-        var ii = 0;
-        foreach (var j in playerEntites.GetEntities())
+        var configIndex = 0;
+        foreach (var entity in playerEntites.GetEntities())
         {
-            if (j.isAI)
+            if (entity.isAI)
             {
-                AIConfigure1 ai1 = _aIConfigures[ii];
+                AIConfigure1 aiConfigure = _aIConfigures[configIndex];
                 // Both wait arguments get waitTime times FPSCtrl.FPS; a waitTime of 2 at 30 gives
                 // 60.
-                j.ReplaceAINewConfig(
-                      float.Parse(ai1.signCount, CultureInfo.InvariantCulture),
-                      float.Parse(ai1.signAttackDistance, CultureInfo.InvariantCulture),
-                      float.Parse(ai1.signMoveBack, CultureInfo.InvariantCulture),
-                      float.Parse(ai1.captureDistance, CultureInfo.InvariantCulture),
-                      float.Parse(ai1.captureEscapeDistance, CultureInfo.InvariantCulture),
-                      float.Parse(ai1.captureMoveBack, CultureInfo.InvariantCulture),
-                      float.Parse(ai1.moveMinDistance, CultureInfo.InvariantCulture),
-                      float.Parse(ai1.moveMaxDistance, CultureInfo.InvariantCulture),
-                      float.Parse(ai1.waitTime, CultureInfo.InvariantCulture) * FPSCtrl.FPS,
-                      float.Parse(ai1.waitTime, CultureInfo.InvariantCulture) * FPSCtrl.FPS,
-                      bool.Parse(ai1.gotoPlayer),
-                      float.Parse(ai1.size, CultureInfo.InvariantCulture),
-                      float.Parse(ai1.aiSignDistance, CultureInfo.InvariantCulture),
-                      float.Parse(ai1.aiSignAngle, CultureInfo.InvariantCulture)
+                entity.ReplaceAINewConfig(
+                      float.Parse(aiConfigure.signCount, CultureInfo.InvariantCulture),
+                      float.Parse(aiConfigure.signAttackDistance, CultureInfo.InvariantCulture),
+                      float.Parse(aiConfigure.signMoveBack, CultureInfo.InvariantCulture),
+                      float.Parse(aiConfigure.captureDistance, CultureInfo.InvariantCulture),
+                      float.Parse(aiConfigure.captureEscapeDistance, CultureInfo.InvariantCulture),
+                      float.Parse(aiConfigure.captureMoveBack, CultureInfo.InvariantCulture),
+                      float.Parse(aiConfigure.moveMinDistance, CultureInfo.InvariantCulture),
+                      float.Parse(aiConfigure.moveMaxDistance, CultureInfo.InvariantCulture),
+                      float.Parse(aiConfigure.waitTime, CultureInfo.InvariantCulture) * FPSCtrl.FPS,
+                      float.Parse(aiConfigure.waitTime, CultureInfo.InvariantCulture) * FPSCtrl.FPS,
+                      bool.Parse(aiConfigure.gotoPlayer),
+                      float.Parse(aiConfigure.size, CultureInfo.InvariantCulture),
+                      float.Parse(aiConfigure.aiSignDistance, CultureInfo.InvariantCulture),
+                      float.Parse(aiConfigure.aiSignAngle, CultureInfo.InvariantCulture)
                       );
-                ii++;
+                configIndex++;
             }
         }
 
