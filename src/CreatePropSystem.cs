@@ -231,7 +231,7 @@ public class CreatePropSystem : ReactiveSystem<GameEntity>
 	/// <param name="length">Length.</param>
 	private List<Map> getPropMapList(int length)
 	{
-		List<Map> propList = new List<Map> {
+		return new List<Map> {
 			MapTools.instance.getMap(Vector2.zero),
 			MapTools.instance.getMap(Vector2.zero + Vector2.right* length*2/3),
 			MapTools.instance.getMap(Vector2.zero + Vector2.left* length*2/3),
@@ -240,8 +240,6 @@ public class CreatePropSystem : ReactiveSystem<GameEntity>
 			MapTools.instance.getMap(Vector3.zero + Vector3.right* length *MapSetting.hexagonLength*MapSetting.sine30 + Vector3.down* length *MapSetting.hexagonLength*MapSetting.sine60),
 			MapTools.instance.getMap(Vector3.zero + Vector3.left* length *MapSetting.hexagonLength*MapSetting.sine30 + Vector3.down* length *MapSetting.hexagonLength*MapSetting.sine60),
 		};
-
-		return propList;
 	}
 
 	protected override ICollector<GameEntity> GetTrigger(IContext<GameEntity> context)

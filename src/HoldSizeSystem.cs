@@ -39,7 +39,6 @@ public class HoldSizeSystem : ReactiveSystem<GameEntity>
 
     protected override ICollector<GameEntity> GetTrigger(IContext<GameEntity> context)
     {
-        var collector = context.CreateCollector(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.PlayerUpdateCapture));
-        return collector;
+        return context.CreateCollector(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.PlayerUpdateCapture));
     }
 }
