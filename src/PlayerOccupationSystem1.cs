@@ -34,8 +34,8 @@ public class PlayerOccupationSystem1 : ReactiveSystem<GameEntity> {
 	private int minY;
 	private int maxY;
 
-	private IGroup<GameEntity> cameraDic;
-	private IGroup<GameEntity> playerDic;
+	private IGroup<GameEntity> cameraGroup;
+	private IGroup<GameEntity> playerGroup;
 
 	private Point pt;
 
@@ -45,9 +45,9 @@ public class PlayerOccupationSystem1 : ReactiveSystem<GameEntity> {
 		status = new int[100, 100];
         mapStatus = new int[1, 1];
 
-		cameraDic = ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Camera));
+		cameraGroup = ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Camera));
 
-		playerDic = ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player));
+		playerGroup = ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player));
 	}
 
     protected override void Execute(List<GameEntity> entities) {
@@ -67,7 +67,7 @@ public class PlayerOccupationSystem1 : ReactiveSystem<GameEntity> {
         }
 
         // With several camera entities, the bounds of the last one enumerated are used.
-        foreach (var c in cameraDic.GetEntities()) {
+        foreach (var c in cameraGroup.GetEntities()) {
 			MinXCamera = (int)c.cameraBoundary.minX.x;
 			MaxXCamera = (int)c.cameraBoundary.maxX.x;
 			MinYCamera = (int)c.cameraBoundary.minY.y;
@@ -87,7 +87,7 @@ public class PlayerOccupationSystem1 : ReactiveSystem<GameEntity> {
 			if (item.holdSize.size <= 0 && !item.noHealth.noHealth) {
 				item.ReplaceNoHealth(true);
 
-				foreach (var other in playerDic.GetEntities()) {
+				foreach (var other in playerGroup.GetEntities()) {
 					if (other.iD.id == item.playerOccupationOther.value) {
 						item.ReplaceKillByWho(other.iD.id, other.name.name);
 						other.ReplaceKillCount(other.killCount.value + 1);
@@ -133,7 +133,7 @@ public class PlayerOccupationSystem1 : ReactiveSystem<GameEntity> {
 				if (!item.noHealth.noHealth) {
 					item.ReplaceNoHealth(true);
 
-					foreach (var other in playerDic.GetEntities()) {
+					foreach (var other in playerGroup.GetEntities()) {
 						if (other.iD.id == item.playerOccupationOther.value) {
 							item.ReplaceKillByWho(other.iD.id, other.name.name);
 							other.ReplaceKillCount(other.killCount.value + 1);

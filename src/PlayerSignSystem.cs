@@ -10,8 +10,8 @@ using Model;
 /// </summary>
 public class PlayerSignSystem : ReactiveSystem<GameEntity>
 {
-    IGroup<GameEntity> playerDic;
-    IGroup<GameEntity> cameraDic;
+    IGroup<GameEntity> playerGroup;
+    IGroup<GameEntity> cameraGroup;
     int minX;
     int maxX;
     int minY;
@@ -22,15 +22,15 @@ public class PlayerSignSystem : ReactiveSystem<GameEntity>
     int count;
     public PlayerSignSystem(Contexts ctx) : base(ctx.game)
     {
-        playerDic = ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player));
-        cameraDic = ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Camera));
+        playerGroup = ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player));
+        cameraGroup = ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Camera));
     }
 
     protected override void Execute(List<GameEntity> entities)
     {
         // Caches the camera's visible cell range; addPositionToDic uses it to choose whether new
         // trail cells animate in.
-        foreach (var e in cameraDic.GetEntities())
+        foreach (var e in cameraGroup.GetEntities())
         {
             minX = (int)e.cameraBoundary.minX.x;
             maxX = (int)e.cameraBoundary.maxX.x;
@@ -98,7 +98,7 @@ public class PlayerSignSystem : ReactiveSystem<GameEntity>
                 // invincible; the break limits this to one kill per cell.
                 if (map.signID != game.iD.id)
                 {
-                    foreach (var ele in playerDic.GetEntities())
+                    foreach (var ele in playerGroup.GetEntities())
                     {
                         if (ele.iD.id == map.signID)
                         {
@@ -241,7 +241,7 @@ public class PlayerSignSystem : ReactiveSystem<GameEntity>
                 // cell over as this player's trail.
                 if (map.signID != game.iD.id)
                 {
-                    foreach (var ele in playerDic.GetEntities())
+                    foreach (var ele in playerGroup.GetEntities())
                     {
                         if (map.signID == ele.iD.id)
                         {
