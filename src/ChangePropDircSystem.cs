@@ -10,11 +10,11 @@ public class ChangePropDircSystem : ReactiveSystem<GameEntity> {
     public ChangePropDircSystem (Contexts ctx) : base (ctx.game) {
         this.ctx = ctx;
     }
-    Vector2 vec2;
+    Vector2 newDirection;
     protected override void Execute (List<GameEntity> entities) {
         foreach (var item in entities) {
-            vec2=GetRandomDirection ();
-            item.ReplaceNextDirection(vec2);
+            newDirection=GetRandomDirection ();
+            item.ReplaceNextDirection(newDirection);
             // Resetting the countdown above zero keeps Filter from picking the item again until it
             // has counted down.
             item.ReplaceAICurrentTick(item.aITick.value);

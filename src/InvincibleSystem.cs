@@ -14,11 +14,11 @@ public class InvincibleSystem : IExecuteSystem
         {
             if (e.isInvincible)
             {
-                int temp = e.invicibleCD.value;
-                if (temp > 0)
+                int countdown = e.invicibleCD.value;
+                if (countdown > 0)
                 {
-                    temp--;
-                    e.ReplaceInvicibleCD(temp);
+                    countdown--;
+                    e.ReplaceInvicibleCD(countdown);
                 }
                 else
                 {

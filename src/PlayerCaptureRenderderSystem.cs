@@ -39,11 +39,11 @@ public class PlayerCaptureRenderderSystem : IInitializeSystem,  IExecuteSystem
     }
     public void Execute()
     {
-        foreach (var item in cameraGroup.GetEntities())
+        foreach (var camera in cameraGroup.GetEntities())
         {
-            foreach (var item1 in playerGroup.GetEntities())
+            foreach (var player in playerGroup.GetEntities())
             {
-                DrawCapture(item1, item);
+                DrawCapture(player, camera);
             }
         }
     }

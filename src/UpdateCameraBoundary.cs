@@ -19,7 +19,7 @@ public class UpdateCameraBoundary : ReactiveSystem<GameEntity>
 	Vector3 maxX;
 	Vector3 minY;
 	Vector3 maxY;
-	Vector3 v;
+	Vector3 viewSize;
 	Vector2 mapPosition;
 	Vector2 zeroPoint;
 	Vector3 vZero;
@@ -85,17 +85,17 @@ public class UpdateCameraBoundary : ReactiveSystem<GameEntity>
 	/// <param name="cameraEntity"></param>
 	void setCameraBoundary(GameEntity cameraEntity, Map map)
 	{
-		// v becomes the visible world width and height: the difference between the world points of
+		// viewSize becomes the visible world width and height: the difference between the world points of
 		// the top-right and bottom-left screen corners.
 		screenPoint = Vector2.right * Screen.width + Vector2.up * Screen.height;
 		zeroPoint = Vector2.zero;
-		v = camera.ScreenToWorldPoint(screenPoint);
+		viewSize = camera.ScreenToWorldPoint(screenPoint);
 		vZero = camera.ScreenToWorldPoint(zeroPoint);
-		v = v - vZero;
+		viewSize = viewSize - vZero;
 		mapPosition = map.mapPosition;
 		// Half-width in columns: columns are 1.5 hex lengths apart, hence the * 2 / 3. E.g.
-		// v.x=30, length 1 gives round(10) = 10 columns each side.
-		mapPosition.x = mapPosition.x - Mathf.RoundToInt((v.x / 2) / MapSetting.hexagonLength * 2 / 3);
+		// viewSize.x=30, length 1 gives round(10) = 10 columns each side.
+		mapPosition.x = mapPosition.x - Mathf.RoundToInt((viewSize.x / 2) / MapSetting.hexagonLength * 2 / 3);
 		// Clamped to the -maxX..maxX range.
 		if (mapPosition.x <= -MapTools.instance.maxX)
 		{
@@ -104,7 +104,7 @@ public class UpdateCameraBoundary : ReactiveSystem<GameEntity>
 
 		minX = mapPosition;
 		mapPosition = map.mapPosition;
-		mapPosition.x = mapPosition.x + Mathf.RoundToInt((v.x / 2) / MapSetting.hexagonLength * 2 / 3);
+		mapPosition.x = mapPosition.x + Mathf.RoundToInt((viewSize.x / 2) / MapSetting.hexagonLength * 2 / 3);
 		if (mapPosition.x >= MapTools.instance.maxX)
 		{
 			mapPosition.x = MapTools.instance.maxX;
@@ -114,7 +114,7 @@ public class UpdateCameraBoundary : ReactiveSystem<GameEntity>
 
 		mapPosition = map.mapPosition;
 		// Half-height in rows, divided by hexagonLength * sine60 and then again by 2.
-		mapPosition.y = mapPosition.y - Mathf.RoundToInt((v.y / 2) / (MapSetting.hexagonLength * MapSetting.sine60) / 2);
+		mapPosition.y = mapPosition.y - Mathf.RoundToInt((viewSize.y / 2) / (MapSetting.hexagonLength * MapSetting.sine60) / 2);
 		if (mapPosition.y <= -MapTools.instance.maxY)
 		{
 			mapPosition.y = -MapTools.instance.maxY;
@@ -122,7 +122,7 @@ public class UpdateCameraBoundary : ReactiveSystem<GameEntity>
 
 		minY = mapPosition;
 		mapPosition = map.mapPosition;
-		mapPosition.y = mapPosition.y + Mathf.RoundToInt((v.y / 2) / (MapSetting.hexagonLength * MapSetting.sine60) / 2);
+		mapPosition.y = mapPosition.y + Mathf.RoundToInt((viewSize.y / 2) / (MapSetting.hexagonLength * MapSetting.sine60) / 2);
 		if (mapPosition.y >= MapTools.instance.maxY)
 		{
 			mapPosition.y = MapTools.instance.maxY;
