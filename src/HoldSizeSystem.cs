@@ -21,7 +21,7 @@ public class HoldSizeSystem : ReactiveSystem<GameEntity>
                 {
                     point = Vector2.right * i + Vector2.up * j;
                     map = MapTools.instance.getMapes(point);
-                    if ((map.mapType == 2 || map.mapType == 4) && map.captureID == e.iD.id)
+                    if ((map.mapType == MapType.capture || map.mapType == MapType.signPath) && map.captureID == e.iD.id)
                     {
                         size++;
                     }
@@ -39,7 +39,6 @@ public class HoldSizeSystem : ReactiveSystem<GameEntity>
 
     protected override ICollector<GameEntity> GetTrigger(IContext<GameEntity> context)
     {
-        var collector = context.CreateCollector(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.PlayerUpdateCapture));
-        return collector;
+        return context.CreateCollector(GameMatcher.AllOf(GameMatcher.Player, GameMatcher.PlayerUpdateCapture));
     }
 }

@@ -19,7 +19,7 @@ public class PlayerCaptureRenderderSystem : IInitializeSystem,  IExecuteSystem
     private Map minMap;
     private Map maxMap;
     private bool istrue = true;
-    private bool istrue1;
+    private bool overlaps;
     private float targetValue;
     private float value;
     private float minX;
@@ -39,11 +39,11 @@ public class PlayerCaptureRenderderSystem : IInitializeSystem,  IExecuteSystem
     }
     public void Execute()
     {
-        foreach (var item in cameraGroup.GetEntities())
+        foreach (var camera in cameraGroup.GetEntities())
         {
-            foreach (var item1 in playerGroup.GetEntities())
+            foreach (var player in playerGroup.GetEntities())
             {
-                DrawCapture(item1, item);
+                DrawCapture(player, camera);
             }
         }
     }
@@ -57,12 +57,12 @@ public class PlayerCaptureRenderderSystem : IInitializeSystem,  IExecuteSystem
             return;
         }
 
-        // istrue1 comes back false when RendererSignSystem.getBoundary yields no usable area, and
+        // overlaps comes back false when RendererSignSystem.getBoundary yields no usable area, and
         // then nothing is drawn for this player.
         RendererSignSystem.getBoundary(player, camera, true, out minX, out maxX, 
-            out minY, out maxY, out istrue1);
+            out minY, out maxY, out overlaps);
 
-        if (!istrue1)
+        if (!overlaps)
         {
             return;
         }
@@ -75,12 +75,12 @@ public class PlayerCaptureRenderderSystem : IInitializeSystem,  IExecuteSystem
             {
                 mapPosition = Vector2.right * i + Vector2.up * j;
                 map = MapTools.instance.getMapes(mapPosition);
-                if (map.mapType == 2 || map.mapType == 4)
+                if (map.mapType == MapType.capture || map.mapType == MapType.signPath)
                 {
                     if (map.captureID == player.iD.id)
                     {
                         num = MapTools.instance.getMapsIndex(mapPosition);
-                        // targetValue is never assigned in the shown code, so value stays at its
+                        // targetValue is never assigned, so value stays at its
                         // default of 0.
                         value = targetValue;
 
