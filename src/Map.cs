@@ -53,7 +53,7 @@ public struct Map
 }
 
 /// <summary>
-/// Codes of Map.mapType. Int constants, not an enum: the code mixes them with int literals. Three
+/// Codes of Map.mapType. Int constants, not an enum: the code mixes them with int literals. Two
 /// name families share the codes.
 /// </summary>
 public static class MapType
@@ -63,27 +63,22 @@ public static class MapType
 	/// </summary>
 	public const int baseMap = 1;
 	public const int originalLand = 1;
-	public const int Player = 1;
 	/// <summary>
 	/// Territory of captureID.
 	/// </summary>
 	public const int capture = 2;
 	public const int capturePoint = 2;
-	public const int OutOfBoundary = 2;
 	/// <summary>
 	/// Trail of signID on free land.
 	/// </summary>
 	public const int sign = 3;
 	public const int signPoint = 3;
-	public const int Sign = 3;
 	/// <summary>
 	/// Trail of signID over the territory of captureID.
 	/// </summary>
 	public const int signPath = 4;
 	public const int mixedPoint = 4;
-	public const int OutOfCamera = 4;
 	public const int wall = 5;
-	public const int Wall = 5;
 	/// <summary>
 	/// Gas zone.
 	/// </summary>
