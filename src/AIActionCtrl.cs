@@ -7,7 +7,7 @@ public class AIActionCtrl
 	public static AIActionCtrl instance = new AIActionCtrl();
 
 	/// <summary>
-	/// AI thinking (AISystem1).
+	/// AI thinking (AISystem).
 	/// </summary>
 	public bool AIAction = true;
 	/// <summary>

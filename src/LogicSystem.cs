@@ -22,7 +22,7 @@ public class LogicSystem : Feature
         Add(new GasActionSystem(ctx));			//5.毒气逻辑系统，实现毒气位移和角色杀戮
         Add(new GasKillSystem(ctx));            //5.1 毒气杀人
 
-        Add(new AISystem1(ctx));					//6.AIsystem逻辑
+        Add(new AISystem(ctx));					//6.AIsystem逻辑
         Add(new AIInHomeSystem(ctx));		//6.3.AIsystem在关键时刻返回上一个固定点
 
 

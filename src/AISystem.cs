@@ -8,7 +8,7 @@ using UnityEngine;
 /// Entitas system driving every AI opponent; each tick it picks an action and steers by setting
 /// NextDirection.
 /// </summary>
-public class AISystem1 : IInitializeSystem, IExecuteSystem
+public class AISystem : IInitializeSystem, IExecuteSystem
 {
     private IGroup<GameEntity> players;
     private List<Vector2> aiSignList = new List<Vector2>();
@@ -24,7 +24,7 @@ public class AISystem1 : IInitializeSystem, IExecuteSystem
     private int x;
     private int y;
 
-    public AISystem1(Contexts ctx)
+    public AISystem(Contexts ctx)
     {
         //ai
         this.players = ctx.game.GetGroup(GameMatcher.AllOf(GameMatcher.Player));
